@@ -1,0 +1,34 @@
+using System.Reactive.Linq;
+using Android.Views;
+using ReactiveUI;
+using ZalvaTo.App.Droid.Extensions;
+using ZalvaTo.Lib.Core.DTOs;
+using ZalvaTo.Lib.Core.Enums;
+using ZalvaTo.Lib.Core.Helpers.Events;
+using ZalvaTo.Lib.Core.ViewModels.Views;
+
+namespace ZalvaTo.App.Droid.ViewHolders
+{
+    /// <summary>
+    /// Row that shows the "show more" label; its text always follows the view model's
+    /// ShowMoreButtonText.
+    /// </summary>
+    public class ShowMoreCell : BaseViewHolder<ShowMoreCellViewModel>
+    {
+        private BodyTextView _showMoreTextView;
+
+        public ShowMoreCell(View itemView) : base(itemView)
+        {
+            itemView.FindView(ref _showMoreTextView, Resource.Id.InformationRequestLabel);
+            // The colour type is set once here because it does not depend on the view model.
+            _showMoreTextView.UpdateColorType(TextColorType.Primary);
+        }
+
+        protected override void SetupBindings()
+        {
+            base.SetupBindings();
+
+            this.OneWayBind(ViewModel, vm => vm.ShowMoreButtonText, v => v._showMoreTextView.Text);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace ZalvaTo.Lib.Core.Enums
+{
+    /// <summary>
+    /// Kinds of alert shown by the app.
+    /// </summary>
+    public enum AlertType
+    {
+        Generic,
+        Biometric,
+        Redirect,
+        Action,
+        Blank,
+        Native,
+        NoImage,
+        ConnectionManger,
+        Error,
+        ContactInfoVerification
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZalvaTo.Lib.Core.Enums
+{
+    /// <summary>
+    /// Notification setting groups.
+    /// </summary>
+    public enum NotificationType
+    {
+        Account,
+        Data
+    }
+}

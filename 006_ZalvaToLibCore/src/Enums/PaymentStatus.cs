@@ -1,0 +1,12 @@
+namespace ZalvaTo.Lib.Core.Enums
+{
+    /// <summary>
+    /// Payment lifecycle states.
+    /// </summary>
+    public enum PaymentStatus
+    {
+        PENDING,
+        FAILED,
+        COMPLETED
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZalvaTo.Lib.Core.Enums
+{
+    /// <summary>
+    /// Horizontal placement.
+    /// </summary>
+    public enum PositionType
+    {
+        Middle,
+        Left,
+        Right
+    }
+}

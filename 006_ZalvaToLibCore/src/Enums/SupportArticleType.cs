@@ -1,0 +1,11 @@
+namespace ZalvaTo.Lib.Core.Enums
+{
+    /// <summary>
+    /// Role of a support article.
+    /// </summary>
+    public enum SupportArticleType
+    {
+        Primary,
+        Topic
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZalvaTo.Lib.Core.Enums
+{
+    /// <summary>
+    /// Visual kind of a toast.
+    /// </summary>
+    public enum ToastSeverity
+    {
+        DEFAULT,
+        ERROR,
+        SUCCESS
+    }
+}

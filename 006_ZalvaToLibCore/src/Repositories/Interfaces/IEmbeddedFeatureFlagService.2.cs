@@ -1,0 +1,12 @@
+using ZalvaTo.Lib.Core.DTOs;
+
+namespace ZalvaTo.Lib.Core.Repositories.Interfaces
+{
+    /// <summary>
+    /// Supplies the feature flags bundled with the app.
+    /// </summary>
+    public interface IEmbeddedFeatureFlagService
+    {
+        EmbeddedFeatureFlagDTO GetEmbeddedFeatureFlags();
+    }
+}

@@ -1,0 +1,13 @@
+using ZalvaTo.Lib.Core.DTOs;
+using ZalvaTo.Lib.Core.Enums;
+
+namespace ZalvaTo.Lib.Core.Repositories.Interfaces
+{
+    public interface IEmbeddedNavConfigService
+    {
+        /// <summary>
+        /// Reads the navigation format embedded in the app.
+        /// </summary>
+        EmbeddedNavConfigDTO GetEmbeddedNavFormat();
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+
+using ZalvaTo.Lib.Core.Extensions;
+using ZalvaTo.Lib.Core.Resources;
+
+namespace ZalvaTo.Lib.Core.Utils
+{
+	/// <summary>
+	/// Util for comparing app versions
+	/// </summary>
+	public static class AppVersionUtil
+	{
+		/// <summary>
+		/// Compares only major and minor; for example "5.2" against a supported "5.10" parses the
+		/// minors as 2 and 10, so the install is outdated.
+		/// </summary>
+		public static bool IsOutdated(string currentVersion, string supportedVersion)
+		{
+			var currentMajor = GetMajorVersion(currentVersion);
+			var currentMinor = GetMinorVersion(currentVersion);
+
+			var supportedMajor = GetMajorVersion(supportedVersion);
+			var supportedMinor = GetMinorVersion(supportedVersion);
+			
+			var first = currentMajor < supportedMajor;
+			var second = currentMajor == supportedMajor && currentMinor < supportedMinor;
+			
+			return first || second;
+		}
+
+
+		/// <summary>
+		/// True only when the current version is strictly newer than the cached one; equal versions
+		/// return false.
+		/// </summary>
+		public static bool IsUpdated(string currentVersion, string cachedVersion)
+		{
+			var currentMajor = GetMajorVersion(currentVersion);
+			var currentMinor = GetMinorVersion(currentVersion);
+			var cachedMajor = GetMajorVersion(cachedVersion);
+			var cachedMinor = GetMinorVersion(cachedVersion);
+			var first = currentMajor > cachedMajor;
+			var second = currentMajor == cachedMajor && currentMinor > cachedMinor;
+
+			return first || second;
+		}
+
+		/// <summary>
+		/// A null, empty or invalid version counts as major 0, so it sorts below every real
+		/// version.
+		/// </summary>
+		private static int GetMajorVersion(string version)
+		{
+			if (string.IsNullOrEmpty(version))
+			{
+				return 0;
+			}
+
+			var major = 0;
+
+			var majorVersionString = version.Split(new[] { '.' }, 2).FirstOrDefault();
+
+			if (!majorVersionString.IsValidMajorVersion())
+			{
+				return major;
+			}
+
+			int.TryParse(majorVersionString, out major);
+
+			return major;
+
+		}
+		private static double GetMinorVersion(string version)
+		{
+			if (string.IsNullOrEmpty(version))
+			{
+				return 0;
+			}
+
+			var minor = 0d;
+
+			// Splitting into at most two parts keeps everything after the first dot as the minor;
+			// "5.2.1" gives "2.1", parsed as the double 2.1.
+			var versionParts = version.Split(new[] { '.' }, 2);
+			var minorVersionString = versionParts.Length != 2 ? string.Empty : versionParts.LastOrDefault();
+
+			if (!minorVersionString.IsValidMinorVersion())
+			{
+				return minor;
+			}
+
+			// The parse uses the current culture, so in cultures with a comma decimal separator
+			// "2.1" may not parse as 2.1.
+			double.TryParse(minorVersionString, out minor);
+
+			return minor;
+		}
+	}
+}

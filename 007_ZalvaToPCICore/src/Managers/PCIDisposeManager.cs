@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using ZalvaTo.PCI.Core.Managers.Interfaces;
+
+namespace ZalvaTo.PCI.Core.Managers
+{
+	/// <summary>
+	/// Handles list of PCIDisposables to maintain a weak list of all PCI disposables, so that disposing PCI variables is more flexible
+	/// </summary>
+	public class PCIDisposeManager:IPCIDiposeManager
+	{
+		public void ListenForPCIDisposable(IPCIDisposable disposable)
+		{
+			// Weak references let collected view models be freed without first unregistering here.
+			var weakRef = new WeakReference<IPCIDisposable>(disposable);
+			_disposableInstances.Add(weakRef);
+		}
+
+		private List<WeakReference
+		<IPCIDisposable>> _disposableInstances = new List<WeakReference<IPCIDisposable>>();
+
+		public void DisposeOfAllPCI()
+		{
+			_disposableInstances.ForEach(weakDisposable => 
+			{
+				// A target already collected throws and stops the loop, leaving later entries
+				// undisposed.
+				if (weakDisposable.TryGetTarget(out var target))
+				{
+					target.DisposeOfPCI();
+				}
+				else 
+				{
+					throw new Exception("Disposable already disposed?");
+				}
+			
+			});
+
+		}
+
+	}
+
+}

@@ -202,7 +202,7 @@ namespace ZalvaTo.Lib.Core.Clients
         public Task ActivateNdelLine(string lineId)
         {
             var activateNdelLine = BuildRoute(MobileResource, ActivationResource, FirstApiVersion, ActivationResource, lineId, ActivateResource, NdelResource);
-            return PutAsync(activateNdelLine);
+            return PutAsync(activateNdelLine, null);
         }
 
         public Task<CarrierDTO> GetActivationCarriers()
@@ -263,7 +263,7 @@ namespace ZalvaTo.Lib.Core.Clients
         {
             // The acceptance flag is sent as "True" or "False" in the query of a PUT with no body.
             var updateTermsAndConditionsRoute = BuildRoute(MobileResource, AuthResource, FirstApiVersion, TermsResource).AddQueryParam(AcceptedTermsAndConditionsParam, hasAcceptedTermsAndConditions.ToString());
-            return PutAsync(updateTermsAndConditionsRoute);
+            return PutAsync(updateTermsAndConditionsRoute, null);
         }
 
         public Task<AppVersion> GetAppVersion()
@@ -376,7 +376,7 @@ namespace ZalvaTo.Lib.Core.Clients
         {
             var updateLineNicknameRoute = BuildRoute(MobileResource, AccountResource, FirstApiVersion, LineResource, lineId, DisplayLineNicknameUpdateResource)
                 .AddQueryParam(DisplayNameParam, nickname, true);
-            return PutAsync(updateLineNicknameRoute);
+            return PutAsync(updateLineNicknameRoute, null);
         }
 
         public Task<PlansDTO> GetPlansDTO()
@@ -405,7 +405,7 @@ namespace ZalvaTo.Lib.Core.Clients
         public Task CreatePlanCancellation(string lineId)
         {
             var createCancellationRoute = BuildRoute(MobileResource, AccountResource, FirstApiVersion, PlansResource, lineId, CancelPlanResource);
-            return PostAsync(createCancellationRoute);
+            return PostAsync(createCancellationRoute, null);
         }
 
         public Task<AccountLineSummary> GetAccountLineSummary(string lineId)
@@ -435,7 +435,7 @@ namespace ZalvaTo.Lib.Core.Clients
                 .AddQueryParam(ChunkSizeParam, chunkSize.ToString());
             // ALL is expressed by leaving the planType parameter out, not by sending a value for
             // it.
-            if (planType != RecordLogPlanType.ALL)
+            if (planType != RecordLogPlanType.All)
             {
                 var planTypeString = planType.GetAttribute<EnumMemberAttribute>().Value;
                 getUsageDetailsRoute = getUsageDetailsRoute.AddQueryParam(PlanTypeParam, planTypeString.ToUpper());
@@ -579,7 +579,7 @@ namespace ZalvaTo.Lib.Core.Clients
         {
             // Session creation is a POST with no body.
             var route = BuildRoute(MobileResource, AuthResource, FirstApiVersion, SelraniaResource, SessionResource);
-            return PostAsync<AkanaSessionTokenResponseDTO>(route);
+            return PostAsync<AkanaSessionTokenResponseDTO>(route, null);
         }
 
         #endregion

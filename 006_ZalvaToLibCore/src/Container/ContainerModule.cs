@@ -75,8 +75,8 @@ namespace ZalvaTo.Lib.Core.Container
 			Bind<IOrdersRepository>().To<OrdersRepository>();
 			// These two services are registered among the repositories but are singletons. Each
 			// one is loaded once and reused.
-			Bind<IEmbeddedNavConfigService>().To<EmbeddedNavConfigService>().InSingletonScope();
-			Bind<IEmbeddedFeatureFlagService>().To<EmbeddedFeatureFlagService>().InSingletonScope();
+			Bind<IEmbeddedNavConfigService>().To<Repositories.EmbeddedNavConfigService>().InSingletonScope();
+			Bind<IEmbeddedFeatureFlagService>().To<Repositories.EmbeddedFeatureFlagService>().InSingletonScope();
 			Bind<ICampaignsRepository>().To<CampaignsRepository>();
 			Bind<IInsurancePlanRepository>().To<InsurancePlanRepository>();
 

@@ -149,7 +149,7 @@ namespace ZalvaTo.Lib.Core.Datasources
                 var cost = UsageSummaryUtil.DetermineLineCost(summaryData.TotalCost);
 
                 var viewModel = new ChargesSummaryCellViewModel(lineHeader, lineInformationText, cost,
-                                                                summaryData.ActivitySummaryType, requiresIndent: true);
+                                                                summaryData.ActivitySummaryType);
 
                 if (viewModels != null)
                 {

@@ -16,6 +16,8 @@ namespace ZalvaTo.Lib.Core.Enums
         [EnumMember(Value = "SUSPENDED")]
         Suspended,
         [EnumMember(Value = "DEACTIVATED")]
-        Deactivated
+        Deactivated,
+        [EnumMember(Value = "PENDING")]
+        Pending
     }
 }

@@ -8,6 +8,9 @@ namespace ZalvaTo.Lib.Core.Enums
         Unknown,
         SingleOrMultipleOrdersDelivered,
         MultipleOrdersSomeDelivered,
-        AnyDeviceActivationInProgressOrAdditionalDevicesAwaitingActivationInOneOrder
+        AnyDeviceActivationInProgressOrAdditionalDevicesAwaitingActivationInOneOrder,
+        NotApplicable,
+        NoSpaceToDisplay,
+        NoPresentActivationInputs
     }
 }

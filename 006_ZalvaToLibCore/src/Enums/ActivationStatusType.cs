@@ -26,6 +26,20 @@ namespace ZalvaTo.Lib.Core.Enums
         PortingPending,
 
         [EnumMember(Value = "COMPLETED")]
-        Completed
+        Completed,
+        [EnumMember(Value = "PROSPECT")]
+        Prospect,
+        [EnumMember(Value = "ACTIVATION_READY")]
+        ActivationReady,
+        [EnumMember(Value = "ACTIVATION_PENDING")]
+        ActivationPending,
+        [EnumMember(Value = "TEMPORARILY_DEACTIVATED")]
+        TemporarilyDeactivated,
+        [EnumMember(Value = "DEACTIVATION_PENDING")]
+        DeactivationPending,
+        [EnumMember(Value = "NDEL_PENDING_PARENT")]
+        NdelPendingParent,
+        [EnumMember(Value = "NDEL_PENDING_CHILD")]
+        NdelPendingChild
     }
 }

@@ -11,5 +11,7 @@ namespace ZalvaTo.Lib.Core.Enums
         PortNumber,
         [EnumMember(Value = "NEW_NUMBER")]
         NewNumber,
+        [EnumMember(Value = "TRANSFER")]
+        Transfer
     }
 }

@@ -14,6 +14,7 @@ namespace ZalvaTo.Lib.Core.Enums
         NoImage,
         ConnectionManger,
         Error,
-        ContactInfoVerification
+        ContactInfoVerification,
+        ConnectionProblem
     }
 }

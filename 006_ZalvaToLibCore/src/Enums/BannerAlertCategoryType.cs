@@ -19,6 +19,7 @@ namespace ZalvaTo.Lib.Core.Enums
         CalifornialPastDueAndPaymentMethodExpired,
         OTMPFailed,
         PortTransferAlbetoVoice,
-        PortTransferError
+        PortTransferError,
+        UnpaidBills
     }
 }

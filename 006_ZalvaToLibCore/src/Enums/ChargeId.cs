@@ -75,6 +75,8 @@ namespace ZalvaTo.Lib.Core.Enums
         [EnumMember(Value = "SWAP001")]
         SWAP001,
         [EnumMember(Value = "MRCCRSW")]
-       MRCCRSW
+       MRCCRSW,
+       [EnumMember(Value = "CALLAVIODISC")]
+       CALLAVIODISC
     }
 }

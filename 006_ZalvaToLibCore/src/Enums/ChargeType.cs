@@ -26,6 +26,8 @@ namespace ZalvaTo.Lib.Core.Enums
         [EnumMember(Value = "UTD_PLUS")]
         UTD_PLUS,
         [EnumMember(Value = "SWAP")]
-        SWAP
+        SWAP,
+        [EnumMember(Value = "INVALID")]
+        Invalid
     }
 }

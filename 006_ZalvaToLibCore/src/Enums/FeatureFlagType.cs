@@ -35,6 +35,9 @@ namespace ZalvaTo.Lib.Core.Enums
         Activation,
         ActivationNDEL,
         CPUC,
-        Prospect
+        Prospect,
+        selraniaEnabledAndroid,
+        selraniaEnablediOS,
+        DIRECTTODASH92
     }
 }

@@ -7,6 +7,8 @@ namespace ZalvaTo.Lib.Core.Enums
     {
         PENDING,
         FAILED,
-        COMPLETED
+        COMPLETED,
+        SUCCESS,
+        SCHEDULED
     }
 }

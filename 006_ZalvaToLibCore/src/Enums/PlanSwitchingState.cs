@@ -8,6 +8,7 @@ namespace ZalvaTo.Lib.Core.Enums
         None,
         CancellingDowngradeAndUpgrading,
         Downgrading,
-        Upgrading
+        Upgrading,
+        Error
     }
 }

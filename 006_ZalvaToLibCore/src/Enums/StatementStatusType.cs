@@ -14,6 +14,12 @@ namespace ZalvaTo.Lib.Core.Enums
         [EnumMember(Value = "PAID")]
         Paid,
         [EnumMember(Value = "OVERDUE")]
-        Overdue
+        Overdue,
+        [EnumMember(Value = "PENDING")]
+        Pending,
+        [EnumMember(Value = "CREDIT")]
+        Credit,
+        [EnumMember(Value = "SCHEDULED")]
+        Scheduled
     }
 }

@@ -6,6 +6,7 @@ namespace ZalvaTo.Lib.Core.Enums
     public enum TextFieldInputType
     {
         PlainText,
-        PhoneNumber
+        PhoneNumber,
+        Number
     }
 }

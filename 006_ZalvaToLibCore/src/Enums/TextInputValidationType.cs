@@ -15,6 +15,7 @@ namespace ZalvaTo.Lib.Core.Enums
         CCNumber,
         ContactInfoVerificationCode,
         SSN,
-        TINorEIN
+        TINorEIN,
+        ExternalComponent
     }
 }

@@ -19,6 +19,14 @@ namespace ZalvaTo.Lib.Core.Extensions
                 
                 originalTasks?.Add(newTask);
             }
-        }            
+        }
+
+        /// <summary>
+        /// A null sequence enumerates as empty.
+        /// </summary>
+        public static IEnumerable<T> OrEmptyIfNull<T>(this IEnumerable<T> source)
+        {
+            return source ?? System.Linq.Enumerable.Empty<T>();
+        }
     }
 }

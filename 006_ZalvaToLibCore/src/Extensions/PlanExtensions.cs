@@ -8,7 +8,7 @@ using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 
 namespace ZalvaTo.Lib.Core.Extensions
 {

@@ -27,28 +27,28 @@ namespace ZalvaTo.Lib.Core.Helpers
             }
         }
 
-        public static void Trace(string TAG, string msg, Exception ex)
+        public static void Trace(string TAG, string msg, Exception ex = null)
         {
             // A null exception adds nothing, because concatenation treats a null string as empty.
-            LogProvider.Trace(TAG + msg + ex?.ToString(), String.Empty);
+            LogProvider.Trace(TAG + msg + ex?.ToString(), String.Empty, null);
         }
 
-        public static void Debug(string TAG, string msg, Exception ex)
+        public static void Debug(string TAG, string msg, Exception ex = null)
         {
-            LogProvider.Debug(TAG + msg + ex?.ToString(), String.Empty);
+            LogProvider.Debug(TAG + msg + ex?.ToString(), String.Empty, null);
         }
 
-        public static void Info(string TAG, string msg, Exception ex)
+        public static void Info(string TAG, string msg, Exception ex = null)
         {
-            LogProvider.Info(TAG + msg + ex?.ToString(), String.Empty);
+            LogProvider.Info(TAG + msg + ex?.ToString(), String.Empty, null);
         }
 
-        public static void Warn(string TAG, string msg, Exception ex)
+        public static void Warn(string TAG, string msg, Exception ex = null)
         {
-            LogProvider.Warn(TAG + msg + ex?.ToString(), String.Empty);
+            LogProvider.Warn(TAG + msg + ex?.ToString(), String.Empty, null);
         }
 
-        public static void Error(string TAG, string msg, Exception ex)
+        public static void Error(string TAG, string msg, Exception ex = null)
         {
             LogProvider.Error(TAG + msg + ex?.ToString(), string.Empty, string.Empty);
         }

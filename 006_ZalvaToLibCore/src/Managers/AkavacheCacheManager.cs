@@ -13,7 +13,6 @@ using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Providers;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Repositories.Interfaces;
-using ZalvaTo.Lib.Core.Translations;
 
 namespace ZalvaTo.Lib.Core.Managers
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Utilities;
 using Newtonsoft.Json.Converters;
 
 namespace ZalvaTo.Lib.Core.Models

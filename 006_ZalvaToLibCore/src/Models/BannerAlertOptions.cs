@@ -1,5 +1,4 @@
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

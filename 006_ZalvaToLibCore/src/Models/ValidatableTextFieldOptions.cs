@@ -1,6 +1,7 @@
 using System;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.ViewModels.Views;
+using ZalvaTo.Lib.Core.ViewModels.Common;
 
 namespace ZalvaTo.Lib.Core.Models
 {

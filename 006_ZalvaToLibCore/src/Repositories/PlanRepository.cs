@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using ZalvaTo.Lib.Core.Clients.Interfaces;
 using ZalvaTo.Lib.Core.Constants;
 using ZalvaTo.Lib.Core.DTOs;
-using ZalvaTo.Lib.Core.DTOs.Request;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Helpers;

@@ -6,7 +6,6 @@ using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
-using ZalvaTo.Lib.Core.Preferences.Interfaces;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Repositories.Interfaces;
 

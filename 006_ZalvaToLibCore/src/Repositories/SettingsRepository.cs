@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using ZalvaTo.Lib.Core.Clients.Interfaces;
-using ZalvaTo.Lib.Core.DTOs.Request;
 using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;

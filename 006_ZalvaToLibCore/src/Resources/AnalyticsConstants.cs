@@ -187,6 +187,10 @@ namespace ZalvaTo.Lib.Core.Resources
                 /// this toast.
                 /// </summary>
                 public static string ConfirmPlanSwitchToastAction => "melleRiaile_toast_confirmSwitch";
+                public static string KeepUnlimitedButtonAction => "melleRiaile_selectAction_button_keepUnlimited";
+                public static string ChangePlanModals => "melleRiaile_modalView_changePlan";
+                public static string ConfirmPlanSwitchAction => "melleRiaile_selectAction_button_confirmPlanSwitch";
+                public static string PlanSwitchCancelAction => "melleRiaile_selectAction_button_cancelPlanSwitch";
             }
 
             public static class Navigation
@@ -949,6 +953,7 @@ namespace ZalvaTo.Lib.Core.Resources
             {
                 public static string CurrPageElemStdName => "currPageElemStdName";
                 public static string CurrPageElemStrValue => "currPageElemStrValue";
+                public static string ModalName => "modalName";
             }
 
             public static class EarlyUpgrade
@@ -1038,6 +1043,17 @@ namespace ZalvaTo.Lib.Core.Resources
                     public static string ToastSwitchToBTG => "toastSwitchToBTGConfirm";
                     public static string ToastSwitchToULM => "toastSwitchToULMConfirm";
                     public static string ToastKeepUnlimited => "toastKeepULM";
+                    public static string ByTheGig => "byTheGig";
+                    public static string Unlimited => "unlimited";
+                    public static string SwitchToBTGModal => "switchToBTGModal";
+                    public static string KeepUnlimitedModal => "keepULMModal";
+                    public static string SwitchToUnlimitedModal => "switchToULMModal";
+                    public static string SwitchToBTGConfirmation => "switchToBTGConfirm";
+                    public static string KeepUnlimitedConfirmation => "keepULMConfirm";
+                    public static string SwitchToULMConfirmation => "switchToULMConfirm";
+                    public static string CancelSwitchToBTG => "cancelSwitchToBTG";
+                    public static string CancelKeepUnlimited => "cancelKeepULM";
+                    public static string CancelSwitchToULM => "cancelSwitchToULM";
                 }
             }
             

@@ -6690,5 +6690,77 @@ namespace ZalvaTo.Lib.Core.Resources {
                 return ResourceManager.GetString("AccountLine_StatusButton_ActivateLater", resourceCulture);
             }
         }
+        
+        public static string Plan_CurrentPlan {
+            get {
+                return ResourceManager.GetString("Plan_CurrentPlan", resourceCulture);
+            }
+        }
+        
+        public static string Plan_GoByTheGig {
+            get {
+                return ResourceManager.GetString("Plan_GoByTheGig", resourceCulture);
+            }
+        }
+        
+        public static string Plan_GoUnlimited {
+            get {
+                return ResourceManager.GetString("Plan_GoUnlimited", resourceCulture);
+            }
+        }
+        
+        public static string Plan_KeepUnlimited {
+            get {
+                return ResourceManager.GetString("Plan_KeepUnlimited", resourceCulture);
+            }
+        }
+        
+        public static string Plan_KeepUnlimitedCancel {
+            get {
+                return ResourceManager.GetString("Plan_KeepUnlimitedCancel", resourceCulture);
+            }
+        }
+        
+        public static string Plan_KeepUnlimitedConfirm {
+            get {
+                return ResourceManager.GetString("Plan_KeepUnlimitedConfirm", resourceCulture);
+            }
+        }
+        
+        public static string Plan_KeepUnlimitedMessageFormat {
+            get {
+                return ResourceManager.GetString("Plan_KeepUnlimitedMessageFormat", resourceCulture);
+            }
+        }
+        
+        public static string Plan_KeepUnlimitedTitle {
+            get {
+                return ResourceManager.GetString("Plan_KeepUnlimitedTitle", resourceCulture);
+            }
+        }
+        
+        public static string Plan_SwitchDetailsFormat {
+            get {
+                return ResourceManager.GetString("Plan_SwitchDetailsFormat", resourceCulture);
+            }
+        }
+        
+        public static string Plan_SwitchToUnlimited {
+            get {
+                return ResourceManager.GetString("Plan_SwitchToUnlimited", resourceCulture);
+            }
+        }
+        
+        public static string Plan_UnlimitedSwitchImmediately {
+            get {
+                return ResourceManager.GetString("Plan_UnlimitedSwitchImmediately", resourceCulture);
+            }
+        }
+        
+        public static string Plan_UntilUnlimitedSwitch {
+            get {
+                return ResourceManager.GetString("Plan_UntilUnlimitedSwitch", resourceCulture);
+            }
+        }
     }
 }

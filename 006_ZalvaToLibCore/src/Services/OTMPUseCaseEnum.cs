@@ -10,6 +10,7 @@ namespace ZalvaTo.Lib.Core.Services
         DeleteOnlyMOP = 1,
         DeleteOnlyMopRemainingIsExpired = 2,
         DeleteMopRemainingNonExpired = 3,
-        DeleteAutoPayWithMultipleMOP = 4
+        DeleteAutoPayWithMultipleMOP = 4,
+        DeleteAutoPayWithOneMOP = 5
     }
 }

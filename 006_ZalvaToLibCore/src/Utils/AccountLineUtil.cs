@@ -10,7 +10,7 @@ namespace ZalvaTo.Lib.Core.Utils
 {
     public static class AccountLineUtil
     {
-        public static IEnumerable<MonthlyCharge> GetMonthlyChargesByType(IList<AccountLine> accountLines, ChargeType chargeType)
+        public static IEnumerable<MonthlyCharge> GetMonthlyChargesByType(this IList<AccountLine> accountLines, ChargeType chargeType)
         {
             // Returns null, not an empty sequence, when the list is null. The query is deferred,
             // so a line with null MonthlyCharges fails only when the result is enumerated.
@@ -22,7 +22,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// Finds a charge of the given type whose ChargeId, compared by its string form, is one of
         /// the available plan types.
         /// </summary>
-        public static MonthlyCharge GetMonthlyChargeByType(AccountLine accountLine, ChargeType chargeType)
+        public static MonthlyCharge GetMonthlyChargeByType(this AccountLine accountLine, ChargeType chargeType)
         {
             // Throws if accountLine is null. Null charges return null.
             var charges = accountLine.MonthlyCharges;
@@ -41,7 +41,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// True when the line carries either the device or the tablet service discount charge.
         /// Throws if the line or its charges are null.
         /// </summary>
-        public static bool LineHasServicePromotion(AccountLine line)
+        public static bool LineHasServicePromotion(this AccountLine line)
         {
             foreach (MonthlyCharge charge in line.MonthlyCharges)
             {
@@ -53,7 +53,7 @@ namespace ZalvaTo.Lib.Core.Utils
             return false;
         }
 
-        public static BillingLineItemViewModel CreateServicePromotionLineItemViewModel(AccountLine line)
+        public static BillingLineItemViewModel CreateServicePromotionLineItemViewModel(this AccountLine line)
         {
             // Assumes the line has the promotion charge, which LineHasServicePromotion checks,
             // because the result is dereferenced without a null check.
@@ -61,7 +61,7 @@ namespace ZalvaTo.Lib.Core.Utils
             string description = serviceDemotion.ChargeDescription;
             string chargeDetails = serviceDemotion.ChargeDetails;
             // Shown struck through, as a price line with its details text.
-            BillingLineItemViewModel vm = new BillingLineItemViewModel(BillingLineItemType.PRICE, description, serviceDemotion.ChargeAmount, chargeDetails, isStrikeType: true);
+            BillingLineItemViewModel vm = new BillingLineItemViewModel(BillingLineItemType.PRICE, description, serviceDemotion.ChargeAmount, chargeDetails);
             return vm;
         }
 
@@ -85,7 +85,7 @@ namespace ZalvaTo.Lib.Core.Utils
         {
             MonthlyCharge smartWaychPromotion = MonthlyChargeUtil.GetSmartWatchAccessPromotionMonthlyCharge(line);
             string description = smartWaychPromotion.ChargeDescription;
-            BillingLineItemViewModel vm = new BillingLineItemViewModel(BillingLineItemType.PRICE, description, smartWaychPromotion.ChargeAmount, isStrikeType: true);
+            BillingLineItemViewModel vm = new BillingLineItemViewModel(BillingLineItemType.PRICE, description, smartWaychPromotion.ChargeAmount, null);
             return vm;
         }
     }

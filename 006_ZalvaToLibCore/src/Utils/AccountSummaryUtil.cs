@@ -13,7 +13,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// <summary>
         /// Builds the billing analytics payload, or returns null when there is no summary.
         /// </summary>
-        public static Dictionary<string, object> CreateAccountActivityAnalyticsData(ActivitySummaryDTO activitySummary, DateTime date)
+        public static Dictionary<string, object> CreateAccountActivityAnalyticsData(this ActivitySummaryDTO activitySummary, DateTime date)
         {
             if(activitySummary is null)
             {

@@ -42,7 +42,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// <summary>
         /// Filter activity summary to only include devices that can be reported on (exclude watch devices)
         /// </summary>
-        public static ActivitySummaryDTO FilterUnreportableDevices(ActivitySummaryDTO activitySummary)
+        public static ActivitySummaryDTO FilterUnreportableDevices(this ActivitySummaryDTO activitySummary)
         {
             //Need to create a deep copy because do not want this list filter applied in memory at the repository level
             ActivitySummaryDTO filteredSummary = JsonConvert.DeserializeObject<ActivitySummaryDTO>(JsonConvert.SerializeObject(activitySummary));

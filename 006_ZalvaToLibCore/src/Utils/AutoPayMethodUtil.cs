@@ -1,7 +1,6 @@
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Services.ModelServices;
 
 namespace ZalvaTo.Lib.Core.Utils
 {

@@ -27,7 +27,7 @@ namespace ZalvaTo.Lib.Core.Utils
             {
                 return LocalizedStrings.Email_SentenceCase;
             }
-            else if(notificationType == NotificationType.AccountRelated && notificationMethods.Contains(TEXT))
+            else if(notificationType == NotificationType.Account && notificationMethods.Contains(TEXT))
             {
                 return LocalizedStrings.TextMessageAndEmail;
             }

@@ -60,7 +60,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// <summary>
         /// Plan charges are excluded here, so only valid non-plan charges pass.
         /// </summary>
-        public static bool MonthlyChargeIsValid(MonthlyCharge monthlyCharge)
+        public static bool MonthlyChargeIsValid(this MonthlyCharge monthlyCharge)
         {
             return !IsPlanCharge(monthlyCharge) && ChargeTypeIsValid(monthlyCharge);
         }

@@ -1,7 +1,7 @@
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
@@ -19,7 +19,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// <param name="phonePermissionStatus">phone permission status</param>
         /// <param name="locationPermissionStatus">location permission status</param>
         /// <returns>context prompt and analytics event value</returns>
-        public static (AlertOptions, string) GetContextPromptAlertOptions(PermissionStatus phonePermissionStatus, PermissionStatus locationPermissionStatus)
+        public static (AlertOptions contextPrompt, string pageViewEventName) GetContextPromptAlertOptions(PermissionStatus phonePermissionStatus, PermissionStatus locationPermissionStatus)
         {
             // The phone check runs first and wins; the location prompt is considered only when the
             // phone check fails.

@@ -23,7 +23,7 @@ namespace ZalvaTo.Lib.Core.Utils
         /// </summary>
         public static string DetermineTimeAndPlaceText(UsageDetailRecord record)
         {
-            var timeAndPlaceString = record.PlanType == PlanType.Domestic ? DetermineDomesticTimeAndPlaceText(record) : DetermineInternationalTimeAndPlaceText(record);
+            var timeAndPlaceString = record.PlanType == UsagePlanType.Domestic ? DetermineDomesticTimeAndPlaceText(record) : DetermineInternationalTimeAndPlaceText(record);
             // The suffix is appended without converting the timestamp, so ToTimeOfDay must already
             // give Eastern time.
             return timeAndPlaceString + EasternTimeString;
@@ -63,7 +63,7 @@ namespace ZalvaTo.Lib.Core.Utils
 
         public static string FormatPhoneNumber(UsageDetailRecord record, IPhoneNumberFormatProvider phoneNumberFormatProvider)
         {
-            var isInternationalPlan = record.PlanType != PlanType.Domestic;
+            var isInternationalPlan = record.PlanType != UsagePlanType.Domestic;
             return phoneNumberFormatProvider.Format(record.CallNumber, isInternationalPlan);
         }
 

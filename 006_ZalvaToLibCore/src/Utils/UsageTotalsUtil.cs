@@ -46,7 +46,7 @@ namespace ZalvaTo.Lib.Core.Utils
                 string.Format(LocalizedStrings.BillStatement_TextsFormat, totalMessages);
         }
 
-        public static bool HasVoiceActivityType(RecordLogLineInformation lineInformation)
+        public static bool HasVoiceActivityType(this RecordLogLineInformation lineInformation)
         {
             if(lineInformation == null)
             {
@@ -58,7 +58,7 @@ namespace ZalvaTo.Lib.Core.Utils
             return lineInformation?.UsageTotals?.CallsTotal > 0;
         }
 
-        public static bool HasTextsActivityType(RecordLogLineInformation lineInformation)
+        public static bool HasTextsActivityType(this RecordLogLineInformation lineInformation)
         {
             if (lineInformation == null)
             {
@@ -68,7 +68,7 @@ namespace ZalvaTo.Lib.Core.Utils
             return lineInformation?.UsageTotals?.MessagesTotal > 0;
         }
 
-        public static bool HasDataActivityType(RecordLogLineInformation lineInformation)
+        public static bool HasDataActivityType(this RecordLogLineInformation lineInformation)
         {
             if (lineInformation == null)
             {

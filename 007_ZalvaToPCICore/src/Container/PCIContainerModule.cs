@@ -1,5 +1,4 @@
 using ZalvaTo.PCI.Core.Managers;
-using ZalvaTo.PCI.Core.Providers;
 using ZalvaTo.PCI.Core.Services;
 using ZalvaTo.PCI.Core.Managers.Interfaces;
 using ZalvaTo.PCI.Core.Repositories;

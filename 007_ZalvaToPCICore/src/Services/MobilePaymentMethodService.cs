@@ -125,31 +125,31 @@ namespace ZalvaTo.PCI.Core.Services
 			// The order of checks matters: all other cards expired wins even when the card is the
 			// default.
 			if (expiredList.Count() >= 1 && nonExpiredList.Count() == 0) {
-				return OTMPUseCaseEnum.allExpiredCards;
+				return OTMPUseCaseEnum.DeleteOnlyMopRemainingIsExpired;
 			}
 
 			// Example: default card plus one other unexpired card gives a count of 2 and one
 			// non-expired entry, which is handled before the general default case below.
 			if (card.IsDefault && otmpCount == 2 && nonExpiredList.Count() == 1) {
-				return OTMPUseCaseEnum.defaultMOPSwitchExpiryDate;
+				return OTMPUseCaseEnum.DeleteAutoPayWithOneMOP;
 			}
 
 			if (card.IsDefault && otmpCount >= 2) {
-				return OTMPUseCaseEnum.loadNextCard;
+				return OTMPUseCaseEnum.DeleteAutoPayWithMultipleMOP;
 			}
 
 			// With one card or none and the card not default, this is reached before the
 			// non-default rule.
 			if (onlyACard) {
-				return OTMPUseCaseEnum.noOtherCards;
+				return OTMPUseCaseEnum.DeleteOnlyMOP;
 			}
 
 			if (!card.IsDefault) {
-				return OTMPUseCaseEnum.paymentSuccessOneCard;
+				return OTMPUseCaseEnum.DeleteMopRemainingNonExpired;
 			}
 
 			// Unreachable given the checks above, since a default card with a count under 2 falls
-			// into noOtherCards.
+			// into DeleteOnlyMOP.
 			throw new Exception("Use case could not be determined");
 		}
 

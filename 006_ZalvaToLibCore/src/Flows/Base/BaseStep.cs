@@ -7,7 +7,6 @@ using ZalvaTo.Lib.Core.Presenter.Interfaces;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using Splat;
 using ZalvaTo.Lib.Core.Container;
-using ZalvaTo.Lib.Core.Presenter.Base;
 
 namespace ZalvaTo.Lib.Core.Flows.Base
 {

@@ -13,4 +13,13 @@ namespace ZalvaTo.Lib.Core.Flows.Interfaces
         TransitionStepStage Stage { get; }
 
     }
+
+    /// <summary>
+    /// A transition from a step of type TCurrent to one of type TNext.
+    /// </summary>
+    public interface ITransition<TCurrent, TNext> : ITransition
+        where TCurrent : IStep
+        where TNext : IStep
+    {
+    }
 }

@@ -3,6 +3,9 @@ using ZalvaTo.Lib.Core.Enums;
 
 namespace ZalvaTo.Lib.Core.Repositories.Interfaces
 {
+    /// <summary>
+    /// Supplies the navigation layout bundled with the app.
+    /// </summary>
     public interface IEmbeddedNavConfigService
     {
         /// <summary>

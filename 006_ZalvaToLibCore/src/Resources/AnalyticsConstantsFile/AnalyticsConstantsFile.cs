@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 
-namespace ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile
+namespace ZalvaTo.Lib.Core.Resources
 {
+    public static class AnalyticsConstantsFile
+    {
     /// <summary>
     /// Event names sent to analytics, grouped by screen or flow. The analytics side matches on each
     /// exact string, so renaming one starts a new series in reports and leaves older data under the
@@ -684,4 +686,5 @@ namespace ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile
             public static string OrderDeliveryDate => "orderDeliveryDate";
         }
     }
+}
 }

@@ -60,7 +60,7 @@ namespace ZalvaTo.Lib.Core.Strategies.BillingDataDetailsStrategies
 
             var usageText = string.Format(LocalizedStrings.BillStatement_OveraggeDataUsageChargeFormat, usageInGBs, LocalizedStrings.DataByTheGigRateValue);
 
-            return new DataUsageElementsViewModel(sectionTitle, dollarsAmount, usageText, _isFinalizedStatement);
+            return new DataUsageElementsViewModel(sectionTitle, dollarsAmount, usageText, _isFinalizedStatement, false);
         }
 
         public BundledDiscountViewModel SetupBundledDiscountSection()
@@ -134,10 +134,7 @@ namespace ZalvaTo.Lib.Core.Strategies.BillingDataDetailsStrategies
                                                             byTheGigLine.Name,
                                                             priceAmount,
                                                             phoneNumberLineTitle,
-                                                            _analyticsSelectActionEventIDMobileOnlyChargeHelp,
-                                                            isStreamingBundle: false,
-                                                            includeButtonTitle: false,
-                                                            isNotMobileOnlyLine: true);
+                                                            _analyticsSelectActionEventIDMobileOnlyChargeHelp);
 
                 billingLineItems.Add(lineItem);
 

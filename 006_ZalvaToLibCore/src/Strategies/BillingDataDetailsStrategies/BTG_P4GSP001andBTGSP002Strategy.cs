@@ -94,10 +94,7 @@ namespace ZalvaTo.Lib.Core.Strategies.BillingDataDetailsStrategies
                                                             byTheGigLine.Name,
                                                             priceAmount,
                                                             phoneNumberLineTitle,
-                                                            _analyticsSelectActionEventIDMobileOnlyChargeHelp,
-                                                            isStreamingBundle: false,
-                                                            includeButtonTitle: false,
-                                                            isNotMobileOnlyLine: true);
+                                                            _analyticsSelectActionEventIDMobileOnlyChargeHelp);
 
                 billingLineItems.Add(lineItem);
 

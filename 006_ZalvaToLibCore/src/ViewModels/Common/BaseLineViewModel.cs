@@ -198,7 +198,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
 
             // The loader wraps all of these steps, so a failure in any step ends the rest of the
             // sequence.
-            await HandleLoadData(getDataFunc, addBackButton: true);
+            await HandleLoadData(getDataFunc);
         }
 
         private void SetupDeviceDetailsViewModel()

@@ -6,7 +6,6 @@ using ZalvaTo.Lib.Core.Exceptions;
 using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.Analytics;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.ViewModels.Interfaces;
 

@@ -4,7 +4,6 @@ using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Handlers;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.Analytics;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Common
 {
@@ -19,7 +18,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
         private readonly string _collapsedLabel;
         private bool _isExpanded;
 
-        public ExpandableViewModel(string title, IExpandableHandler handler, string subtitle = null, string details = null, string subdetails = null, bool hasDivider = false, TextColorType subtitleTextColor = TextColorType.Black)
+        public ExpandableViewModel(string title, IExpandableHandler handler, string subtitle = null, string details = null, string subdetails = null, bool hasDivider = false, TextColorType subtitleTextColor = TextColorType.Black, bool isExpanded = false)
         {
             Title = title;
             Subtitle = subtitle;
@@ -30,6 +29,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
             HasSubdetails = !string.IsNullOrEmpty(SubdetailsText);
             SubtitleTextColor = subtitleTextColor;
             _handler = handler;
+            _isExpanded = isExpanded;
 
             // The extended formats also include the subdetails text; Trim removes the spaces left
             // when optional parts are null.

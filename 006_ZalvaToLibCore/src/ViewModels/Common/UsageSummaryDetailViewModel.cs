@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ZalvaTo.Lib.Core.ViewModels.Views;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Common
 {

@@ -203,7 +203,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         {
             ActivationBody activationBody;
 
-            if (_activationDetails.Type == ActivationType.Port)
+            if (_activationDetails.Type == ActivationType.PortNumber)
             {
                 activationBody = new ActivationBody()
                 {

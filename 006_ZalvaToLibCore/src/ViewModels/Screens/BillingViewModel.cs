@@ -257,7 +257,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                     HasPaymentStatement = DetermineHasPaymentStatement();
 
                     SetupNextOrPastDuePaymentViewModel();
-                    CurrentBillViewModel = new CurrentBillViewModel(_activitySummary, determineShouldShowPayBillLink: false);
+                    CurrentBillViewModel = new CurrentBillViewModel(_activitySummary);
 
                     // Create historic statements navigation views
                     bool isHistoricStatementOverviewsAvailable = false;
@@ -305,7 +305,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         [Obsolete("DismissBannerAndTriggerCacheRefresh has been deprecated.")]
         private async Task DismissBannerAndTriggerCacheRefresh()
         {
-            _bannerAlertManager?.DismissForThisSignInSession(BannerAlertUtil.DetermineBannerAlertCategoryType(AutoPaymentMethod, null, DynamicConfigManager));
+            _bannerAlertManager?.DismissForThisSignInSession(BannerAlertUtil.DetermineBannerAlertCategoryType(AutoPaymentMethod, null, DynamicConfigManager, null, _activitySummary?.HgpEnabled ?? false));
             // The one-second delay between dismissing the banner and triggering the cache refresh
             // comes before the refresh request.
             await Task.Delay(1000);

@@ -86,11 +86,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
                 ChargesListHeaderViewModel = new ChargesListHeaderViewModel(_lineInformation, _monthlyCharge, OnShowRecordLogs);
                 PaymentBalanceViewModel = new PaymentBalanceViewModel(
-                    totalAmountDue: GetTotalCount(),
-                    showPaymentActions: true,
-                    showServiceAgreementLink: true,
-                    showPaymentDisclaimer: false,
-                    shouldShowDifferentPaymentLocationsLink: _lineInformation.StatementVersion == 4);
+                    amount: GetTotalCount());
 
                 var datasource = new UsageSummaryDetailsDatasource(_usageDetailsSummary, _requiresFlatMap, GetUsageLogPlanType());
                 // The view receives the datasource through this callback; if no handler is

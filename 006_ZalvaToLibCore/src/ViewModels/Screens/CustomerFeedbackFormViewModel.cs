@@ -7,7 +7,6 @@ using ZalvaTo.Lib.Core.Handlers.Interfaces;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Services.Common;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Interfaces;
 using ZalvaTo.Lib.Core.ViewModels.Views;

@@ -201,7 +201,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
       switch (type)
       {
         case LocalAuthenticationType.AndroidBiometrics:
-        case LocalAuthenticationType.TouchId:
+        case LocalAuthenticationType.TouchID:
           return AnalyticsConstants.Values.Biometrics.DisableTouchBiometric;
         case LocalAuthenticationType.Face:
           return AnalyticsConstants.Values.Biometrics.DisableFaceBiometric;
@@ -216,7 +216,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
       switch (type)
       {
         case LocalAuthenticationType.AndroidBiometrics:
-        case LocalAuthenticationType.TouchId:
+        case LocalAuthenticationType.TouchID:
           return AnalyticsConstants.Values.Biometrics.TurnOffTouchBiometric;
         case LocalAuthenticationType.Face:
           return AnalyticsConstants.Values.Biometrics.TurnOffFaceBiometric;

@@ -11,7 +11,6 @@ using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Services;
-using ZalvaTo.Lib.Core.Services.Exceptions;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
@@ -133,7 +132,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         /// Navigating away from this screen reports a manage-payment abandonment under the bill-pay
         /// context and the auto-pay management feature name.
         /// </summary>
-        protected override (bool triggerAbandonEvent, string abandonmentEventName, Dictionary<string, object> eventValues) AnayticsFeatureAbandonOnNavigatingAway => (true, AnalyticsConstantsFile.AnalyticsFeatures.OTMP.ManagePaymentFeatureAbandon, new Dictionary<string, object>() {
+        protected override (bool isAbandonment, string analyticsEventId, Dictionary<string, object> analyticsValues) AnayticsFeatureAbandonOnNavigatingAway => (true, AnalyticsConstantsFile.AnalyticsFeatures.OTMP.ManagePaymentFeatureAbandon, new Dictionary<string, object>() {
             { AnalyticsConstantsFile.AnalyticsVariables.OTMP.MsgContext, AnalyticsConstantsFile.AnalyticsValues.OTMP.BillPay},
             { AnalyticsConstantsFile.AnalyticsVariables.OTMP.MsgFeatureName, AnalyticsConstantsFile.AnalyticsValues.OTMP.AutoPayManagement}
         });
@@ -406,7 +405,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                         // With a balance due, the screen is not dismissed here. Dismiss is passed
                         // to the payment-pending alert, which is responsible for closing the
                         // screen.
-                        AlertHandler?.DisplayAlert(AnalyticsManager, AnalyticsConstantsFile.AnalyticsEvents.OTMP.OTMPMethodErrorsPhase2.ModalView, PaymentMethodAlertsUtil.PaymentPending(Dismiss, AnalyticsManager), async: true);
+                        AlertHandler?.DisplayAlert(AnalyticsManager, AnalyticsConstantsFile.AnalyticsEvents.OTMP.OTMPMethodErrorsPhase2.ModalView, PaymentMethodAlertsUtil.PaymentPending(Dismiss, AnalyticsManager), invokeOnMainThread: true);
                     }else{
                         Dismiss?.Invoke();
                     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ZalvaTo.Lib.Core.Builders;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
@@ -347,7 +346,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
             //Payments should be represented as negative
             var formattedTotalPayment = (-1.00m * totalPayments).ToNegativeAmountWithDollarSignString();
-            PaymentsExpandableViewModel = new ExpandableViewModel(title, this, formattedTotalPayment, textColorType: TextColorType.Green);
+            PaymentsExpandableViewModel = new ExpandableViewModel(title, this, formattedTotalPayment, subtitleTextColor: TextColorType.Green);
             // The list is cleared before it is filled, so running setup again does not duplicate
             // entries. Null payments are skipped, so the number of details can be lower than the
             // count shown in the title.

@@ -55,7 +55,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 OnDatasourceLoaded?.Invoke(SetupDataSource());
             };
 
-            await HandleLoadData(loadData, shouldTrackFailure: true);
+            await HandleLoadData(loadData, trackAnalytics: true);
         }
 
         /// <summary>

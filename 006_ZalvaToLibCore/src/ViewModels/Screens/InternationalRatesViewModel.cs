@@ -78,7 +78,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             }
 
             // Loading is cancellable, and the work runs inside HandleLoadData.
-            await HandleLoadData(RetrieveData, cancellableLoading: true);
+            await HandleLoadData(RetrieveData);
         }
 
         public string ImageUrl

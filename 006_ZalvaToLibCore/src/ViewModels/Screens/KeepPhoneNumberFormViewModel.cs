@@ -7,7 +7,7 @@ using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.ViewModels.Common;
@@ -370,8 +370,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
             PreviousCarrierDropDownViewModel = new DropDownViewModel<string>(
                   LocalizedStrings.Activation_PreviousCarier,
-                  defaultIndex: 0,
-                  dropDownItems: CarrierList
+                  selectedIndex: 0,
+                  items: CarrierList
               ) {
                 DropDownHandler = this,
                 OnPickerEditing = OnPickerEditing,

@@ -10,7 +10,7 @@ using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;

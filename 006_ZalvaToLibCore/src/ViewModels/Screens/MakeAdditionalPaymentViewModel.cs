@@ -13,7 +13,7 @@ using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.Lib.Core.ViewModels.Common;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
 {

@@ -8,7 +8,7 @@ using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 
@@ -112,7 +112,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 { AnalyticsConstants.Variables.RenderingStatus, AnalyticsConstants.Values.RenderingStatus.NoRender},
                 { AnalyticsVariables.Common.PageViewAdditionalInfo, PaymentMethods?.Count.ToString()},
             };
-            bool isFinalRenderBySessionId = AnalyticsManager.TrackScreenInitialization(InitializedAnalyticsId, values);
+            AnalyticsManager.TrackScreenInitialization(InitializedAnalyticsId, values);
             // When only preloaded data is present, the render is reported here at once, since no
             // later load will report it.
             if (HasOnlyPreloadedData)

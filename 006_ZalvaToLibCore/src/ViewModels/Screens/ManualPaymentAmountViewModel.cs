@@ -4,7 +4,6 @@ using System.Reactive;
 using System.Threading.Tasks;
 using ReactiveUI;
 using ZalvaTo.Lib.Core.Constants;
-using ZalvaTo.Lib.Core.Constants.Analytics;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Models;
@@ -14,7 +13,7 @@ using ZalvaTo.Lib.Core.ViewModels.Views;
 using NC = ZalvaTo.Lib.Core.Utils.AccountBalanceSummaryUtil;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.Utils;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
@@ -82,7 +81,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         /// Leaving the screen by navigation reports a one-time payment abandon, tagged with the
         /// bill-pay context and feature name.
         /// </summary>
-        protected override (bool AbandonOnNavigatingAway, string AbandonEventAction, Dictionary<string, dynamic> AbandonEventPayload) AnayticsFeatureAbandonOnNavigatingAway => 
+        protected override (bool isAbandonment, string analyticsEventId, Dictionary<string, dynamic> analyticsValues) AnayticsFeatureAbandonOnNavigatingAway => 
             (true, AnalyticsConstantsFile.AnalyticsFeatures.OTMP.OneTimePaymentAbandon, new() { { AnalyticsConstantsFile.AnalyticsVariables.OTMP.MsgContext, AnalyticsConstantsFile.AnalyticsValues.OTMP.BillPay }, { AnalyticsConstantsFile.AnalyticsVariables.OTMP.MsgFeatureName, AnalyticsConstantsFile.AnalyticsValues.OTMP.OneTimePayment } });
 
         public ReactiveCommand<Unit, Unit> ContinueCTA { get; set; }

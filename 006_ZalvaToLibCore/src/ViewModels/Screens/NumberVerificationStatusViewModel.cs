@@ -10,7 +10,7 @@ using System.Reactive;
 using ReactiveUI;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Container;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
 {

@@ -7,8 +7,6 @@ using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
-using ZalvaTo.Lib.Core.ReactiveCommmands;
-using ZalvaTo.Lib.Core.ReactiveCommmands.Models;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.ViewModels.Common;
@@ -203,7 +201,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             // view clears them again.
             OnTaxesAndFeesExpanded?.Invoke(_order.AdditionalCharges);
             // Tells the device list that another section has expanded.
-            OrderDetailsItemsViewModel.OnExpand();
+            OrderDetailsItemsViewModel.OnExpand(null);
         }
 
         public void OnCollapsed(ExpandableViewModel callingViewModel, bool isUserInitiated = true)

@@ -14,7 +14,7 @@ using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
@@ -1588,7 +1588,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 }
                 else
                 {
-                    await _activationService.ActivateLine(_device.LineId, SetupActivateLineBody());
+                    await _activationService.ActivateLine(_device.LineId, SetupActivateLineBody(), false);
                 }
 
                 // The cache is refreshed before re-reading the device, so that the device handed

@@ -17,7 +17,7 @@ using ZalvaTo.Lib.Core.Helpers;
 using Xamarin.Essentials;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
 {
@@ -237,7 +237,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                                                                                     trackingCount,
                                                                                     currentActivationState);
 
-            UserGreetingsImageString = data.imageString;
+            UserGreetingsImageString = data.ImageName;
 
             var values = GreetingMessagesUtil.DetermineProspectCustomerMessage(inTransitCount,
                                                                                             trackingCount,

@@ -9,9 +9,8 @@ using System.Linq;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.Lib.Core.Extensions;
-using ZalvaTo.Lib.Core.Config;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
 {

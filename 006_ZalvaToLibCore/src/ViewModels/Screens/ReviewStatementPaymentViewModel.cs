@@ -106,7 +106,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         protected override bool HasOnlyPreloadedData => true;
 
         protected override string InitializedAnalyticsId => AnalyticsConstants.EventNames.OTMPFlow.ReviewPayment.PageView;
-        protected override (bool isAbandon, string featureAbandonAnalyticsKey, Dictionary<string, object> analyticsDictionary) AnayticsFeatureAbandonOnNavigatingAway => (false, AnalyticsFeatures.OTMP.OneTimePaymentAbandon,
+        protected override (bool isAbandonment, string analyticsEventId, Dictionary<string, object> analyticsValues) AnayticsFeatureAbandonOnNavigatingAway => (false, AnalyticsFeatures.OTMP.OneTimePaymentAbandon,
            new Dictionary<string, object>
            {
                { AnalyticsVariables.OTMP.MsgContext, AnalyticsValues.OTMP.BillPay },

@@ -3,7 +3,6 @@ using ReactiveUI;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
-using ZalvaTo.Lib.Core.Handlers.Delegates;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
 using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
@@ -15,7 +14,6 @@ using ZalvaTo.Lib.Core.ViewModels.Interfaces;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using System;
 using System.Threading.Tasks;
-using static ZalvaTo.Lib.Core.Utils.ViewUtil;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
 {
@@ -65,7 +63,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 vm.OnDataLimitEditing,
                 vm.OnDataLimitEditingDismiss);
 
-            vm.UsageSoFarViewModel = UsageSoFarViewModel.NewInstance(usageSummary);
+            var byTheGigLine = usageSummary?.LineUsages?.Find(Utils.LineUsageUtil.IsByTheGigLine);
+            vm.UsageSoFarViewModel = UsageSoFarViewModel.NewInstance(Utils.UsageSummaryUtil.CalculateTotalByTheGigDataUsage(usageSummary), byTheGigLine?.PlanName ?? string.Empty);
 
             return vm;
         }

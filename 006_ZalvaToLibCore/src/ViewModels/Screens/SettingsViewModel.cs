@@ -181,10 +181,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 AnalyticsConstants.EventNames.CaliforniaPolicyLinks.ViewCcpaDoNotSellAction
             );
             BiometricSettingsViewModel = new SingleElementViewModel(
-                header: LocalizedStrings.Settings_ManageSignIn,
-                subHeader: "",
-                isEnabled: true,
-                shouldTruncateText: true)
+                primaryText: LocalizedStrings.Settings_ManageSignIn,
+                detailsText: "")
             {
                 OnElementSelected = ManageSignInWithBiometrics
             };
@@ -363,7 +361,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 RecentCacheRefreshType = CacheRefreshType.None;
             }
 
-            ContactInfoSettingsViewModel = ContactInfoSettingsViewModel.NewInstance(localDisposables: LocalDisposables, settingsResults: settingsResults, showLatencyToast: lastRefresh);
+            ContactInfoSettingsViewModel = ContactInfoSettingsViewModel.NewInstance(parentDisposables: LocalDisposables, accountSettings: settingsResults, showContactInfoLatencyView: lastRefresh);
             ContactInfoSettingsViewModel.AlertHandler = AlertHandler;
         }
 
@@ -396,7 +394,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             if (HasDataNotifications)
             {
                 var dataNotificationMethodDisplayString = ContactMethodUtil.GetContactMethodDisplayName(settingsResults?.DataNotificationMethods?.ToList(), NotificationType.Data);
-                DataNotificationsSectionViewModel = DataNotificationsSectionViewModel.NewInstance(accountSettings: settingsResults, showLatencyToast: lastRefresh, notificationMethod: dataNotificationMethodDisplayString);
+                DataNotificationsSectionViewModel = DataNotificationsSectionViewModel.NewInstance(accountSettings: settingsResults, showDataLatencyView: lastRefresh, contactMethod: dataNotificationMethodDisplayString);
             }
         }
 

@@ -3,25 +3,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using MobileAppAPILibrary.Service;
-using MobileAppAPILibrary.Handler;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
-using ZalvaTo.Lib.Core.Navigation;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
-using static ZalvaTo.Lib.Core.Enums.AccountType;
 using System.Runtime.InteropServices;
 using Splat;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Extensions;
-using ZalvaTo.Lib.Core.Common;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens

@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using ReactiveUI;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Events.EventManagers.Interfaces;
-using ZalvaTo.Lib.Core.Events.Events;
 using ZalvaTo.Lib.Core.Exceptions;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
@@ -566,7 +564,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
       // Default alert types become Error, and a missing title becomes the generic error title.
       // This is why most builders leave both unset.
-      options.AlertType = options.AlertType == AlertType.Default ? AlertType.Error : options.AlertType;
+      options.AlertType = options.AlertType == AlertType.Generic ? AlertType.Error : options.AlertType;
       options.Title = options.Title ?? LocalizedStrings.SignIn_ErrorTitle;
       return options;
     }

@@ -15,7 +15,7 @@ using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using ZalvaTo.Lib.Core.Models;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
@@ -23,7 +23,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
     /// <summary>
     /// A view model for a support page.
     /// </summary>
-    public class SupportSearchViewModel : ScreenViewModel
+    public partial class SupportSearchViewModel : ScreenViewModel
     {
         /// <summary>
         /// Query changes less than half a second apart collapse into one search, so typing "phone"
@@ -62,8 +62,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             SupportNoResultsViewModel = new SupportNoResultsViewModel();
         }
 
-        [Reactive] public string SearchQuery { get; set; }
-        [Reactive] public bool HasResults { get; set; }
+        [Reactive] public partial string SearchQuery { get; set; }
+        [Reactive] public partial bool HasResults { get; set; }
 
         public SupportNoResultsViewModel SupportNoResultsViewModel { get; }
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Datasources;
 using ZalvaTo.Lib.Core.Enums;
@@ -18,7 +18,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
     /// <summary>
     /// A view model for the support page.
     /// </summary>
-    public class SupportViewModel : ScreenViewModel
+    public partial class SupportViewModel : ScreenViewModel
     {
         private readonly string TAG = typeof(SupportViewModel).Name;
         /// <summary>
@@ -29,10 +29,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         private readonly IBillingService _billingService = DependencyContainer.Get<IBillingService>();
         private readonly ISupportService _supportService = DependencyContainer.Get<ISupportService>();
         private readonly PagesUnderMaintenance _pageUnderMaintenance;
-        [Reactive] public bool HasSelraNiaFeature { get; private set; }
-        [Reactive] public SELRANIAChatViewModel SelraniaViewModel { get; private set; }
-        [Reactive] public SingleElementViewModel InAppCustomerFeedbackViewModel { get; private set; }
-        [Reactive] public SupportContactUsViewModel ContactUsViewModel { get; private set; }
+        [Reactive] public partial bool HasSelraNiaFeature { get; private set; }
+        [Reactive] public partial SELRANIAChatViewModel SelraniaViewModel { get; private set; }
+        [Reactive] public partial SingleElementViewModel InAppCustomerFeedbackViewModel { get; private set; }
+        [Reactive] public partial SupportContactUsViewModel ContactUsViewModel { get; private set; }
         
         /// <summary>
         /// OTMPPaymentSuccessful is declared as the cache refresh type this screen reacts to.

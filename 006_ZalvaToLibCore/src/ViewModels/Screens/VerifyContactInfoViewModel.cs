@@ -332,7 +332,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
       if (ContactInfoMethod == ContactInfoVerificationMethod.EMAIL)
         return AnalyticsValues.ContactInfoVerification.Email;
       // For phone contacts, anything other than SMS is reported as a phone call.
-      return SendVerficationCodeSectionViewModel.CurrentSelectedMobileContactMethod == ContactInfoVerificationMethod.SMS ? AnalyticsValues.ContactInfoVerification.TextMessage : AnalyticsValues.ContactInfoVerification.PhoneCall;
+      return SendVerficationCodeSectionViewModel.CurrentSelectedMobileContactMethod == ContactInfoVerificationMethod.TEXT ? AnalyticsValues.ContactInfoVerification.TextMessage : AnalyticsValues.ContactInfoVerification.PhoneCall;
     }
 
     /// <summary>

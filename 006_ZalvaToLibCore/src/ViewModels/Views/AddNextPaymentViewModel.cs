@@ -5,7 +5,7 @@ using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ReactiveUI;
 

@@ -46,7 +46,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             HasSecondaryButton = AlertType == AlertType.Action  || AlertType == AlertType.ConnectionManger 
                                 || (AlertType == AlertType.ContactInfoVerification && ImageName == "ki_caution_circle_f" && OnSecondaryButtonCallToAction != null);
             // The caution image is drawn in the error color; every other image is black.
-            ImageColorType = (ImageName == "ki_caution_circle_f") ? TextColorType.Error : TextColorType.Black;
+            ImageColorType = (ImageName == "ki_caution_circle_f") ? TextColorType.Red : TextColorType.Black;
         }
 
         /// <summary>

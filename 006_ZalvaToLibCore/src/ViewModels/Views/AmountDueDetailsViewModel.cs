@@ -6,7 +6,7 @@ using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
+using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ReactiveUI;
@@ -86,7 +86,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 		{
 			switch (statementStatusType)
 			{
-				case StatementStatusType.Open:
+				case StatementStatusType.Opened:
 				case StatementStatusType.Paid:
 				case StatementStatusType.Pending:
 				case StatementStatusType.Credit:

@@ -1,6 +1,4 @@
 using System;
-using ZalvaTo.Lib.Core.Analytics;
-using ZalvaTo.Lib.Core.Analytics.Segment;
 using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Utils;

@@ -49,7 +49,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views {
             string name,
             decimal value,
             string lineNumberOrDescription,
-            IAlertHandler alertHandler = null,
+            IAlertHandler alertHandler,
             bool isStandalone = false,
             string analyticsSelectActionEventIDMobileOnlyChargesHelp = null,
             bool useMobileOnlyServiceAccessibilityText = false,

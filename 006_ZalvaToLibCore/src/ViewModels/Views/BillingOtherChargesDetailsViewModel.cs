@@ -82,7 +82,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
                 {
                     AnalyticsManager?.Track(AnalyticsConstants.EventNames.Billing.BillingViewCallsAndTextsAction, _dynamicTrackingData);
                     // Opens on calls if any exist, otherwise on messages.
-                    OnShowRecordLogs?.Invoke(_recordLogLineInformation, _recordLogLineInformation?.UsageTotals?.CallsTotal > 0 ? RecordLogActivityType.CALL : RecordLogActivityType.MESSAGE, RecordLogPlanType.All);
+                    OnShowRecordLogs?.Invoke(_recordLogLineInformation, _recordLogLineInformation?.UsageTotals?.CallsTotal > 0 ? RecordLogActivityType.Voice : RecordLogActivityType.Text, RecordLogPlanType.All);
                 });
             }
         }

@@ -126,7 +126,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
                 .CommonActions
                 .GenericOkButton);
 
-            var availableDevices = await _customerService.GetDevicesForActivation(isV2: false);
+            var availableDevices = await _customerService.GetDevicesForActivation(false, null, false);
             HasMoreDevicesToActivate = availableDevices.Count > 0;
             OnOkButtonPressed?.Invoke();
         }

@@ -7,7 +7,6 @@ using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
-using ZalvaTo.Lib.Core.Interfaces.Analytics;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Providers.Interfaces;

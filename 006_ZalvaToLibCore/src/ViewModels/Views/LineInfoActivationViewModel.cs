@@ -5,7 +5,6 @@ using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
-using ZalvaTo.Lib.Core.Notifications;
 using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Utils;

@@ -8,10 +8,10 @@ using ZalvaTo.Lib.Core.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
-using Constants = ZalvaTo.Lib.Core.Resources.AnalyticsConstants.EventNames;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Views
 {
+    using Constants = ZalvaTo.Lib.Core.Resources.AnalyticsConstants.EventNames;
     /// <summary>
     /// Row for a single account line, with nickname editing. Build it through NewInstance so the
     /// dependencies and texts get set up.

@@ -95,13 +95,13 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             // records it as well.
             var cancelAction = new Action(() =>
             {
-                AnalyticsManager?.Track(AnalyticsConstants.EventNames.PageLoadError.MaintainencePage.LeaveCalteVelToMaintenanceCancel, null);
+                AnalyticsManager?.Track(AnalyticsConstants.EventNames.PageLoadError.MaintainencePage.LeaveMelleRiaileToMaintenanceCancel, null);
                 AnalyticsManager?.Track(AnalyticsConstants.EventNames.CommonActions.ModalCancel, null);
             });
 
             var confirmAction = new Action(() =>
             {
-                AnalyticsManager?.Track(AnalyticsConstants.EventNames.PageLoadError.MaintainencePage.LeaveCalteVelToMaintenanceLetsGo, null);
+                AnalyticsManager?.Track(AnalyticsConstants.EventNames.PageLoadError.MaintainencePage.LeaveMelleRiaileToMaintenanceLetsGo, null);
                 AnalyticsManager?.Track(AnalyticsConstants.EventNames.CommonActions.ModalCancel, null);
             });
 
@@ -112,7 +112,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             var alertOptions = AlertUtil.CreateExternalWebOptions(WebHandler, MessageText.ExtractWebLink(), null, null, confirmAction, cancelAction);
             AlertHandler?.ShowAlert(alertOptions);
             // This is tracked after the alert is requested, so it follows the link-action event.
-            AnalyticsManager?.Track(AnalyticsConstants.EventNames.PageLoadError.MaintainencePage.LeaveCalteVelToMaintenaneceModal, null);
+            AnalyticsManager?.Track(AnalyticsConstants.EventNames.PageLoadError.MaintainencePage.LeaveMelleRiaileToMaintenaneceModal, null);
         }
 
         /// <summary>

@@ -88,7 +88,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
                 var analyticsVariables = new Dictionary<string, object>()
                 {
                     { AnalyticsConstants.Variables.Watches.ElementCount, _pairedDevices.Count },
-                    { AnalyticsConstants.Variables.Watches.ElementIndex, _pairedDevices.IndexOf(a => a.LineId == lineId).First() }
+                    { AnalyticsConstants.Variables.Watches.ElementIndex, _pairedDevices.ToList().FindIndex(a => a.LineId == lineId) }
                 };
 
                 AnalyticsManager.Track(AnalyticsConstants.EventNames.Activity.ViewWatchInfo, analyticsVariables);

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.HttpClients.Gateways;
 using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
@@ -69,7 +68,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         /// Abandon tracking on navigating away is turned off for this screen, so the abandon event
         /// is sent explicitly from ManagePaymentMethods instead.
         /// </summary>
-        protected override (bool enabled, string featureName, Dictionary<string, object> variables) AnayticsFeatureAbandonOnNavigatingAway => (false, Resources.AnalyticsConstantsFile.AnalyticsFeatures.OTMP.OneTimePaymentAbandon,
+        protected override (bool isAbandonment, string analyticsEventId, Dictionary<string, object> analyticsValues) AnayticsFeatureAbandonOnNavigatingAway => (false, Resources.AnalyticsConstantsFile.AnalyticsFeatures.OTMP.OneTimePaymentAbandon,
             new Dictionary<string, object>()
             {
                 {
@@ -212,7 +211,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 
             // The cancel alert lets the user either dismiss the flow or go back, through the two
             // host callbacks.
-            AlertHandler?.ShowAlert(Utils.OTMPFlowAlertUtil.OTMPFlowCancelAlertOptions(AnalyticsManager, OnDismiss: OnDismiss, OnGoBack: OnGoBack), false);
+            AlertHandler?.ShowAlert(Utils.OTMPFlowAlertUtil.OTMPFlowCancelAlertOptions(AnalyticsManager, onCancelPayment: OnDismiss, onGoBack: OnGoBack), false);
             AnalyticsManager?.Track(Resources.AnalyticsConstantsFile.AnalyticsEvents.OTMP.ModalViewCancelPayment);
         }
 

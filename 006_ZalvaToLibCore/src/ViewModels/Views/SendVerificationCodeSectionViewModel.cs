@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using ReactiveUI;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Resources;
-using ZalvaTo.Lib.Core.ViewModels.APIResponseViewModel;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using Unit = System.Reactive.Unit;
 

@@ -60,7 +60,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 		/// </summary>
 		public void StatementSelected()
 		{
-			IDictionary<string, object> analyticsVariables = new Dictionary<string, object>
+			Dictionary<string, object> analyticsVariables = new Dictionary<string, object>
 			{
 				{ AnalyticsConstantsFile.AnalyticsVariables.Common.CurrPageElemStrValue, $"{_analyticsStatusVariableValue} - {PrimaryText}" },
 			};

@@ -46,7 +46,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 			int viewModelIndex = HowToExpandableViewModelsList.IndexOf(callingViewModel);
 			if (viewModelIndex > -1)
 			{
-				IDictionary<string, object> analyticsVariables = new Dictionary<string, object>
+				Dictionary<string, object> analyticsVariables = new Dictionary<string, object>
 				{
 					{ AnalyticsConstants.Variables.PageSection.CurrentPageSectionName, _positionValues[viewModelIndex] },
 				};
@@ -75,7 +75,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 			int viewModelIndex = HowToExpandableViewModelsList.IndexOf(callingViewModel);
 			if (viewModelIndex > -1)
 			{
-				IDictionary<string, object> analyticsVariables = new Dictionary<string, object>
+				Dictionary<string, object> analyticsVariables = new Dictionary<string, object>
 				{
 					{ AnalyticsConstants.Variables.PageSection.CurrentPageSectionName, _positionValues[viewModelIndex] },
 				};
@@ -97,8 +97,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 		{
 			// The first section starts expanded, matching the first entry of _positionValues.
 			return new List<ExpandableViewModel>
-			{ new ExpandableViewModel(LocalizedStrings.ChangePlan_SwitchingPlans, expandableHandler, isExpanded: true, textColor: TextColorType.Black),
-				new ExpandableViewModel(LocalizedStrings.ChangePlan_WaysToSaveOnData, expandableHandler, textColor: TextColorType.Black)
+			{ new ExpandableViewModel(LocalizedStrings.ChangePlan_SwitchingPlans, expandableHandler, isExpanded: true, subtitleTextColor: TextColorType.Black),
+				new ExpandableViewModel(LocalizedStrings.ChangePlan_WaysToSaveOnData, expandableHandler, subtitleTextColor: TextColorType.Black)
 			};
 		}
 	}

@@ -43,7 +43,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 
 		private void PlanItemSelected()
 		{
-			IDictionary<string, object> analyticsVariables = new Dictionary<string, object>
+			Dictionary<string, object> analyticsVariables = new Dictionary<string, object>
 			{
 				{ AnalyticsConstantsFile.AnalyticsVariables.Common.CurrPageElemStrValue, PrimaryText}
 			};

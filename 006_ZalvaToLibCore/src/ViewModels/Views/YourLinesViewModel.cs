@@ -8,7 +8,6 @@ using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
-using ZalvaTo.Lib.Core.ViewModels.Sections;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Views
 {

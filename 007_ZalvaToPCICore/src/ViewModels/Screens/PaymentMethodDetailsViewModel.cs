@@ -15,7 +15,6 @@ using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
-using ZalvaTo.Lib.Core.Models.AnalyticTypes;
 using ZalvaTo.Lib.Core.PCIInterfaces;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.Services.Interfaces;
@@ -123,7 +122,7 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
         /// Automatic abandonment on navigation is off. Abandonment is tracked by hand in
         /// OnCancelButtonClicked.
         /// </summary>
-        protected override (bool ShouldAbandonOnNavigatingAway, string FeatureAbandonId, Dictionary<string, object> AbandonmentProps) AnayticsFeatureAbandonOnNavigatingAway
+        protected override (bool isAbandonment, string analyticsEventId, Dictionary<string, object> analyticsValues) AnayticsFeatureAbandonOnNavigatingAway
             => (ShouldAbandonOnNavigatingAway: false,
                 FeatureAbandonId: AnalyticsFeatures.OTMP.ManagePaymentFeatureAbandon,
                 AbandonmentProps: new Dictionary<string, object>() { { AnalyticsVariables.OTMP.MsgContext, AnalyticsValues.OTMP.BillPay }, { AnalyticsVariables.OTMP.MsgFeatureName, AnalyticsValues.OTMP.AutoPayManagement } });
@@ -192,8 +191,8 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
                 Placeholder = LocalizedStrings.CreditCardNumber_Title,
                 DeleteAllValuesOnFirstFocus = !_isNewPaymentMethod,
                 DefaultValue = string.Empty,
-                TextFieldValidationType = TextInputValidationType.ValidateCardTypeZipAndLuhn,
-                TextFieldInputType = TextFieldInputType.Numeric,
+                TextFieldValidationType = TextInputValidationType.CCNumber,
+                TextFieldInputType = TextFieldInputType.Number,
                 AutomaticValidation = true,
                 FocusChanged = OnFocusChanged,
                 MaxEntryLength = 16,
@@ -206,8 +205,8 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
             {
                 Placeholder = LocalizedStrings.ExpirationDate_Title,
                 DefaultValue = string.Empty,
-                TextFieldValidationType = TextInputValidationType.DateFormat,
-                TextFieldInputType = TextFieldInputType.Numeric,
+                TextFieldValidationType = TextInputValidationType.CCExpDate,
+                TextFieldInputType = TextFieldInputType.Number,
                 AutomaticValidation = true,
                 HintText = LocalizedStrings.ExpirationDate_HintText,
                 FocusChanged = OnFocusChanged,
@@ -222,8 +221,8 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
                 Placeholder = LocalizedStrings.SecurityCode_Title,
                 DeleteAllValuesOnFirstFocus = !_isNewPaymentMethod,
                 DefaultValue = string.Empty,
-                TextFieldValidationType = TextInputValidationType.SecurityCode,
-                TextFieldInputType = TextFieldInputType.Numeric,
+                TextFieldValidationType = TextInputValidationType.CCSecurityCode,
+                TextFieldInputType = TextFieldInputType.Number,
                 AutomaticValidation = true,
                 FocusChanged = OnFocusChanged,
                 MaxEntryLength = 4,
@@ -233,8 +232,8 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
             {
                 Placeholder = LocalizedStrings.ZipCode_Tilte,
                 DefaultValue = zip == null ? string.Empty : zip,
-                TextFieldValidationType = TextInputValidationType.Zip,
-                TextFieldInputType = TextFieldInputType.Numeric,
+                TextFieldValidationType = TextInputValidationType.ZipCode,
+                TextFieldInputType = TextFieldInputType.Number,
                 AutomaticValidation = true,
                 MaxEntryLength = 5,
                 FocusChanged = OnFocusChanged,
@@ -418,7 +417,7 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
 
             if (_paymentSubmittedOnSave)
             {
-                AlertOptions alertOptions = PaymentMethodAlertsUtil.SetAutoPayAndMakePaymentAlertOptions(AttemptAddorUpdateTask, AnalyticsManager);
+                AlertOptions alertOptions = PaymentMethodAlertsUtil.SetAutoPayAndMakePaymentAlertOptions(AttemptAddorUpdateTask, AnalyticsManager, false);
                 AlertHandler?.ShowAlert(alertOptions);
                 AnalyticsManager.Track(AnalyticsEvents.OTMP.ModalViewSaveAndMakePayment, analyticsProps);
             }
@@ -465,7 +464,7 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
 
                 // The payment method cache is refreshed only after the add or update call returns
                 // without error.
-                TriggerCacheRefresh(CacheRefreshType.BillingPaymentMethods);
+                TriggerCacheRefresh(CacheRefreshType.PaymentMethodsUpdate);
 
                 if (_paymentSubmittedOnSave)
                 {
@@ -578,7 +577,7 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
         private void Dismiss()
         {
             OnDismiss?.Invoke();
-            TriggerCacheRefresh(CacheRefreshType.BillingPaymentMethods);
+            TriggerCacheRefresh(CacheRefreshType.PaymentMethodsUpdate);
         }
 
         private void HandleGenericErrorAlert()
@@ -771,7 +770,7 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
                 case CreditCardType.Visa:
                     CreditCardImage = "payment_visa";
                     break;
-                case CreditCardType.Mastercard:
+                case CreditCardType.MasterCard:
                     CreditCardImage = "payment_mastercard";
                     break;
                 case CreditCardType.Discover:

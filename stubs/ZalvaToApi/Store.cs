@@ -47,9 +47,22 @@ public class Store
         }
     }
 
-    // Payment processor stand-in hook: card number and CVV arrive encrypted by the processor's script.
-    // TODO(lead): decrypt with the key of /mobile/digital-payment/v1/key; until then this returns its input unchanged.
-    public static string DecryptCard(string encrypted, string keyId, string keyPhase) => encrypted;
+    // Undoes the processor script stand-in (stubs/PaymentScript) with the key of /mobile/digital-payment/v1/key; null for another key.
+    public string DecryptCard(string encrypted, string keyId, string keyPhase)
+    {
+        var k = Seed["pciKey"]; var key = S(k, "pieK");
+        if (encrypted == null || keyId != S(k, "pieKeyId") || keyPhase != S(k, "piePhase") || !encrypted.All(char.IsDigit)) return null;
+        int from = encrypted.Length >= 12 ? (int)D(k, "pieL") : 0, to = encrypted.Length >= 12 ? encrypted.Length - (int)D(k, "pieE") : encrypted.Length;
+        long h = int.TryParse(keyPhase, out var ph) ? ph : 0; var o = encrypted.ToCharArray();
+        for (var i = 0; i < o.Length; i++)
+        {
+            h = (h * 31 + key[i % key.Length] + i) % 1000003;
+            if (i >= from && i < to) o[i] = (char)('0' + (o[i] - '0' + 10 - h % 10) % 10);
+        }
+        return new string(o);
+    }
+
+    static bool Luhn(string pan) => pan.Length >= 12 && pan.Reverse().Select((c, i) => i % 2 == 1 ? ((c - '0') * 2 - 1) % 9 + 1 : c - '0').Sum() % 10 == 0;
 
     #region helpers
     public IEnumerable<JsonObject> Accounts => Seed["accounts"].AsArray().Select(x => x.AsObject());
@@ -268,8 +281,8 @@ public class Store
             var pan = DecryptCard(S(b, "encryptedCardNumber"), S(b, "keyId"), S(b, "keyPhase"));
             var cvv = DecryptCard(S(b, "encryptedCvv"), S(b, "keyId"), S(b, "keyPhase"));
             if (string.IsNullOrEmpty(pan) || string.IsNullOrEmpty(cvv)) return Fail(400, "Card number and security code are required.");
-            var last4 = pan.Length >= 12 && pan.All(char.IsDigit) ? pan[^4..] : S(b, "number") ?? "";
-            m["number"] = last4.Length > 4 ? last4[^4..] : last4;
+            if (!Luhn(pan) || cvv.Length is < 3 or > 4) return Fail(400, "Invalid card number or security code.");
+            m["number"] = pan[^4..];
             m["token"] = "tok-" + S(m, "mopId") + "-" + Rng.Next(1000, 9999);
         }
         foreach (var k in new[] { "cardType", "expirationDate", "paymentType" }) if (b[k] != null) m[k] = b[k].DeepClone();

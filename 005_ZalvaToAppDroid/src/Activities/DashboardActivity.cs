@@ -11,7 +11,7 @@ using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Factories.Interfaces;
 using ZalvaTo.App.Droid.Fragments;
 using ZalvaTo.App.Droid.Helpers;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.App.Droid.Utils;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Enums;

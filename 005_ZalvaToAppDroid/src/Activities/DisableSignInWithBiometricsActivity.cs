@@ -1,7 +1,7 @@
 using Android.Content;
 using Android.Views;
 using ZalvaTo.App.Droid.Fragments;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.App.Droid.Utils;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.ViewModels.Common;

@@ -1,7 +1,7 @@
 using Android.Content;
 using AndroidX.Fragment.App;
 using ZalvaTo.App.Droid.Fragments;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 using V = ZalvaTo.Lib.Core.ViewModels.Common;

@@ -1,7 +1,7 @@
 using Android.Content;
 using Android.Views;
 using ZalvaTo.App.Droid.Fragments;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Screens;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Android.Content;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Fragments;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.Lib.Core.Attributes;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Models;
@@ -18,7 +18,7 @@ namespace ZalvaTo.App.Droid.Activities
     [Android.App.ActivityAttribute(
         Label = "",
         ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
-    [PresentationIdentifier(NavItemType.HistoricStatement)]
+    [PresentationIdentifier(NavItemType.HistoricalStatement)]
     public class HistoricStatementActivity : BaseActivity, IHandleDeepLinkParams
     {
         #region Constants

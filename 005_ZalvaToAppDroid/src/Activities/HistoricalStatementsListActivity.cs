@@ -10,7 +10,7 @@ namespace ZalvaTo.App.Droid.Activities
 {
 
     [Activity(ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, Label = "")]
-    [PresentationIdentifier(NavItemType.backAccountStatement)]
+    [PresentationIdentifier(NavItemType.HistoricalStatementsList)]
     public class HistoricalStatementsListActivity : BaseActivity
     {
 

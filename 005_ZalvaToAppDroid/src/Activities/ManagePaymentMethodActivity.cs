@@ -13,7 +13,7 @@ namespace ZalvaTo.App.Droid.Activities
     /// The presentation identifier ties this screen to the ManagePaymentMethod navigation item.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    [PresentationIdentifier(NavItemType.ManagePaymentMethod)]
+    [PresentationIdentifier(NavItemType.ManagePaymentMethods)]
     public class ManagePaymentMethodActivity : BaseActivity
     {
         #region Static methods

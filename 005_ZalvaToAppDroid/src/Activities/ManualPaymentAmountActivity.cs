@@ -13,7 +13,7 @@ namespace ZalvaTo.App.Droid.Activities
     /// The presentation identifier ties this screen to the ManualPaymentAmount navigation item.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    [PresentationIdentifier(NavItemType.ManualPaymentAmount)]
+    [PresentationIdentifier(NavItemType.OtmpPaymentAmount)]
     public class ManualPaymentAmountActivity : BaseActivity
     {
         #region Static methods

@@ -2,7 +2,7 @@ using Android.Content;
 using AndroidX.Fragment.App;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Fragments;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 

@@ -1,6 +1,5 @@
 using Android.Views;
 using ZalvaTo.Lib.Core.Converters;
-using ZalvaTo.Lib.Core.Models.Messages;
 
 namespace ZalvaTo.App.Droid.Converters
 {

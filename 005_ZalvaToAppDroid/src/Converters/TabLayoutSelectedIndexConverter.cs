@@ -11,7 +11,6 @@ using Android.Graphics;
 using ZalvaTo.App.Droid.Extensions;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
-using ZalvaTo.Lib.Core.Factories.Interfaces;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.App.Droid.Factories;
 

@@ -21,7 +21,7 @@ namespace ZalvaTo.App.Droid.Factories
             
             switch (navElement.ItemType)
             {
-                case NavItemType.Account:
+                case NavItemType.Activity:
                     fragment = AccountActivityFragment.NewInstance();
                     break;
                 

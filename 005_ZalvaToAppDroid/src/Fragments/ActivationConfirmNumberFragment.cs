@@ -9,7 +9,6 @@ namespace ZalvaTo.App.Droid.Fragments
     using Lib.Core.Models;
     using Lib.Core.ViewModels.Screens;
     using ReactiveUI;
-    using ZalvaTo.App.Droid.Fragments.Base;
 
     /// <summary>
     /// Defines the <see cref="ActivationConfirmNumberFragment" />.

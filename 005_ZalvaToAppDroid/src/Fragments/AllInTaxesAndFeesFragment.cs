@@ -5,12 +5,10 @@ using Android.Widget;
 using ReactiveUI;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
-using ZalvaTo.App.Droid.Models;
 using ZalvaTo.App.Droid.Views;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 using ZalvaTo.Lib.Core.ViewModels.Views;
-using ZalvaTo.Lib.Core.Views;
 
 namespace ZalvaTo.App.Droid.Fragments
 {

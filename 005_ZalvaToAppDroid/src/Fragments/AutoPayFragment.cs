@@ -5,7 +5,6 @@ using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Utils;
 using ZalvaTo.App.Droid.Views;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
-using ZalvaTo.Lib.Core.Views;
 
 namespace ZalvaTo.App.Droid.Fragments
 {

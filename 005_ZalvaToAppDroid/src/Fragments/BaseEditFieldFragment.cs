@@ -4,7 +4,6 @@ using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.App.Droid.Views;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
-using ZalvaTo.Lib.Core.Views;
 using Android.Views;
 using Android.Text;
 using ReactiveUI;

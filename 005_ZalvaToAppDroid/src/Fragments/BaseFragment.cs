@@ -510,7 +510,7 @@ namespace ZalvaTo.App.Droid.Fragments
             }
         }
 
-        public void PresentToast(string message, ToastSeverity severity = ToastSeverity.Default)
+        public void PresentToast(string message, ToastSeverity severity = ToastSeverity.DEFAULT)
         {
             this.Activity?.PresentToast(baseFragmentLayout, message, severity);
         }

@@ -17,7 +17,7 @@ namespace ZalvaTo.App.Droid.Fragments
     /// <summary>
     /// Registers this fragment as the screen for the BillStatements navigation item.
     /// </summary>
-    [PresentationIdentifier(NavItemType.BillStatements)]
+    [PresentationIdentifier(NavItemType.Billing)]
     public class BillingFragment : BaseFragment<BillingViewModel>
     {
         private CurrentBillView _currentBillView;

@@ -2,7 +2,6 @@ using AndroidX.RecyclerView.Widget;
 using Android.Views;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 using ZalvaTo.App.Droid.Adapters;
-using ZalvaTo.Lib.Core.Utility;
 using Android.Content;
 using ZalvaTo.App.Droid.Activities;
 using ZalvaTo.App.Droid.Extensions;

@@ -7,7 +7,6 @@ using ReactiveUI;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
-using ZalvaTo.Lib.Core.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using ZalvaTo.Lib.Core.ViewModels.Views;

@@ -9,7 +9,7 @@ using ZalvaTo.App.Droid.Views;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
-using RecordLogViewModel = ZalvaTo.Lib.Core.ViewModels.Views.RecordLogViewModel;
+using RecordLogViewModel = ZalvaTo.Lib.Core.ViewModels.Screens.RecordLogViewModel;
 
 namespace ZalvaTo.App.Droid.Fragments
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using ReactiveUI;
 using ZalvaTo.App.Droid.Extensions;
-using ZalvaTo.App.Droid.RowAdapters;
-using ZalvaTo.App.Droid.RowViewHolders;
 using Ninject;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Managers.Interfaces;

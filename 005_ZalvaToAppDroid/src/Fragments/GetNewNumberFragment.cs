@@ -7,7 +7,6 @@ using ReactiveUI;
 using Serilog;
 using ZalvaTo.App.Droid.Activities;
 using ZalvaTo.App.Droid.Components.Buttons;
-using ZalvaTo.App.Droid.Components.Coordinators.Interfaces;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Managers.Interfaces;
 using ZalvaTo.App.Droid.Utils;

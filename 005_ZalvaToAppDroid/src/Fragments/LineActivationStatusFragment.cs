@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Views;
 using ZalvaTo.App.Droid.Extensions;
-using ZalvaTo.App.Droid.Fragments.Static;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.ViewModels.Screens;

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using ReactiveUI;
-using ZalvaTo.App.Core;
 using ZalvaTo.App.Droid.Activities;
 using ZalvaTo.App.Droid.Components.Buttons;
 using ZalvaTo.App.Droid.Converters;

@@ -5,15 +5,12 @@ using Android.OS;
 using Android.Views;
 using Android.Net;
 
-using ZalvaTo.Lib.Core.ViewModels.Base;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 
 using ReactiveUI;
 
-using ZalvaTo.App.Droid.Enums;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Components.Buttons;
-using ZalvaTo.App.Droid.Components.Fields;
 using ZalvaTo.App.Droid.Converters;
 
 namespace ZalvaTo.App.Droid.Fragments

@@ -7,8 +7,6 @@ using ReactiveUI;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Views;
-using ZalvaTo.Lib.Core.Analytics;
-using ZalvaTo.Lib.Core.Analytics.Services;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 
 namespace ZalvaTo.App.Droid.Fragments

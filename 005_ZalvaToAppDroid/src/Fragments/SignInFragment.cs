@@ -24,22 +24,17 @@ using AndroidX.CardView.Widget;
 
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
-using ZalvaTo.Lib.Core.Platform;
 using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 using ZalvaTo.App.Droid.Utils;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Views;
 using ZalvaTo.App.Droid.Activities;
-using ZalvaTo.App.Droid.Cells;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Services;
 using ZalvaTo.Lib.Core.Converters;
 using XUAnalytics.Connector.Android;
 using ZalvaTo.App.Droid.Components.Buttons;
-using ZalvaTo.Lib.Core.Models.Common;
-using ZalvaTo.Lib.Core.ViewModels.Common.AppUpdate;
-using ZalvaTo.App.Droid.Utils.Snackbar.Notification;
 
 namespace ZalvaTo.App.Droid.Fragments
 {

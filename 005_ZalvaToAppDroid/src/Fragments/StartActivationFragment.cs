@@ -9,7 +9,6 @@ using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Views;
 using System.Reactive;
-using ZalvaTo.Lib.Core.DataModels.DTOClasses.LineSelector;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.ViewModels.Screens;

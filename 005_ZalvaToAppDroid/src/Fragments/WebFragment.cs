@@ -3,10 +3,8 @@ using Android.Views;
 using Android.OS;
 using Android.Webkit;
 
-using ZalvaTo.Lib.Core.ViewModels.Base;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 
-using ZalvaTo.App.Droid.Enums;
 using ZalvaTo.App.Droid.Extensions;
 
 namespace ZalvaTo.App.Droid.Fragments

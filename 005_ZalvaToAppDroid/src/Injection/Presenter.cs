@@ -17,7 +17,6 @@ using ZalvaTo.Lib.Core.Presenter.Interfaces;
 using ZalvaTo.Lib.Core.Repositories.Interfaces;
 using Activity = Android.App.Activity;
 using Object = Java.Lang.Object;
-using TaskExtensions = ZalvaTo.Lib.Core.Extensions.TaskExtensions;
 using Uri = Android.Net.Uri;
 
 namespace ZalvaTo.App.Droid.Injection

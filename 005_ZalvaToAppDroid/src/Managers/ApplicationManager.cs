@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Content.Res;
 using Microsoft.AppCenter.Analytics;
 using ZalvaTo.App.Droid.Helpers;
-using ZalvaTo.App.Droid.Http;
 using ZalvaTo.App.Droid.Managers.Interfaces;
 using ZalvaTo.App.Droid.Providers.Interfaces;
 using ZalvaTo.Lib.Core.Container;

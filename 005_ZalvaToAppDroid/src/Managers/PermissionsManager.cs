@@ -1,5 +1,5 @@
 using AndroidX.AppCompat.App;
-using ZalvaTo.App.Droid.Injection.Presenter;
+using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.App.Droid.RunTimePermissions;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Managers.Interfaces;

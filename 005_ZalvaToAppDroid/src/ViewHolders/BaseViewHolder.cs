@@ -12,7 +12,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
     /// Base for RecyclerView cells: the whole item is clickable and reports its adapter position,
     /// and setup runs each time a different view model is bound.
     /// </summary>
-    public abstract class BaseViewHolder<TViewModel> : RecyclerView.ViewHolder, View.IOnClickListener, INotifyPropertyChanged, IViewFor<TViewModel>, IActivatable where TViewModel : BaseViewModel
+    public abstract class BaseViewHolder<TViewModel> : RecyclerView.ViewHolder, View.IOnClickListener, INotifyPropertyChanged, IViewFor<TViewModel>, IActivatableView where TViewModel : BaseViewModel
     {
         private TViewModel _viewModel;
 

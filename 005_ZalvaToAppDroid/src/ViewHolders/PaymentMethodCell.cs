@@ -7,7 +7,6 @@ using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Utils;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Helpers.Events;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
 namespace ZalvaTo.App.Droid.ViewHolders

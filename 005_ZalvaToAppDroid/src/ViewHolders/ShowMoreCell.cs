@@ -4,7 +4,6 @@ using ReactiveUI;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Helpers.Events;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
 namespace ZalvaTo.App.Droid.ViewHolders

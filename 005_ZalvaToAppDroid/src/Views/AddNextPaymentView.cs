@@ -4,13 +4,11 @@ using Android.Views;
 using Android.Widget;
 using Android.Util;
 using Android.Content;
-using ZalvaTo.Lib.Core.ViewModels.Messages;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Components.TextViews;
 using ZalvaTo.App.Droid.Components.Buttons;
-using ZalvaTo.App.Droid.Components.SwitchTable;
 using ZalvaTo.App.Droid.Activities;
 
 namespace ZalvaTo.App.Droid.Views

@@ -11,7 +11,6 @@ using ZalvaTo.App.Droid.Components.Buttons;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.Lib.Core.ViewModels.Views;
-using ZalvaTo.Lib.Core.Views;
 using ZalvaTo.Lib.Core.Models;
 
 namespace ZalvaTo.App.Droid.Views

@@ -20,11 +20,9 @@ namespace ZalvaTo.App.Droid.Views
 	using ZalvaTo.App.Droid.Components.Buttons;
 	using ZalvaTo.App.Droid.Converters;
 	using ZalvaTo.App.Droid.Extensions;
-	using ZalvaTo.App.Droid.RecyclerViewItemDecoration;
 	using ZalvaTo.App.Droid.Utils;
 	using ZalvaTo.Lib.Core.Enums;
 	using ZalvaTo.Lib.Core.Extensions;
-	using ZalvaTo.Lib.Core.Interfaces;
 	using ZalvaTo.Lib.Core.ViewModels.Views;
 
 	/// <summary>

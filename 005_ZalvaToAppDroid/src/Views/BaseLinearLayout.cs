@@ -13,7 +13,7 @@ namespace ZalvaTo.App.Droid.Views
     /// Base layout that runs a fixed setup sequence each time a new view model is assigned.
     /// Subclasses override the steps they need.
     /// </summary>
-    public abstract class BaseLinearLayout<TViewModel> : LinearLayout, INotifyPropertyChanged, IViewFor<TViewModel>, IActivatable
+    public abstract class BaseLinearLayout<TViewModel> : LinearLayout, INotifyPropertyChanged, IViewFor<TViewModel>, IActivatableView
         where TViewModel : BaseViewModel
     {
         #region Local Variables

@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using ReactiveUI;
 using ZalvaTo.App.Droid.Extensions;
-using ZalvaTo.App.Resources.Localization;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;

@@ -7,7 +7,6 @@ using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.Models;
 using System.Collections.Generic;
-using ZalvaTo.Lib.Core.Util;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Extensions;
 using Android.Widget;

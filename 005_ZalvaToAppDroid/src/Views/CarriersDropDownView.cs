@@ -10,7 +10,6 @@ using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Fragments;
 using ZalvaTo.App.Droid.Helpers;
 using ZalvaTo.App.Droid.Managers.Interfaces;
-using ZalvaTo.App.Droid.Views.ListItems;
 using ZalvaTo.Lib.Core.Container;
 using SupportFragmentManager = AndroidX.Fragment.App.FragmentManager;
 

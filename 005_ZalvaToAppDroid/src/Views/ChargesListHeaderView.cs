@@ -7,7 +7,6 @@ using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.Lib.Core;
 using ZalvaTo.Lib.Core.Extensions;
-using ZalvaTo.Lib.Core.Models.Helpers;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
 namespace ZalvaTo.App.Droid.Views

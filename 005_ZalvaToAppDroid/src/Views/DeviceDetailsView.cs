@@ -5,8 +5,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using ReactiveUI;
-using ZalvaTo.App.Droid.Components.Base.Buttons;
-using ZalvaTo.App.Droid.Components.Base.Fonts;
 using ZalvaTo.App.Droid.Components.Buttons;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;

@@ -11,8 +11,6 @@ using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Helpers;
 using ZalvaTo.Lib.Core.Constants;
-using ZalvaTo.Lib.Core.ViewModels.Route;
-using ZalvaTo.Lib.Core.Utilities;
 using System.Reactive.Disposables;
 using ZalvaTo.App.Droid.Activities;
 using ZalvaTo.Lib.Core.Models;

@@ -11,7 +11,6 @@ using ZalvaTo.Lib.Core.ViewModels.Common;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
-using ZalvaTo.App.Droid.Views.Base;
 using ZalvaTo.Lib.Core;
 
 namespace ZalvaTo.App.Droid.Views

@@ -1,7 +1,6 @@
 using Android.Views;
 using Android.Content;
 using Android.Util;
-using ZalvaTo.App.Droid.Bindings;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.Lib.Core.Extensions;

@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Text;
 using Android.Util;
 using Android.Views.InputMethods;
-using ZalvaTo.Lib.Core.ViewModels.Common.TextFields;
 
 namespace ZalvaTo.App.Droid.Views
 {

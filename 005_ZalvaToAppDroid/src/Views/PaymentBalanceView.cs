@@ -4,11 +4,9 @@ using Android.Util;
 using Android.Views;
 using ReactiveUI;
 using ZalvaTo.App.Droid.Converters;
-using ZalvaTo.App.Droid.TextViews;
 using AView = Android.Views.View;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.App.Droid.Extensions;
-using ZalvaTo.Lib.Core.ViewModels.Components;
 
 namespace ZalvaTo.App.Droid.Views
 {

@@ -6,7 +6,6 @@ using ReactiveUI;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.Lib.Core.Enums;
-using ZalvaTo.Lib.Core.Helpers.LineOfBusiness;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
 namespace ZalvaTo.App.Droid.Views

@@ -15,6 +15,7 @@ using ZalvaTo.App.Droid.Components.TextFields;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Utils;
+using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using Internals = Google.Android.Material.Internal;
 

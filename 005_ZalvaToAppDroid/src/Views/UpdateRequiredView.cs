@@ -7,6 +7,7 @@ using ZalvaTo.App.Droid.Helpers;
 using ZalvaTo.App.Droid.Components.Buttons;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Utils;
+using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using ZalvaTo.App.Droid.Converters;
 using Android.Views;

@@ -5,6 +5,7 @@ using Android.Widget;
 using Android.Views;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Helpers;
+using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
 namespace ZalvaTo.App.Droid.Views

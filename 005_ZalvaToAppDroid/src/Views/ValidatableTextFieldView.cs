@@ -6,10 +6,10 @@ using Android.Widget;
 using ReactiveUI;
 using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Utils;
+using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using Google.Android.Material.TextField;
 using Java.Lang;
-using ZalvaTo.Lib.Core.Models.Enums;
 using ZalvaTo.App.Droid.Components.TextFields;
 using ZalvaTo.App.Droid.Converters;
 

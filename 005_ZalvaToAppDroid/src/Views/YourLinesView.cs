@@ -5,6 +5,7 @@ using Android.Widget;
 using ReactiveUI;
 using ZalvaTo.App.Droid.Converters;
 using ZalvaTo.App.Droid.Extensions;
+using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 using System.Collections.Generic;
 

@@ -38,7 +38,7 @@ namespace ZalvaTo.App.Droid
             // Modules are passed in this order to the bootstrapper.
             List<BaseContainerModule> containerModules = new List<BaseContainerModule>
             {
-                new ContainerModule(),
+                new Container.ContainerModule(),
                 new PCIContainerModule()
             };
             var bootstrapper = new Bootstrapper();

@@ -17,7 +17,7 @@ namespace ZalvaTo.App.Droid.Activities
         /// Both values travel as intent extras under keys that RetrieveExtras reads back with the
         /// same strings.
         /// </summary>
-        public static Intent NewIntent(Context context, bool hasManualDeliveryConfirmed, string orderNumber)
+        public static Intent NewIntent(Context context, bool hasManualDeliveryConfirmed = false, string orderNumber = null)
         {
             var intent = new Intent(context, typeof(ActivationDashboardActivity));
             intent.PutExtra("_hasManualDeliveryConfirmed", hasManualDeliveryConfirmed);

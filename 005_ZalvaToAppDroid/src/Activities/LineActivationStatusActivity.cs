@@ -25,7 +25,7 @@ namespace ZalvaTo.App.Droid.Activities
         /// All four values travel as extras under their field names and are read back under the
         /// same keys.
         /// </summary>
-        public static Intent NewIntent(Context context, DeviceV2 device, ActivationDetailsDTO activationDetails, bool isLandline, string prospectDeviceIMEI)
+        public static Intent NewIntent(Context context, DeviceV2 device, ActivationDetailsDTO activationDetails, bool isLandline, string prospectDeviceIMEI = null)
         {
             
             var intent = new Intent(context, typeof(LineActivationStatusActivity));

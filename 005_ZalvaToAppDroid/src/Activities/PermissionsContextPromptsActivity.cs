@@ -5,7 +5,7 @@ using Android.Runtime;
 using ZalvaTo.App.Droid.Fragments;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
-using static AndroidX.Browser.Customtabs.CustomTabsIntent;
+using static AndroidX.Browser.CustomTabs.CustomTabsIntent;
 
 namespace ZalvaTo.App.Droid.Activities
 {

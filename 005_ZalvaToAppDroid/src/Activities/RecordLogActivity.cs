@@ -39,13 +39,13 @@ namespace ZalvaTo.App.Droid.Activities
         #region Public methods
 
         /// <summary>
-        /// Plan type defaults to None, so callers that only need the line and activity type still
+        /// Plan type defaults to All, so callers that only need the line and activity type still
         /// get a value stored under that key.
         /// </summary>
         public static Intent NewIntent(Context context,
             RecordLogLineInformation lineInformation,
             RecordLogActivityType activityType,
-            RecordLogPlanType planType = RecordLogPlanType.None)
+            RecordLogPlanType planType = RecordLogPlanType.All)
         {
             var intent = new Intent(context, typeof(RecordLogActivity));
             intent.PutExtra(nameof(_lineInformation), lineInformation);

@@ -16,7 +16,7 @@ namespace ZalvaTo.App.Droid.Activities
 
         private bool _isNDEL;
 
-        public static Intent NewIntent(Context context, DeviceV2 device, bool isNDEL)
+        public static Intent NewIntent(Context context, DeviceV2 device, bool isNDEL = false)
         {
             var intent = new Intent(context, typeof(StartActivationActivity));
             // The flag and the device are stored under their nameof keys; order of the two puts

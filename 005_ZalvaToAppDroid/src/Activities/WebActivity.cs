@@ -7,7 +7,7 @@ using ZalvaTo.App.Droid.Fragments;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
-using static AndroidX.Browser.Customtabs.CustomTabsIntent;
+using static AndroidX.Browser.CustomTabs.CustomTabsIntent;
 using Android.Content.PM;
 
 namespace ZalvaTo.App.Droid.Activities

@@ -226,7 +226,7 @@ namespace ZalvaTo.App.Droid.Biometrics
                 });
                 // Invalid parameters, for instance no secure lock screen, become a domain
                 // exception callers can handle; other failures stay runtime errors.
-                throw new LocalException(LocalExceptionType.BiometricException);
+                throw new LocalException(LocalExceptionType.BiometricsNoFingerprintsEnrolled);
             }
             catch (Java.Security.Cert.CertificateException exception)
             {

@@ -18,7 +18,7 @@ namespace ZalvaTo.App.Droid.Converters
 
         protected override View Convert(BannerSeverityType fromValue, object conversionHint)
         {
-            var resourceId = fromValue == BannerSeverityType.ERROR ? Resource.Color.light_red : Resource.Color.banner_info_light_blue;
+            var resourceId = fromValue == BannerSeverityType.Error ? Resource.Color.light_red : Resource.Color.banner_info_light_blue;
             _view.SetBackgroundResource(resourceId);
             return _view;
         }

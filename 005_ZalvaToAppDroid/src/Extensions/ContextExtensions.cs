@@ -38,15 +38,15 @@ namespace ZalvaTo.App.Droid.Extensions
             var toastImageView = inflatedLayout.FindViewById<ImageView>(Resource.Id.toast_image);
             switch (severity)
             {
-                case ToastSeverity.Warning:
+                case ToastSeverity.ERROR:
                     // If no tint is found for the icon, the severity's background colour is used
                     // instead.
                     toastImageView.SetColorFilter(ColorUtil.DetermineTintColor(context, "ki_caution_alert_f", false) ?? ColorUtil.GetColor(context, Resource.Color.alert_background));
                     toastImageView.SetImageResource("ki_caution_alert_f".DrawableForImageName());
                     toastBackground.Background = ContextCompat.GetDrawable(context, Resource.Color.alert_background);
                     break;
-                case ToastSeverity.None:
-                case ToastSeverity.Success:
+                case ToastSeverity.DEFAULT:
+                case ToastSeverity.SUCCESS:
                     toastImageView.SetColorFilter(ColorUtil.DetermineTintColor(context, "ki_checkmark_circle_f", false) ?? ColorUtil.GetColor(context, Resource.Color.success_background));
                     toastImageView.SetImageResource("ki_checkmark_circle_f".DrawableForImageName());
                     toastBackground.Background = ContextCompat.GetDrawable(context, Resource.Color.success_background);

@@ -39,13 +39,13 @@ namespace ZalvaTo.App.Droid.Extensions
                     FontSizeType substringFontSizeType = dynamicFontStrings.ElementAt(i).FontSizeType;
                     Color substringTextColor = ThemeUtil.GetThemeBasedTextColorType(dynamicFontStrings.ElementAt(i).TextColor);
 
-                    if (substringFontType == FontType.BOLD)
+                    if (substringFontType == FontType.Bold)
                     {
                         // Inclusive spans grow to cover text typed at their edges. Here the string
                         // is built once and never edited.
                         spannableString.SetSpan(new StyleSpan(TypefaceStyle.Bold), indexTrackingPosition, indexTrackingPosition + substringValue.Length, SpanTypes.InclusiveInclusive);
                     }
-                    if (substringFontType == FontType.REGULAR)
+                    if (substringFontType == FontType.Regular)
                     {
                         spannableString.SetSpan(new StyleSpan(TypefaceStyle.Normal), indexTrackingPosition, indexTrackingPosition + substringValue.Length, SpanTypes.InclusiveInclusive);
                     }
@@ -57,11 +57,11 @@ namespace ZalvaTo.App.Droid.Extensions
                         {
                             // MD maps to the extra-small dimension. That mapping is what the code
                             // does, whatever the names suggest.
-                            case FontSizeType.MD:
+                            case FontSizeType.Regular:
                                 spannableString.SetSpan(new AbsoluteSizeSpan(context.Resources.GetDimensionPixelSize(Resource.Dimension.font_size_xsmall), false), indexTrackingPosition,
                                     indexTrackingPosition + substringValue.Length, SpanTypes.ExclusiveExclusive);
                                 break;
-                            case FontSizeType.SM:
+                            case FontSizeType.Small:
                                 spannableString.SetSpan(new AbsoluteSizeSpan(context.Resources.GetDimensionPixelSize(Resource.Dimension.font_size_small), false), indexTrackingPosition,
                                     indexTrackingPosition + substringValue.Length, SpanTypes.ExclusiveExclusive);
                                 break;

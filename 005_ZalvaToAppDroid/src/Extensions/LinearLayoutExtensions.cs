@@ -175,20 +175,20 @@ namespace ZalvaTo.App.Droid.Extensions
 
             switch (dividerType)
             {
-                case DividerType.FullWidth:
+                case DividerType.FullDivider:
                     containerLayout.SetPadding(0, 0, 0, 0);
                     break;
-                case DividerType.Left:
+                case DividerType.LeftIndented:
                     containerLayout.SetPadding(paddingMargin, 0, 0, 0);
                     break;
-                case DividerType.Right:
+                case DividerType.RightIndented:
                     containerLayout.SetPadding(0, 0, paddingMargin, 0);
                     break;
-                case DividerType.Padded:
+                case DividerType.BothIndented:
                     containerLayout.SetPadding(paddingMargin, 0, paddingMargin, 0);
                     break;
                 // None returns before anything is added, so no divider appears.
-                case DividerType.None:
+                case DividerType.NoDivider:
                     return;
             }
 

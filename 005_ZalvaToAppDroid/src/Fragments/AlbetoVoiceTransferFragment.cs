@@ -67,12 +67,12 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.FindViews(view);
 
-            view.FindView(out _transferLineName, Resource.Id.transfer_line_name);
-            view.FindView(out _transferLineNumber, Resource.Id.transfer_line_number);
-            view.FindView(out _transferDescription, Resource.Id.transfer_description);
-            view.FindView(out _confirmContinueButton, Resource.Id.confirm_continue_button);
-            view.FindView(out _transferEditNumberButton, Resource.Id.transfer_edit_number_button);
-            view.FindView(out _transferNewNumberButton, Resource.Id.transfer_new_number_button);
+            view.FindView(ref _transferLineName, Resource.Id.transfer_line_name);
+            view.FindView(ref _transferLineNumber, Resource.Id.transfer_line_number);
+            view.FindView(ref _transferDescription, Resource.Id.transfer_description);
+            view.FindView(ref _confirmContinueButton, Resource.Id.confirm_continue_button);
+            view.FindView(ref _transferEditNumberButton, Resource.Id.transfer_edit_number_button);
+            view.FindView(ref _transferNewNumberButton, Resource.Id.transfer_new_number_button);
         }
 
         protected override void SetupBindings()

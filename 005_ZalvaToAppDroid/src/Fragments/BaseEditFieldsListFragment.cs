@@ -56,7 +56,7 @@ namespace ZalvaTo.App.Droid.Fragments
         public override void OnResume()
         {
             base.OnResume();
-            Context.Announce(Title);
+            AccessibilityUtil.Announce(Context, Title);
         }
 
         public override void OnPrepareOptionsMenu(IMenu menu)

@@ -433,7 +433,7 @@ namespace ZalvaTo.App.Droid.Fragments
                 {
                     this.Activity?.DisplayNativeAlert(alertOptions);
                 }
-                else if(alertOptions.AlertType == AlertType.Alternate)
+                else if(alertOptions.AlertType == AlertType.ConnectionManger)
                 {
                     this.Activity?.DisplayAlternateAlert(alertOptions);
                 }
@@ -566,7 +566,7 @@ namespace ZalvaTo.App.Droid.Fragments
             {
                 // Focus is delayed by two seconds so that the screen-reader title announcement on
                 // resume does not take it over.
-                AccessibilityUtil.Focus(_bannerView._bannerMessage, true, delay: 2000);
+                AccessibilityUtil.Focus(_bannerView._bannerMessage, true, delayTime: 2000);
             }
         }
 
@@ -579,7 +579,7 @@ namespace ZalvaTo.App.Droid.Fragments
             switch (bannerAlertCategory)
             {
                 case BannerAlertCategoryType.NotMakingPayment:
-                case BannerAlertCategoryType.PastDue:
+                case BannerAlertCategoryType.BillStatementManualPayment_PastDue:
                 case BannerAlertCategoryType.Delinquent:
                 case BannerAlertCategoryType.PaypalPaymentFailed:
                     StartActivity(ManualPaymentAmountActivity.NewIntent(Context));

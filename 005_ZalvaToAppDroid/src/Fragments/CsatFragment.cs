@@ -66,12 +66,12 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.SetupBindings();
 
-            this.OneWayBind(ViewModel, vm => vm.CardTitle, v => v._csatCardTitleText.Text).DisposeWith(Disposables);
-            this.OneWayBind(ViewModel, vm => vm.CardBody, v => v._csatCardBodyText.Text).DisposeWith(Disposables);
-            this.OneWayBind(ViewModel, vm => vm.ShareYourFeedbackMessage, v => v._csatTextFieldHeaderText.Text).DisposeWith(Disposables);
-            this.OneWayBind(ViewModel, vm => vm.SelectableGroupViewModel, v => v._csatSelectableView.ViewModel).DisposeWith(Disposables);
-            this.OneWayBind(ViewModel, vm => vm.CustomerFeedbackTextFieldViewModel, v => v._csatTextfield.ViewModel).DisposeWith(Disposables);
-            this.OneWayBind(ViewModel, vm => vm.FeedbackCategoryDropDownViewModel, v => v._csatFeedbackDropdown.ViewModel).DisposeWith(Disposables);
+            this.OneWayBind(ViewModel, vm => vm.CardTitle, v => v._csatCardTitleText.Text).DisposeWith(ViewModel?.LocalDisposables);
+            this.OneWayBind(ViewModel, vm => vm.CardBody, v => v._csatCardBodyText.Text).DisposeWith(ViewModel?.LocalDisposables);
+            this.OneWayBind(ViewModel, vm => vm.ShareYourFeedbackMessage, v => v._csatTextFieldHeaderText.Text).DisposeWith(ViewModel?.LocalDisposables);
+            this.OneWayBind(ViewModel, vm => vm.SelectableGroupViewModel, v => v._csatSelectableView.ViewModel).DisposeWith(ViewModel?.LocalDisposables);
+            this.OneWayBind(ViewModel, vm => vm.CustomerFeedbackTextFieldViewModel, v => v._csatTextfield.ViewModel).DisposeWith(ViewModel?.LocalDisposables);
+            this.OneWayBind(ViewModel, vm => vm.FeedbackCategoryDropDownViewModel, v => v._csatFeedbackDropdown.ViewModel).DisposeWith(ViewModel?.LocalDisposables);
         }
 
         protected override void SetupActions()

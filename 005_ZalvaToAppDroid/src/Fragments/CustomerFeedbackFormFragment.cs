@@ -45,10 +45,10 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.FindViews(view);
 
-            view.FindView(out _feedbackTitle, Resource.Id.feedback_title);
-            view.FindView(out _feedbackDescription, Resource.Id.feedback_description);
-            view.FindView(out _multilineTextField, Resource.Id.feedback_multiline_text_field);
-            view.FindView(out _feedbackDropDownView, Resource.Id.feedback_drop_down);
+            view.FindView(ref _feedbackTitle, Resource.Id.feedback_title);
+            view.FindView(ref _feedbackDescription, Resource.Id.feedback_description);
+            view.FindView(ref _multilineTextField, Resource.Id.feedback_multiline_text_field);
+            view.FindView(ref _feedbackDropDownView, Resource.Id.feedback_drop_down);
         }
 
         protected override void SetupBindings()

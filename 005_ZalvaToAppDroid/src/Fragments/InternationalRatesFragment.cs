@@ -1,4 +1,5 @@
 using Android.OS;
+using ReactiveUI;
 using Android.Views;
 using Android.Widget;
 using ZalvaTo.Lib.Core.ViewModels.Screens;

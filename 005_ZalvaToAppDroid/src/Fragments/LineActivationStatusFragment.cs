@@ -80,16 +80,16 @@ namespace ZalvaTo.App.Droid.Fragments
             base.SetupBindings();
 
             this.OneWayBind(ViewModel, vm => vm.InProgressLineActivationViewModel, v => v._inProgressLineActivationView.ViewModel);
-            this.OneWayBind(ViewModel, vm => vm.LineActivationInProgress, v => v._inProgressLineActivationView.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.LineActivationInProgress, v => v._inProgressLineActivationView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
 
             this.OneWayBind(ViewModel, vm => vm.ErrorLineActivationViewModel, v => v._errorLineActivationView.ViewModel);
-            this.OneWayBind(ViewModel, vm => vm.LineActivationHasError, v => v._errorLineActivationView.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.LineActivationHasError, v => v._errorLineActivationView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
 
             this.OneWayBind(ViewModel, vm => vm.CompletedLineActivationViewModel, v => v._completeLineActivationView.ViewModel);
-            this.OneWayBind(ViewModel, vm => vm.LineActivationHasCompleted, v => v._completeLineActivationView.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.LineActivationHasCompleted, v => v._completeLineActivationView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
 
             this.OneWayBind(ViewModel, vm => vm.TransferInProgressLandlineActivationViewModel, v => v._transferInProgressLandlineActivationView.ViewModel);
-            this.OneWayBind(ViewModel, vm => vm.LandlineActivationInProgress, v => v._transferInProgressLandlineActivationView.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.LandlineActivationInProgress, v => v._transferInProgressLandlineActivationView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
         }
 
         protected override void SetupActions()

@@ -7,6 +7,7 @@ namespace ZalvaTo.App.Droid.Fragments
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using ReactiveUI;
     using ZalvaTo.App.Droid.Activities;
     using ZalvaTo.App.Droid.Components.Buttons;
     using ZalvaTo.App.Droid.Extensions;
@@ -223,7 +224,7 @@ namespace ZalvaTo.App.Droid.Fragments
                 // Grab character that changed from OldText
                 string alteredCharacter = count == 0 ? _oldText.Substring(start, 1) : s.ToString().Substring(start, count);
                 bool textAdded = s.Length() > _oldText.Length;
-                ViewModel.ValidatePaymentAmountFormat(s.ToString(), alteredCharacter, textAdded);
+                ViewModel.ValidatePaymentAmountFormat(s.ToString(), alteredCharacter, textAdded, false);
             }
             else
             {

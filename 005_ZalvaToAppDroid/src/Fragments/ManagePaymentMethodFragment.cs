@@ -8,7 +8,6 @@ using ZalvaTo.App.Droid.Views;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
 using System;
-using ReactiveUI.AndroidX;
 
 namespace ZalvaTo.App.Droid.Fragments
 {

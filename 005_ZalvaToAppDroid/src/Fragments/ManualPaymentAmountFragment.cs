@@ -1,6 +1,5 @@
 using Android.Views;
 using ReactiveUI;
-using ReactiveUI.AndroidX;
 using System;
 
 using ZalvaTo.App.Droid.Activities;

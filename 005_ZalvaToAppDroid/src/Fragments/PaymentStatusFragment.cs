@@ -191,10 +191,10 @@ namespace ZalvaTo.App.Droid.Fragments
         private void DeterminePaymentStatusImageViewTintColor(PaymentStatus paymentStatus)
         {
             switch (paymentStatus) {
-                case PaymentStatus.Successful:
+                case PaymentStatus.COMPLETED:
                     _paymentStatusImage.SetColorFilter(ColorUtil.GetColor(Context, Resource.Color.outstanding_pending_copy));
                     break;
-                case PaymentStatus.TryAgainLater:
+                case PaymentStatus.FAILED:
                     _paymentStatusImage.SetColorFilter(ColorUtil.GetColor(Context, Resource.Color.error_copy));
                     break;
                 default:

@@ -101,35 +101,35 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.FindViews(view);
 
-            view.FindView(ref _transferNumberLineName);
-            view.FindView(ref _transferNumberLineNumber);
-            view.FindView(ref _transferNumberInstructions);
-            view.FindView(ref _findYourAccountNumberAndPinLink);
-            view.FindView(ref _transferNumberCarriersDropdown);
-            view.FindView(ref _accountNumberTextfield);
-            view.FindView(ref _accountPinTextfield);
-            view.FindView(ref _zipcodeTextfield);
-            view.FindView(ref _ssnTTextfield);
-            view.FindView(ref _bannerView);
-            view.FindView(ref _activationBannerCardView);
-            view.FindView(ref _smbTextfield);
+            view.FindView(ref _transferNumberLineName, Resource.Id.transferNumberLineName);
+            view.FindView(ref _transferNumberLineNumber, Resource.Id.transferNumberLineNumber);
+            view.FindView(ref _transferNumberInstructions, Resource.Id.transferNumberInstructions);
+            view.FindView(ref _findYourAccountNumberAndPinLink, Resource.Id.findYourAccountNumberAndPinLink);
+            view.FindView(ref _transferNumberCarriersDropdown, Resource.Id.transferNumberCarriersDropdown);
+            view.FindView(ref _accountNumberTextfield, Resource.Id.accountNumberTextfield);
+            view.FindView(ref _accountPinTextfield, Resource.Id.accountPinTextfield);
+            view.FindView(ref _zipcodeTextfield, Resource.Id.zipcodeTextfield);
+            view.FindView(ref _ssnTTextfield, Resource.Id.ssnTTextfield);
+            view.FindView(ref _bannerView, Resource.Id.bannerView);
+            view.FindView(ref _activationBannerCardView, Resource.Id.activationBannerCardView);
+            view.FindView(ref _smbTextfield, Resource.Id.smbTextfield);
 
-            view.FindView(ref _identificationMethodsDropdown);
-            view.FindView(ref _identificationMethodsContainer);
-            view.FindView(ref _ssnTextfieldContainer);
-            view.FindView(ref _accountHolderOptionsDropdown);
-            view.FindView(ref _businessNameTextfield);
-            view.FindView(ref _firstNameTextfield);
-            view.FindView(ref _lastNameTextfield);
-            view.FindView(ref _accountHolderfirstNameTextfield);
-            view.FindView(ref _accountHolderlastNameTextfield);
-            view.FindView(ref _aptNumberTextfield);
-            view.FindView(ref _cityTextfield);
-            view.FindView(ref _stateTextfield);
-            view.FindView(ref _billingAddressTextfield);
-            view.FindView(ref _accountHolderContainer);
+            view.FindView(ref _identificationMethodsDropdown, Resource.Id.identificationMethodsDropdown);
+            view.FindView(ref _identificationMethodsContainer, Resource.Id.identificationMethodsContainer);
+            view.FindView(ref _ssnTextfieldContainer, Resource.Id.ssnTextfieldContainer);
+            view.FindView(ref _accountHolderOptionsDropdown, Resource.Id.accountHolderOptionsDropdown);
+            view.FindView(ref _businessNameTextfield, Resource.Id.businessNameTextfield);
+            view.FindView(ref _firstNameTextfield, Resource.Id.firstNameTextfield);
+            view.FindView(ref _lastNameTextfield, Resource.Id.lastNameTextfield);
+            view.FindView(ref _accountHolderfirstNameTextfield, Resource.Id.accountHolderfirstNameTextfield);
+            view.FindView(ref _accountHolderlastNameTextfield, Resource.Id.accountHolderlastNameTextfield);
+            view.FindView(ref _aptNumberTextfield, Resource.Id.aptNumberTextfield);
+            view.FindView(ref _cityTextfield, Resource.Id.cityTextfield);
+            view.FindView(ref _stateTextfield, Resource.Id.stateTextfield);
+            view.FindView(ref _billingAddressTextfield, Resource.Id.billingAddressTextfield);
+            view.FindView(ref _accountHolderContainer, Resource.Id.accountHolderContainer);
 
-            view.FindView(ref _smbAccountHolderCopytext);
+            view.FindView(ref _smbAccountHolderCopytext, Resource.Id.smbAccountHolderCopytext);
         }
 
         protected override void SetupBindings()

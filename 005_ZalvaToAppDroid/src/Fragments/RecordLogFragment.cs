@@ -45,7 +45,7 @@ namespace ZalvaTo.App.Droid.Fragments
         public static RecordLogFragment NewInstance(
             RecordLogLineInformation lineInformation,
             RecordLogActivityType activityType,
-            RecordLogPlanType planType = RecordLogPlanType.Current)
+            RecordLogPlanType planType = RecordLogPlanType.All)
             =>
             new RecordLogFragment { Arguments = 
                 new Bundle()

@@ -102,7 +102,7 @@ namespace ZalvaTo.App.Droid.Fragments
 
         private void OnPaymentSuccessfullyPostedAction(string lineId, PhysicalDeviceType deviceType)
         {
-            var isWatch = deviceType == PhysicalDeviceType.Watch;
+            var isWatch = deviceType == PhysicalDeviceType.Smartwatch;
             // Watches open their own details screen; every other device type shares the line
             // screen, which also receives the device type.
             var intent = isWatch ? WatchLineInfoActivity.NewIntent(Context, lineId, false) : AccountLineActivity.NewIntent(Context, lineId, deviceType, false);

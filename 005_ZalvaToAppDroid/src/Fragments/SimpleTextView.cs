@@ -4,6 +4,7 @@ using Android.Views;
 using Android.Widget;
 using ReactiveUI;
 using Serilog;
+using ZalvaTo.App.Droid.Extensions;
 using ZalvaTo.App.Droid.Views;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 

@@ -12,7 +12,6 @@ using ZalvaTo.App.Droid.Components.Buttons;
 using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
-using Spans = Android.Text.Spans;
 
 namespace ZalvaTo.App.Droid.Fragments
 {

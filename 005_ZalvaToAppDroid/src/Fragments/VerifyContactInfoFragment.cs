@@ -207,14 +207,14 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             // Clears current focus first and waits 450 ms, giving the card's content description
             // time to pick up its bound text before it is announced.
-            AccessibilityUtil.Focus(_verifyContactCardLayout, shouldClear: true, delay: 450);
+            AccessibilityUtil.Focus(_verifyContactCardLayout, delayTime: 450);
         }
 
         private void OnAccessibilityFocusToCodeEntry()
         {
             // The longer 2000 ms delay lets the validate section finish appearing before focus
             // moves into the code's edit text; existing focus is not cleared.
-            AccessibilityUtil.Focus(_validateCodeField.TextInputEditText, shouldClear: false, delay: 2000);
+            AccessibilityUtil.Focus(_validateCodeField.TextInputEditText, delayTime: 2000);
         }
 
         private void NavigateToSettingsHome()

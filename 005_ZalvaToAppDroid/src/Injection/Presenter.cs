@@ -273,7 +273,7 @@ namespace ZalvaTo.App.Droid.Injection
             var activity = ActivityTracker.CurrentActivity;
             if (activity != null && activity.IsFinishing == false)
             {
-                if (alertOptions.AlertType == AlertType.Auth)
+                if (alertOptions.AlertType == AlertType.Native)
                 {
                     activity?.DisplayNativeAlert(alertOptions);
                 }

@@ -25,9 +25,9 @@ namespace ZalvaTo.App.Droid.Managers
         /// from GetBiometricStateType turns off biometric auto-prompt at construction.
         /// </summary>
         private readonly List<BiometricStateType> _biometricMatchingStates = new List<BiometricStateType>{
-            BiometricStateType.Available,
-            BiometricStateType.None,
-            BiometricStateType.AppEnrollmentAndDeviceEnrollmentMatch
+            BiometricStateType.BIOMETRICS_NOT_ENROLLED_IN_APP,
+            BiometricStateType.BIOMETRICS_NOT_SETUP_IN_SYSTEM,
+            BiometricStateType.BIOMETRICS_VALID_IN_SYSTEM
         };
 
         private const string TAG = "Droid.LocalAuthenticationManager";
@@ -123,11 +123,11 @@ namespace ZalvaTo.App.Droid.Managers
         {
             if (_biometricManager.HasBiometricsEnrolledOnDevice())
             {
-                return LocalAuthenticationType.Biometrics;
+                return LocalAuthenticationType.AndroidBiometrics;
             }
             if (_biometricManager.HasScreenLockPin())
             {
-                return LocalAuthenticationType.DeviceOwnerAuthentication;
+                return LocalAuthenticationType.Pin;
             }
             return LocalAuthenticationType.None;
         }
@@ -137,7 +137,7 @@ namespace ZalvaTo.App.Droid.Managers
             var identityCheckMethod = GetLocalAuthenticationType();
             switch (identityCheckMethod)
             {
-                case LocalAuthenticationType.Biometrics:
+                case LocalAuthenticationType.AndroidBiometrics:
                     return Lib.Core.Resources.LocalizedStrings.Biometrics_Android_Biometrics;
                 default:
                     return Lib.Core.Resources.LocalizedStrings.Biometrics_None;
@@ -146,7 +146,7 @@ namespace ZalvaTo.App.Droid.Managers
 
         public string GetBiometricImageName()
         {
-            if (GetLocalAuthenticationType() == LocalAuthenticationType.Biometrics)
+            if (GetLocalAuthenticationType() == LocalAuthenticationType.AndroidBiometrics)
             {
                 return "id_touch";
             }
@@ -164,23 +164,23 @@ namespace ZalvaTo.App.Droid.Managers
             Dictionary<string, string> exceptionDictionary = new Dictionary<string, string>();
             if (!_biometricManager.BiometricsSupportedOnDevice())
             {
-                return BiometricStateType.None;
+                return BiometricStateType.BIOMETRICS_NOT_SETUP_IN_SYSTEM;
             }
             else if (EnrolledInBiometricsInApp && !_biometricManager.HasBiometricsEnrolledOnDevice())
             {
-                return BiometricStateType.AppEnrollmentAndDeviceEnrollmentMismatch;
+                return BiometricStateType.BIOMETRICS_DISABLED_IN_SYSTEM;
             }
             else if (!_biometricManager.HasBiometricsEnrolledOnDevice())
             {
-                return BiometricStateType.None;
+                return BiometricStateType.BIOMETRICS_NOT_SETUP_IN_SYSTEM;
             }
             else if (BiometricsChangedInDevice)
             {
-                return BiometricStateType.Changed;
+                return BiometricStateType.BIOMETRICS_ALTERED_IN_SYSTEM;
             }
             else if (!EnrolledInBiometricsInApp)
             {
-                return BiometricStateType.Available;
+                return BiometricStateType.BIOMETRICS_NOT_ENROLLED_IN_APP;
             }
 
             try
@@ -191,7 +191,7 @@ namespace ZalvaTo.App.Droid.Managers
                 _biometricManager.GetKeyStore().Load(null);
                 var key = _biometricManager.GetKeyStore().GetKey(_biometricManager.GetKey(), null);
                 _biometricManager.GetCipher().Init(Javax.Crypto.CipherMode.EncryptMode, key);
-                return BiometricStateType.AppEnrollmentAndDeviceEnrollmentMatch;
+                return BiometricStateType.BIOMETRICS_VALID_IN_SYSTEM;
             }
             catch (KeyStoreException keyStoreException)
             {
@@ -242,7 +242,7 @@ namespace ZalvaTo.App.Droid.Managers
             // Persisted so later calls return Changed from the early branch without retrying the
             // keystore. It stays set until something writes false.
             BiometricsChangedInDevice = true;
-            return BiometricStateType.Changed;
+            return BiometricStateType.BIOMETRICS_ALTERED_IN_SYSTEM;
         }
 
         public void SetupBiometricPrompt(Lib.Core.Converters.IBiometricPromptCallBack biometricPromptCallBack)

@@ -65,19 +65,19 @@ namespace ZalvaTo.App.Droid.Managers
 
             if (granted)
             {
-                return PermissionStatus.Granted;
+                return PermissionStatus.PermissionGranted;
             }
             else if (!granted & rational)
             {
-                return PermissionStatus.Denied;
+                return PermissionStatus.PermissionDenied;
             }
             else if (!granted && !rational)
             {
-                return !permissionRequestDisplayed ? PermissionStatus.NotRequested : PermissionStatus.DeniedDontAskAgain;
+                return !permissionRequestDisplayed ? PermissionStatus.PermissionNotRequested : PermissionStatus.PermissionDontAskAgain;
             }
             // Unreachable, since the three branches cover every combination of granted and
             // rational.
-            return PermissionStatus.NotRequested;
+            return PermissionStatus.PermissionNotRequested;
         }
 
         /// <summary>
@@ -90,17 +90,17 @@ namespace ZalvaTo.App.Droid.Managers
 
             if (granted)
             {
-                return PermissionStatus.Granted;
+                return PermissionStatus.PermissionGranted;
             }
             else if (!granted & rational)
             {
-                return PermissionStatus.Denied;
+                return PermissionStatus.PermissionDenied;
             }
             else if (!granted && !rational)
             {
-                return !permissionRequestDisplayed ? PermissionStatus.NotRequested : PermissionStatus.DeniedDontAskAgain;
+                return !permissionRequestDisplayed ? PermissionStatus.PermissionNotRequested : PermissionStatus.PermissionDontAskAgain;
             }
-            return PermissionStatus.NotRequested;
+            return PermissionStatus.PermissionNotRequested;
         }
 
         public AppCompatActivity CurrentActivity

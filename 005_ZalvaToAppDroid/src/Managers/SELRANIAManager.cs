@@ -127,7 +127,7 @@ namespace ZalvaTo.App.Droid.Managers
             {
                 Title = LocalizedStrings.Alert_RedirectTitle,
                 Message = LocalizedStrings.Alert_RedirectMessage,
-                AlertType = AlertType.OneButton,
+                AlertType = AlertType.Generic,
                 PrimaryButtonCallToActionText = LocalizedStrings.Alert_RedirectCallToAction,
                 OnPrimaryButtonCallToAction = OnPrimaryButtonPressed,
             };

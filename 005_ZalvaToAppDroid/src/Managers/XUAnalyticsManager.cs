@@ -15,6 +15,7 @@ using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Events;
 using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Configurations;
+using ZalvaTo.Lib.Core.Enums;
 
 namespace ZalvaTo.App.Droid.Managers
 {
@@ -45,7 +46,7 @@ namespace ZalvaTo.App.Droid.Managers
             {
                 { Lib.Core.Configurations.AnalyticsEnvironment.Prod, EnvironmentType.Prod },
                 { Lib.Core.Configurations.AnalyticsEnvironment.Stage, EnvironmentType.Staging },
-                { Lib.Core.Configurations.AnalyticsEnvironment.Test, EnvironmentType.Test },
+                { Lib.Core.Configurations.AnalyticsEnvironment.QA, EnvironmentType.Test },
             };
 
         public XUAnalyticsManager(IApplicationManager applicationManager, IConfigurationManager configurationManager, IAppVersionManager appVersionManager, IDeviceManager deviceManager)
@@ -207,8 +208,8 @@ namespace ZalvaTo.App.Droid.Managers
                 AnalyticsDeviceData deviceData = new AnalyticsDeviceData
                 {
                     AppVersion = AppVersionManager.CurrentAppVersion,
-                    Platform = analyticsDevice.Platform == "iOS" ? DeviceOSType.iOS : DeviceOSType.Android,
-                    ClientType = analyticsDevice.Platform == "iOS" ? ClientType.iPhone : ClientType.AndroidPhone,
+                    Platform = analyticsDevice.Platform == "iOS" ? DeviceOSType.IOS : DeviceOSType.Android,
+                    ClientType = analyticsDevice.Platform == "iOS" ? ClientType.IOS : ClientType.Android,
                     DeviceId = analyticsDevice.Uuid,
                     OSVersion = analyticsDevice.OperatingSystem.Split(' ')[1]
                 };

@@ -35,7 +35,7 @@ namespace ZalvaTo.App.Droid.Utils
         /// With hasDelay, the event is sent after delayTime ms (2000 by default) on a background
         /// task; otherwise it is sent right away.
         /// </summary>
-        public static void Focus(View view, bool hasDelay = true, int delayTime = 2000)
+        public static void Focus(this View view, bool hasDelay = true, int delayTime = 2000)
         {
             if (hasDelay)
             {

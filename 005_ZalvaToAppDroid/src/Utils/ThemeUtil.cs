@@ -151,7 +151,7 @@ namespace ZalvaTo.App.Droid.Utils
         {
             switch (textColorType)
             {
-                case TextColorType.Primary:
+                case TextColorType.Default:
                     return ColorResources.PrimaryTextColor;
                 // Invert returns the same pair as Primary, not InvertedTextColor.
                 case TextColorType.Invert:
@@ -170,7 +170,7 @@ namespace ZalvaTo.App.Droid.Utils
                     return ColorResources.DarkBlue30Color;
                 case TextColorType.LightGrey:
                     return ColorResources.LightGreyColor;
-                case TextColorType.ButtonBorderlessTitle:
+                case TextColorType.BorderlessButton:
                     return ColorResources.ButtonBorderlessTitleColorNormal;
                 default:
                     return ColorResources.PrimaryTextColor;

@@ -20,7 +20,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
         {
             itemView.FindView(ref _showMoreTextView, Resource.Id.InformationRequestLabel);
             // The colour type is set once here because it does not depend on the view model.
-            _showMoreTextView.UpdateColorType(TextColorType.Primary);
+            _showMoreTextView.UpdateColorType(TextColorType.Default);
         }
 
         protected override void SetupBindings()

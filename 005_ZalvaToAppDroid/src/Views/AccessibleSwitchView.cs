@@ -1,7 +1,7 @@
 using System;
 using Android.Content;
 using Android.Runtime;
-using Android.Support.V7.Widget;
+using AndroidX.AppCompat.Widget;
 using Android.Util;
 using Android.Views;
 using Android.Views.Accessibility;
@@ -52,8 +52,8 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _switchView, Resource.Id.accessible_title_switch);
-            view.FindView(out _titleView, Resource.Id.accessible_title_text);
+            view.FindView(ref _switchView, Resource.Id.accessible_title_switch);
+            view.FindView(ref _titleView, Resource.Id.accessible_title_text);
         }
 
         protected override void SetupBindings()

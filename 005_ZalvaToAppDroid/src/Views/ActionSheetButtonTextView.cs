@@ -39,7 +39,7 @@ namespace ZalvaTo.App.Droid.Views
         public void SetupActionSheetButtonTextView(ActionSheetButton button, Action onButtonClicked)
         {
             // Any type other than Regular, not only a destructive one, gets the red colour.
-            var buttonColor = button.ButtonType == ActionSheetButtonType.Regular
+            var buttonColor = button.ButtonType == ActionSheetButtonType.Default
                 ? ColorResources.PrimaryTextColor
                 : ColorResources.RedColor;
 

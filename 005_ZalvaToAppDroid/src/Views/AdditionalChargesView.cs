@@ -49,7 +49,7 @@ namespace ZalvaTo.App.Droid.Views
         protected override void StyleControls() {
             base.StyleControls();
             // Sets the disclaimer to the dark text color.
-            _disclaimerText.UpdateColorType(Lib.Core.Enums.TextColorType.Dark);
+            _disclaimerText.UpdateColorType(Lib.Core.Enums.TextColorType.Black);
         }
 
         private LinearLayout _chargesLayout;

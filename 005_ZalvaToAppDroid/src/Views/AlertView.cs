@@ -79,28 +79,28 @@ namespace ZalvaTo.App.Droid.Views
 
             // The image view is passed to the converter as well as to the binding, so the
             // converter loads the named image into that view.
-            this.OneWayBind(ViewModel, vm => vm.ImageName, v => v._imageView, Context, converter: new StringToImageConverter(_imageView, false));
+            this.OneWayBind(ViewModel, vm => vm.ImageName, v => v._imageView, Context, vmToViewConverterOverride: new StringToImageConverter(_imageView, false));
             this.OneWayBind(ViewModel, vm => vm.Title, v => v._titleLabel.Text);
             this.OneWayBind(ViewModel, vm => vm.PrimaryButtonCallToActionText, v => v._primaryCallToActionButton.Text);
             this.OneWayBind(ViewModel, vm => vm.SecondaryButtonCallToActionText, v => v._secondaryCallToActionButton.Text);
 
-            this.OneWayBind(ViewModel, vm => vm.HasImage, v => v._imageView.Visibility, converter: new IsVisibleConverter());
-            this.OneWayBind(ViewModel, vm => vm.HasPrimaryButton, v => v._primaryCallToActionButton.Visibility, converter: new IsVisibleConverter());
-            this.OneWayBind(ViewModel, vm => vm.HasSecondaryButton, v => v._secondaryCallToActionButton.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasImage, v => v._imageView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasPrimaryButton, v => v._primaryCallToActionButton.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasSecondaryButton, v => v._secondaryCallToActionButton.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
 
             this.OneWayBind(ViewModel, vm => vm.DisclaimerText, v => v._disclaimerText.Text);
-            this.OneWayBind(ViewModel, vm => vm.HasDisclaimerText, v => v._disclaimerText.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasDisclaimerText, v => v._disclaimerText.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
             this.OneWayBind(ViewModel, vm => vm.Message, v => v._messageLabel.Text);
 
             // The message section and the single message label are driven by the same flag with
             // opposite converters, so exactly one of them is shown.
-            this.OneWayBind(ViewModel, vm => vm.HasMessageCollection, v => v._messageSection.Visibility, converter: new IsVisibleConverter());
-            this.OneWayBind(ViewModel, vm => vm.HasMessageCollection, v => v._messageLabel.Visibility, converter: new IsGoneConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasMessageCollection, v => v._messageSection.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasMessageCollection, v => v._messageLabel.Visibility, vmToViewConverterOverride: new IsGoneConverter());
 
             // Full-screen alerts show the top margin and bottom filler views to push the content
             // toward the centre.
-            this.OneWayBind(ViewModel, vm => vm.IsFullScreen, v => v._topMarginFullScreenView.Visibility, converter: new IsVisibleConverter());
-            this.OneWayBind(ViewModel, vm => vm.IsFullScreen, v => v._fullScreenBottomFillerView.Visibility, converter: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.IsFullScreen, v => v._topMarginFullScreenView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.IsFullScreen, v => v._fullScreenBottomFillerView.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
 
             this.BindCommand(ViewModel, vm => vm.PrimaryButtonCallToActionCommand, v => v._primaryCallToActionButton);
             this.BindCommand(ViewModel, vm => vm.SecondaryButtonCallToActionCommand, v => v._secondaryCallToActionButton);

@@ -69,19 +69,19 @@ namespace ZalvaTo.App.Droid.Views
 				ViewModel,
 				vm => vm.Description,
 				v => v._balanceDescription.Text)
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
 				vm => vm.Title,
 				v => v._balanceTitle.Text)
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
 				vm => vm.DueAmount,
 				v => v._balanceAmountValue.Text)
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			// The color binding targets the text view itself, and the converter holds that same
 			// view so it can apply the colour directly.
@@ -91,7 +91,7 @@ namespace ZalvaTo.App.Droid.Views
 				v => v._balanceTitle,
 				null,
 				new TextColorTypeConverter(_balanceTitle))
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
@@ -99,19 +99,19 @@ namespace ZalvaTo.App.Droid.Views
 				v => v._balanceAmountValue,
 				null,
 				new TextColorTypeConverter(_balanceAmountValue))
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
 				vm => vm.BalanceAccessibilityDescription,
 				v => v._balanceContainer.ContentDescription)
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
 				vm => vm.ButtonText,
 				v => v._makePaymentButton.Text)
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
@@ -119,7 +119,7 @@ namespace ZalvaTo.App.Droid.Views
 				v => v._makePaymentButton.Visibility,
 				null,
 				new IsVisibleConverter())
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.OneWayBind(
 				ViewModel,
@@ -127,7 +127,7 @@ namespace ZalvaTo.App.Droid.Views
 				v => v._balanceDescription.Visibility,
 				null,
 				new IsVisibleConverter())
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 
 			this.BindCommand(
 				ViewModel,

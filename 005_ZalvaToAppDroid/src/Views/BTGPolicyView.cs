@@ -35,11 +35,11 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _btgPolicyHeaderText, Resource.Id.btg_policy_header);
-            view.FindView(out _btgPolicyImage, Resource.Id.btg_policy_image);
-            view.FindView(out _btgPolicyDescriptionText, Resource.Id.btg_policy_description);
-            view.FindView(out _btgPolicySwitchToUnlimited, Resource.Id.btg_policy_switch_to_unlimited);
-            view.FindView(out _btgPolicyAccessibilityContainer, Resource.Id.btg_policy_accessibility_container);
+            view.FindView(ref _btgPolicyHeaderText, Resource.Id.btg_policy_header);
+            view.FindView(ref _btgPolicyImage, Resource.Id.btg_policy_image);
+            view.FindView(ref _btgPolicyDescriptionText, Resource.Id.btg_policy_description);
+            view.FindView(ref _btgPolicySwitchToUnlimited, Resource.Id.btg_policy_switch_to_unlimited);
+            view.FindView(ref _btgPolicyAccessibilityContainer, Resource.Id.btg_policy_accessibility_container);
         }
 
         protected override void SetupBindings()

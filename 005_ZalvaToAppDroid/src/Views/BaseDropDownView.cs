@@ -74,7 +74,7 @@ namespace ZalvaTo.App.Droid.Views
         {
             base.StyleControls();
 
-            _chooseType.SetThemeBasedTextColorType(Lib.Core.Enums.TextColorType.ThemeAdaptingGray);
+            _chooseType.SetThemeBasedTextColorType(Lib.Core.Enums.TextColorType.Grey);
         }
 
         protected override void SetupActions()

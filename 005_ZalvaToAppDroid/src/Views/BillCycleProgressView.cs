@@ -44,15 +44,15 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(Resource.Id.daysLeftLabel, out _daysLeftLabel);
-            view.FindView(Resource.Id.progressBar, out _progressBar);
-            view.FindView(Resource.Id.progressContainer, out _progressContainer);
-            view.FindView(Resource.Id.leftTriangle, out _leftTriangle);
-            view.FindView(Resource.Id.centerTriangle, out _centerTriangle);
-            view.FindView(Resource.Id.daysLeftContainer, out _daysLeftContainer);
-            view.FindView(Resource.Id.rightTriangle, out _rightTriangle);
-            view.FindView(Resource.Id.custom_progress_container, out custom_progress_container);
-            view.FindView(Resource.Id.batch_status_label, out _billingCycleLabel);
+            view.FindView(ref _daysLeftLabel, Resource.Id.daysLeftLabel);
+            view.FindView(ref _progressBar, Resource.Id.progressBar);
+            view.FindView(ref _progressContainer, Resource.Id.progressContainer);
+            view.FindView(ref _leftTriangle, Resource.Id.leftTriangle);
+            view.FindView(ref _centerTriangle, Resource.Id.centerTriangle);
+            view.FindView(ref _daysLeftContainer, Resource.Id.daysLeftContainer);
+            view.FindView(ref _rightTriangle, Resource.Id.rightTriangle);
+            view.FindView(ref custom_progress_container, Resource.Id.custom_progress_container);
+            view.FindView(ref _billingCycleLabel, Resource.Id.batch_status_label);
         }
 
         protected override void SetupBindings()

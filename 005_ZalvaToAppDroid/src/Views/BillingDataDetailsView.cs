@@ -64,13 +64,13 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _mobileOnlyServicesView, Resource.Id.billing_data_details_mobile_only_services_view);
-            view.FindView(out _totalDataView, Resource.Id.billing_data_details_total_data_view);
-            view.FindView(out _mobileServiceLabel, Resource.Id.billing_data_details_mobile_services_caption_2_text_view);
-            view.FindView(out _billingLinesItemsLayout, Resource.Id.billing_data_details_billing_lines_items_layout);
-            view.FindView(out _bundledDiscountView, Resource.Id.billing_data_details_bundled_discount_view);
-            view.FindView(out _includedSharedDataView, Resource.Id.billing_data_details_included_shared_data_view);
-            view.FindView(out _additionalSharedDataView, Resource.Id.billing_data_details_additional_shared_data_view);
+            view.FindView(ref _mobileOnlyServicesView, Resource.Id.billing_data_details_mobile_only_services_view);
+            view.FindView(ref _totalDataView, Resource.Id.billing_data_details_total_data_view);
+            view.FindView(ref _mobileServiceLabel, Resource.Id.billing_data_details_mobile_services_caption_2_text_view);
+            view.FindView(ref _billingLinesItemsLayout, Resource.Id.billing_data_details_billing_lines_items_layout);
+            view.FindView(ref _bundledDiscountView, Resource.Id.billing_data_details_bundled_discount_view);
+            view.FindView(ref _includedSharedDataView, Resource.Id.billing_data_details_included_shared_data_view);
+            view.FindView(ref _additionalSharedDataView, Resource.Id.billing_data_details_additional_shared_data_view);
         }
 
         protected override void SetupControls()

@@ -32,8 +32,8 @@ namespace ZalvaTo.App.Droid.Views
         {
             base.FindViews(view);
 
-            view.FindView(out _dataLabel, Resource.Id.billing_data_view_data_title);
-            view.FindView(out _billingDataContainer, Resource.Id.billing_data_view_container);
+            view.FindView(ref _dataLabel, Resource.Id.billing_data_view_data_title);
+            view.FindView(ref _billingDataContainer, Resource.Id.billing_data_view_container);
         }
 
         protected override void SetupBindings()
@@ -86,7 +86,7 @@ namespace ZalvaTo.App.Droid.Views
 
                 if (keyValuePair.Key != lastElement)
                 {
-                    _billingDataContainer.AddDivider(Context);
+                    _billingDataContainer.AddDivider(Context, DividerType.FullDivider);
                 }
             }
         }

@@ -63,7 +63,7 @@ namespace ZalvaTo.App.Droid.Views
             base.StyleControls();
 
             // The value is coloured as a link, though no action is bound to it here.
-            _bundlevalueLabel.UpdateColorType(Lib.Core.Enums.TextColorType.ButtonLinkColor);
+            _bundlevalueLabel.UpdateColorType(Lib.Core.Enums.TextColorType.BorderlessButton);
         }
     }
 }

@@ -47,13 +47,13 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _contactInfoTitle, Resource.Id.contact_info_title);
-            view.FindView(out _howToContactText, Resource.Id.how_to_contact_text);
-            view.FindView(out _editContactInfoSingleElementView, Resource.Id.edit_contact_info_single_element_view);
-            view.FindView(out _mobileNumberDescriptionView, Resource.Id.mobile_number_description_view);
-            view.FindView(out _emailDescriptionView, Resource.Id.email_description_view);
-            view.FindView(out _contactInfoLatencyMessageView, Resource.Id.contact_info_latency_message_view);
-            view.FindView(out _contactInfoLatencyContainer, Resource.Id.contact_info_latency_container);
+            view.FindView(ref _contactInfoTitle, Resource.Id.contact_info_title);
+            view.FindView(ref _howToContactText, Resource.Id.how_to_contact_text);
+            view.FindView(ref _editContactInfoSingleElementView, Resource.Id.edit_contact_info_single_element_view);
+            view.FindView(ref _mobileNumberDescriptionView, Resource.Id.mobile_number_description_view);
+            view.FindView(ref _emailDescriptionView, Resource.Id.email_description_view);
+            view.FindView(ref _contactInfoLatencyMessageView, Resource.Id.contact_info_latency_message_view);
+            view.FindView(ref _contactInfoLatencyContainer, Resource.Id.contact_info_latency_container);
         }
 
         /// <summary>

@@ -31,8 +31,8 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _countryTitle, Resource.Id.country_cell_title);
-            view.FindView(out _countryImage, Resource.Id.country_cell_image);
+            view.FindView(ref _countryTitle, Resource.Id.country_cell_title);
+            view.FindView(ref _countryImage, Resource.Id.country_cell_image);
         }
 
         protected override void SetupBindings()

@@ -1,6 +1,6 @@
 using Android.Content;
 using Android.Runtime;
-using Android.Support.V7.Widget;
+using AndroidX.AppCompat.Widget;
 using Android.Util;
 using Android.Views;
 using ReactiveUI;
@@ -37,10 +37,10 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _enableNotificationsSwitch, Resource.Id.data_notifications_switch);
-            view.FindView(out _notificationsToggleTitle, Resource.Id.data_notifications_settings_switch_title);
-            view.FindView(out _dividerView, Resource.Id.data_notifications_divider);
-            view.FindView(out _dropDownView, Resource.Id.data_notifications_drop_down);
+            view.FindView(ref _enableNotificationsSwitch, Resource.Id.data_notifications_switch);
+            view.FindView(ref _notificationsToggleTitle, Resource.Id.data_notifications_settings_switch_title);
+            view.FindView(ref _dividerView, Resource.Id.data_notifications_divider);
+            view.FindView(ref _dropDownView, Resource.Id.data_notifications_drop_down);
         }
 
         protected override void SetupBindings()

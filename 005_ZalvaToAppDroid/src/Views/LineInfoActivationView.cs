@@ -100,11 +100,11 @@ namespace ZalvaTo.App.Droid.Views
             // do not change it afterwards.
             if (ViewModel.HasError)
             {
-                _activationStatusText.SetThemeBasedTextColorType(TextColorType.Error);
+                _activationStatusText.SetThemeBasedTextColorType(TextColorType.Red);
             }
             else
             {
-                _activationStatusText.SetThemeBasedTextColorType(TextColorType.Primary);
+                _activationStatusText.SetThemeBasedTextColorType(TextColorType.Default);
             }
         }
 

@@ -59,8 +59,8 @@ namespace ZalvaTo.App.Droid.Views
 			this.OneWayBind( ViewModel, vm => vm.TotalData, v => v._dataUsage.Text );
 			this.OneWayBind( ViewModel, vm => vm.AccessibilityLabel, v => v._statementDate.ContentDescription );
 			// IsVisibleConverter turns each boolean flag into a Visibility value for its spacer.
-			this.OneWayBind( ViewModel, vm => vm.HasTopSpacingView, v => v._topSpacingView.Visibility, converter: new IsVisibleConverter() );
-			this.OneWayBind( ViewModel, vm => vm.HasBottomSpacingView, v => v._bottomSpacingView.Visibility, converter: new IsVisibleConverter() );
+			this.OneWayBind( ViewModel, vm => vm.HasTopSpacingView, v => v._topSpacingView.Visibility, vmToViewConverterOverride: new IsVisibleConverter() );
+			this.OneWayBind( ViewModel, vm => vm.HasBottomSpacingView, v => v._bottomSpacingView.Visibility, vmToViewConverterOverride: new IsVisibleConverter() );
 			// The same label is also set on the inner layout, which is the element exposed to
 			// screen readers.
 			this.OneWayBind( ViewModel, vm => vm.AccessibilityLabel, v => v._lineUsageLl.ContentDescription );

@@ -74,7 +74,7 @@ namespace ZalvaTo.App.Droid.Views
                 // line screen and is given its type.
                 switch (physicalDeviceType)
                 {
-                    case Lib.Core.Enums.PhysicalDeviceType.Gateway:
+                    case Lib.Core.Enums.PhysicalDeviceType.Smartwatch:
                     {
                         var intent = WatchLineInfoActivity.NewIntent(Context, lineId, true);
                         Context.StartActivity(intent);

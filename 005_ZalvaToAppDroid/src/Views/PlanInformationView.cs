@@ -34,12 +34,12 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _planName, Resource.Id.plan_name);
-            view.FindView(out _currentPlan, Resource.Id.current_plan);
-            view.FindView(out _planPrice, Resource.Id.plan_price);
-            view.FindView(out _planDescription, Resource.Id.plan_description);
-            view.FindView(out _switchPlans, Resource.Id.switch_plans);
-            view.FindView(out _keepUnlimited, Resource.Id.keep_unlimited);
+            view.FindView(ref _planName, Resource.Id.plan_name);
+            view.FindView(ref _currentPlan, Resource.Id.current_plan);
+            view.FindView(ref _planPrice, Resource.Id.plan_price);
+            view.FindView(ref _planDescription, Resource.Id.plan_description);
+            view.FindView(ref _switchPlans, Resource.Id.switch_plans);
+            view.FindView(ref _keepUnlimited, Resource.Id.keep_unlimited);
         }
 
         protected override void SetupBindings()

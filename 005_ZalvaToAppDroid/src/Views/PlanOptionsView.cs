@@ -25,7 +25,7 @@ namespace ZalvaTo.App.Droid.Views
         protected override void FindViews(View view)
         {
             base.FindViews(view);
-            view.FindView(out _planInformationContainer, Resource.Id.plan_information_container);
+            view.FindView(ref _planInformationContainer, Resource.Id.plan_information_container);
         }
 
         protected override void SetupControls()
@@ -53,7 +53,7 @@ namespace ZalvaTo.App.Droid.Views
                 // elsewhere in the list would also skip its divider.
                 if (ViewModel.PlanInformationViewModels.LastOrDefault() != viewModel)
                 {
-                    _planInformationContainer.AddDivider(this.Context, DividerType.Horizontal);
+                    _planInformationContainer.AddDivider(this.Context, DividerType.FullDivider);
                 }
             }
         }

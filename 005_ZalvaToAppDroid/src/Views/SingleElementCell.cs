@@ -17,7 +17,7 @@ namespace ZalvaTo.App.Droid.Views
 
         public SingleElementCell(View itemView) : base(itemView)
         {
-            itemView.FindView(out _primaryText, Resource.Id.primary_text);
+            itemView.FindView(ref _primaryText, Resource.Id.primary_text);
         }
 
         protected override void SetupBindings()

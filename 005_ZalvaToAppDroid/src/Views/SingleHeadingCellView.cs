@@ -38,7 +38,7 @@ namespace ZalvaTo.App.Droid.Views
 				ViewModel,
 				vm => vm.HeadingText,
 				v => v._headingTitleText.Text)
-			.DisposeWith(LocalDisposables);
+			.DisposeWith(ViewModel?.LocalDisposables);
 		}
 
 		protected override void SetupAccessibility()

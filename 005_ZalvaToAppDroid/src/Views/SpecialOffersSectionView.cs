@@ -75,7 +75,7 @@ namespace ZalvaTo.App.Droid.Views
         {
             // The offers object travels with the intent so the preferences screen opens on the
             // same data this section shows.
-            Intent intent = App.Droid.Activities.SpecialOffersActivity.NewIntent(this.Context, marketingSpecialOffers);
+            Intent intent = Activities.SpecialOffersActivity.NewIntent(this.Context, marketingSpecialOffers);
             this.Context.StartActivity(intent);
         }
     }

@@ -84,7 +84,7 @@ namespace ZalvaTo.App.Droid.Views
 
         private void NavigateToActivationDashboard()
         {
-            var intent = ActivationDashboardActivity.NewIntent(Context, isNotificationLaunch: false, source: null);
+            var intent = ActivationDashboardActivity.NewIntent(Context, false, null);
             // ClearTop finishes activities above an existing dashboard in the back stack, so OK
             // returns to it instead of stacking a second one.
             intent.SetFlags(ActivityFlags.ClearTop);

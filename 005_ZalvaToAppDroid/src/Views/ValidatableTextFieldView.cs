@@ -36,8 +36,8 @@ namespace ZalvaTo.App.Droid.Views
             base.FindViews(view);
 
             // Assign view controls
-            view.FindView(out TextInputWrapper, Resource.Id.validatableTextFieldWrapper);
-            view.FindView(out TextInputEditText, Resource.Id.validatableTextFieldEdit);
+            view.FindView(ref TextInputWrapper, Resource.Id.validatableTextFieldWrapper);
+            view.FindView(ref TextInputEditText, Resource.Id.validatableTextFieldEdit);
         }
 
         protected override void SetupBindings()

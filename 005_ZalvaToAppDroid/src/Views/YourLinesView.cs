@@ -37,11 +37,11 @@ namespace ZalvaTo.App.Droid.Views
             base.FindViews(view);
 
             // Assign view controls
-            view.FindView(out _linesView, Resource.Id.your_lines_lines_view);
-            view.FindView(out _addALineView, Resource.Id.your_lines_add_a_line_view);
-            view.FindView(out _watchLinesView, Resource.Id.your_lines_watch_lines_view);
-            view.FindView(out _smartWatchesTitle, Resource.Id.your_lines_smart_watches_title);
-            view.FindView(out _watchesLayout, Resource.Id.your_lines_watches_layout);
+            view.FindView(ref _linesView, Resource.Id.your_lines_lines_view);
+            view.FindView(ref _addALineView, Resource.Id.your_lines_add_a_line_view);
+            view.FindView(ref _watchLinesView, Resource.Id.your_lines_watch_lines_view);
+            view.FindView(ref _smartWatchesTitle, Resource.Id.your_lines_smart_watches_title);
+            view.FindView(ref _watchesLayout, Resource.Id.your_lines_watches_layout);
         }
 
         protected override void SetupBindings()

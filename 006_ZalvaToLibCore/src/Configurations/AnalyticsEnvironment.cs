@@ -8,5 +8,6 @@ namespace ZalvaTo.Lib.Core.Configurations
         Dev,
         QA,
         Prod,
+        Stage,
     }
 }

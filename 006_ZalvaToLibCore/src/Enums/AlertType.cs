@@ -15,6 +15,9 @@ namespace ZalvaTo.Lib.Core.Enums
         ConnectionManger,
         Error,
         ContactInfoVerification,
-        ConnectionProblem
+        ConnectionProblem,
+        FullScreenAlert,
+        InLineInfo,
+        Autopay
     }
 }

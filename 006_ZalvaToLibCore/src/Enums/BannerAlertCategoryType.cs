@@ -20,6 +20,16 @@ namespace ZalvaTo.Lib.Core.Enums
         OTMPFailed,
         PortTransferAlbetoVoice,
         PortTransferError,
-        UnpaidBills
+        UnpaidBills,
+        NotMakingPayment,
+        Delinquent,
+        PaypalPaymentFailed,
+        PaperlessBillingEmailVerificationWarning,
+        PastResumeOrDisconnect,
+        PastAddPaymentMethod,
+        NotMakingAutoPay,
+        AutoPayWillFail,
+        HomeOutage,
+        Outage
     }
 }

@@ -38,6 +38,8 @@ namespace ZalvaTo.Lib.Core.Enums
         Prospect,
         selraniaEnabledAndroid,
         selraniaEnablediOS,
-        DIRECTTODASH92
+        DIRECTTODASH92,
+        darkMode,
+        ConnectionManagerShowhideToggle
     }
 }

@@ -16,6 +16,7 @@ namespace ZalvaTo.Lib.Core.Enums
         [EnumMember(Value = "ADD_DEVICE_PAYMENT")]
         AddDevicePayment,
         [EnumMember(Value = "PLAN_UPGRADE")]
-        PlanUpgrade
+        PlanUpgrade,
+        ProRatedRefundBilled
     }
 }

@@ -15,6 +15,19 @@ namespace ZalvaTo.Lib.Core.Enums
         DarkBlue,
         White,
         Yellow,
-        BorderlessButton
+        BorderlessButton,
+        Invert,
+        Accent,
+        QUATERNARY,
+        AlternativeColor,
+        Success,
+        Alert,
+        Feedback_Text_Brand,
+        Feedback_Text_Helper,
+        Feedback_Text_Loud,
+        Feedback_Text_Negative,
+        Ok,
+        Alternate,
+        Feedback_Text_Primary
     }
 }

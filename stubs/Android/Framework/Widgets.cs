@@ -417,17 +417,17 @@ namespace Android.Widget
     public class ArrayAdapter<T> : BaseAdapter<T>
     {
         readonly int _resource;
-        protected readonly List<T> Items;
+        protected readonly List<object> Items;
         public ArrayAdapter(Context context, int textViewResourceId) : this(context, textViewResourceId, new List<T>()) { }
-        public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) { Context = context; _resource = textViewResourceId; Items = objects.ToList(); }
+        public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) { Context = context; _resource = textViewResourceId; Items = objects.Cast<object>().ToList(); }
         public ArrayAdapter(Context context, int textViewResourceId, T[] objects) : this(context, textViewResourceId, (IList<T>)objects) { }
         public Context Context { get; }
         public override int Count => Items.Count;
-        public override T this[int position] => Items[position];
-        public new virtual T GetItem(int position) => Items[position];
+        public override T this[int position] => Items[position] is T item ? item : default;
+        public new virtual T GetItem(int position) => this[position];
         public override long GetItemId(int position) => position;
         public void Add(T item) { Items.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> items) { Items.AddRange(items); NotifyDataSetChanged(); }
+        public void AddAll(System.Collections.ICollection items) { Items.AddRange(items.Cast<object>()); NotifyDataSetChanged(); }
         public void Clear() { Items.Clear(); NotifyDataSetChanged(); }
         public void SetDropDownViewResource(int resource) { }
         public override View GetView(int position, View convertView, ViewGroup parent)

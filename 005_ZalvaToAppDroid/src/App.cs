@@ -5,6 +5,7 @@ using Android.Runtime;
 using ZalvaTo.App.Droid.Container;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Helpers;
+using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.PCI.Core.Container;
 
 namespace ZalvaTo.App.Droid
@@ -43,6 +44,12 @@ namespace ZalvaTo.App.Droid
             };
             var bootstrapper = new Bootstrapper();
             bootstrapper.Initialize(containerModules);
+
+            // The core reports sign-in, sign-out and account events to these handlers.
+            var handler = new Handlers.AuthenticationHandler(DependencyContainer.Get<IThreadManager>(),
+                DependencyContainer.Get<IAccountManager>(), DependencyContainer.Get<ILocalAuthenticationManager>());
+            DependencyContainer.Get<IAuthenticationManager>().AuthenticationHandler = handler;
+            DependencyContainer.Get<IAccountManager>().AccountHandler = handler;
         }
     }
 

@@ -10,13 +10,14 @@ using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.PCI.Android.WebViewJavaScript;
 using ZalvaTo.PCI.Core.Clients.Interfaces;
 using ZalvaTo.PCI.Core.Extensions;
+using ZalvaTo.Stubs.AndroidHost;
 
 namespace ZalvaTo.Tests
 {
     /// <summary>
     /// A card encrypted by the embedded processor script in the WebView stand-in, posted through PCIAppClient.
     /// </summary>
-    [Collection(nameof(CoreFixture))]
+    [Collection(nameof(AppFixture))]
     public class PaymentCardTests
     {
         private static async Task AddCard(string pan)
@@ -34,20 +35,25 @@ namespace ZalvaTo.Tests
         }
 
         [Fact]
-        public async Task AnEncryptedCardIsStoredWithItsLastFourDigits()
+        public void AnEncryptedCardIsStoredWithItsLastFourDigits()
         {
-            await AddCard("4000056655665556");
+            PaymentMethodsDTO methods = null;
+            Host.Call(async () =>
+            {
+                await AddCard("4000056655665556");
+                methods = await DependencyContainer.Get<IPCIAppClient>().GetMobilePaymentMethods();
+            });
 
-            var card = (await DependencyContainer.Get<IPCIAppClient>().GetMobilePaymentMethods()).PaymentMethods.Single(m => m.Last4CN == "5556");
+            var card = methods.PaymentMethods.Single(m => m.Last4CN == "5556");
             Assert.Equal(CreditCardType.Visa, card.CardType);
             Assert.Equal("10/2031", card.ExpirationDate);
         }
 
         [Fact]
-        public async Task ACardNumberFailingLuhnIsRefused()
+        public void ACardNumberFailingLuhnIsRefused()
         {
-            var refusal = await Assert.ThrowsAsync<ApiBadRequestException>(() => AddCard("4000056655665557"));
-            Assert.Contains("Invalid card number", await refusal.HttpResponseMessage.Content.ReadAsStringAsync());
+            var refusal = Assert.Throws<ApiBadRequestException>(() => Host.Call(() => AddCard("4000056655665557")));
+            Assert.Contains("Invalid card number", refusal.HttpResponseMessage.Content.ReadAsStringAsync().Result);
         }
     }
 }

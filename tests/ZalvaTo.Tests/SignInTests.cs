@@ -12,7 +12,7 @@ namespace ZalvaTo.Tests
     /// <summary>
     /// Sign-in through the real services and AppClient against the servers' stand-in.
     /// </summary>
-    [Collection(nameof(CoreFixture))]
+    [Collection(nameof(AppFixture))]
     public class SignInTests
     {
         [Fact]
@@ -31,12 +31,23 @@ namespace ZalvaTo.Tests
         }
 
         [Fact]
-        public async Task AWrongPasswordIsRefusedWithInvalidCredentials()
+        public void SigningInOnThePhoneOpensTheDashboardWithTheAccountsLines()
         {
-            var refusal = await Assert.ThrowsAsync<ApiClientAuthenticationException>(
-                () => DependencyContainer.Get<IAuthenticationService>().Authenticate("sam", "wrong", false, null));
+            var screen = AppFixture.SignIn("alex");
 
-            Assert.Equal(AuthenticationStatusTypes.InvalidCredentials, refusal.StatusType);
+            Assert.True(screen.StartsWith("== DashboardActivity"), screen);
+            Assert.Contains("\"Jordan\"", screen);
+            Assert.Contains("\"Alex watch\"", screen);
+        }
+
+        [Fact]
+        public void AWrongPasswordOnThePhoneShowsTheInvalidCredentialsAlert()
+        {
+            var screen = AppFixture.SignIn("sam", "wrong");
+
+            Assert.StartsWith("== SignInActivity", screen);
+            Assert.Contains("-- AlertDialog", screen);
+            Assert.Contains("Sign in invalid credentials message", screen);
         }
     }
 }

@@ -121,6 +121,15 @@ namespace ZalvaTo.App.Droid.Fragments
             this.BindCommand(ViewModel, vm => vm.DontAskAgainCommand, v => v._dontAskAgainButton);
         }
 
+        protected override void SetupActions()
+        {
+            base.SetupActions();
+
+            ViewModel.OnDismiss = OnBiometricAuthenticationEnrollmentDecisionMade;
+            ViewModel.OnBiometricsEnrolled = BiometricsEnrolled;
+            ViewModel.OnBiometricsFaceEnrolledNoFingerprints = NavigateToBiometricsSettingsOnDevice;
+        }
+
         private void BiometricsEnrolled()
         {
             // After enrolling there is nothing to go back to, so the up arrow is removed even when

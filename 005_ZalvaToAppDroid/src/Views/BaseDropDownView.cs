@@ -46,10 +46,10 @@ namespace ZalvaTo.App.Droid.Views
         {
             base.SetupBindings();
 
-            this.OneWayBind(ViewModel, vm => vm.Title, v => _chooseType.Text);
-            this.OneWayBind(ViewModel, vm => vm.HasMultipleItems, v => _chooseType.Visibility, new IsVisibleConverter());
-            this.OneWayBind(ViewModel, vm => vm.HasMultipleItems, v => _dropDown.Visibility, new IsVisibleConverter());
-            this.OneWayBind(ViewModel, vm => vm.DropDownAccessibilityText, v => _dropDown.ContentDescription);
+            this.OneWayBind(ViewModel, vm => vm.Title, v => v._chooseType.Text);
+            this.OneWayBind(ViewModel, vm => vm.HasMultipleItems, v => v._chooseType.Visibility, new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasMultipleItems, v => v._dropDown.Visibility, new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.DropDownAccessibilityText, v => v._dropDown.ContentDescription);
         }
 
         protected override void SetupControls()

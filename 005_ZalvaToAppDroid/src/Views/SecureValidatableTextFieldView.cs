@@ -59,10 +59,10 @@ public class SecureValidatableTextFieldView : BaseLinearLayout<ValidatableTextFi
   {
     base.SetupBindings();
 
-    this.OneWayBind(ViewModel, vm => vm.PlaceholderText, v => TextInputWrapper.Hint);
-    this.OneWayBind(ViewModel, vm => vm.ValidationFailMessage, v => TextInputWrapper.ErrorFormatted, new StringToICharSequenceConverter(TextInputWrapper.ErrorFormatted));
-    this.OneWayBind(ViewModel, vm => vm.HasFailedValidation, v => TextInputWrapper.ErrorEnabled);
-    this.OneWayBind(ViewModel, vm => vm.IsEnabled, v => TextInputWrapper.Enabled);
+    this.OneWayBind(ViewModel, vm => vm.PlaceholderText, v => v.TextInputWrapper.Hint);
+    this.OneWayBind(ViewModel, vm => vm.ValidationFailMessage, v => v.TextInputWrapper.ErrorFormatted, new StringToICharSequenceConverter(TextInputWrapper.ErrorFormatted));
+    this.OneWayBind(ViewModel, vm => vm.HasFailedValidation, v => v.TextInputWrapper.ErrorEnabled);
+    this.OneWayBind(ViewModel, vm => vm.IsEnabled, v => v.TextInputWrapper.Enabled);
     this.Bind(ViewModel, vm => vm.TextValue, v => v.TextInputWrapper.EditText.Text);
   }
 

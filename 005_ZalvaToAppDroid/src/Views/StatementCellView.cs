@@ -39,14 +39,14 @@ namespace ZalvaTo.App.Droid.Views
         {
             base.SetupBindings();
 
-            this.OneWayBind(ViewModel, vm => vm.PrimaryText, v => _primaryLabel.Text);
-            this.OneWayBind(ViewModel, vm => vm.AmountText, v => _amountLabel.Text);
-            this.OneWayBind(ViewModel, vm => vm.DescriptionText, v => _descriptionLabel.Text);
-            this.OneWayBind(ViewModel, vm => vm.DateText, v => _dateLabel.Text);
+            this.OneWayBind(ViewModel, vm => vm.PrimaryText, v => v._primaryLabel.Text);
+            this.OneWayBind(ViewModel, vm => vm.AmountText, v => v._amountLabel.Text);
+            this.OneWayBind(ViewModel, vm => vm.DescriptionText, v => v._descriptionLabel.Text);
+            this.OneWayBind(ViewModel, vm => vm.DateText, v => v._dateLabel.Text);
             // The divider is hidden under the last row, so the list does not end with a stray
             // line.
-            this.OneWayBind(ViewModel, vm => vm.IsLastElement, v => _dividerLine.Visibility, new IsGoneConverter());
-            this.OneWayBind(ViewModel, vm => vm.AccessibilityLabelPrimary, v => _cellView.ContentDescription);
+            this.OneWayBind(ViewModel, vm => vm.IsLastElement, v => v._dividerLine.Visibility, new IsGoneConverter());
+            this.OneWayBind(ViewModel, vm => vm.AccessibilityLabelPrimary, v => v._cellView.ContentDescription);
         }
 
         protected override void StyleControls()

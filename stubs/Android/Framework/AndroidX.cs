@@ -166,9 +166,9 @@ namespace AndroidX.Fragment.App
         public override void OnBackPressed() { if (!SupportFragmentManager.PopBackStackImmediate()) base.OnBackPressed(); }
         internal override void Create(Bundle state) { base.Create(state); if (!IsFinishing) SupportFragmentManager.MoveTo(Fragment.Started); }
         internal override void Resume() { base.Resume(); if (State == Resumed) SupportFragmentManager.MoveTo(Fragment.Resumed); }
-        internal override void Pause() { SupportFragmentManager.MoveTo(Fragment.Started); base.Pause(); }
-        internal override void Stop() { SupportFragmentManager.MoveTo(Fragment.Created); base.Stop(); }
-        internal override void Teardown() { SupportFragmentManager.MoveTo(Fragment.Initializing); base.Teardown(); }
+        internal override void Pause() { if (State == Resumed) SupportFragmentManager.MoveTo(Fragment.Started); base.Pause(); }
+        internal override void Stop() { if (State >= Started) SupportFragmentManager.MoveTo(Fragment.Created); base.Stop(); }
+        internal override void Teardown() { Stop(); SupportFragmentManager.MoveTo(Fragment.Initializing); base.Teardown(); }
         internal override void CreateOptionsMenu(IMenu menu) { base.CreateOptionsMenu(menu); SupportFragmentManager.CollectMenu(menu, false); }
         internal override void PrepareOptionsMenu(IMenu menu) { base.PrepareOptionsMenu(menu); SupportFragmentManager.CollectMenu(menu, true); }
         internal override bool DispatchOptionsItemSelected(IMenuItem item) => base.DispatchOptionsItemSelected(item) || SupportFragmentManager.SelectMenuItem(item);

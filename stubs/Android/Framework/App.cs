@@ -104,6 +104,8 @@ namespace Android.App
 
         static void Destroy(Activity activity)
         {
+            // An activity's windows go with it.
+            foreach (var dialog in Dialog.OpenDialogs.Where(d => d.Context == activity).ToList()) dialog.Dismiss();
             Stack.Remove(activity);
             activity.Teardown();
         }

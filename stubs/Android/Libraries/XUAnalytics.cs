@@ -149,7 +149,8 @@ namespace XUAnalytics.Core.Data
             TrackerEvent trackerEvent;
             lock (Gate)
             {
-                trackerEvent = new TrackerEvent(name, values ?? new Dictionary<string, object>(), tags);
+                // An event carries no empty values.
+                trackerEvent = new TrackerEvent(name, (values ?? new Dictionary<string, object>()).Where(v => v.Value != null).ToDictionary(v => v.Key, v => v.Value), tags);
                 tracked.Add(trackerEvent);
             }
             var trackedObject = new TrackedObject(TrackedObjectType.Event, trackerEvent);

@@ -1,0 +1,172 @@
+// Stand-in for the phone: starts the account servers' stand-in, creates the app as Android does, starts its launcher
+// activity and runs the main loop; prints each screen and takes commands from standard input or a file.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Reflection;
+using System.Text;
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Google.Android.Material.BottomNavigation;
+using ZalvaTo.Stubs.Api;
+using DroidApp = ZalvaTo.App.Droid.App;
+using Res = Android.Content.Res.Resources;
+
+namespace ZalvaTo.Stubs.AndroidHost;
+
+public static class Host
+{
+    const string Help = "commands: screen | tap <id>[:n] | type <id>[:n] <text> | tab <n> | menu <id> | back | wait | quit";
+    static readonly MainLoop Loop = new();
+    static Microsoft.AspNetCore.Builder.WebApplication _api;
+
+    public static void Main(string[] args)
+    {
+        Start();
+        Console.WriteLine(Help);
+        Console.Write(Screen());
+        using var input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+        for (var line = input.ReadLine(); line != null && line.Trim() != "quit"; line = input.ReadLine())
+        {
+            if (line.Trim().Length == 0 || line.StartsWith('#')) continue;
+            Console.WriteLine("> " + line);
+            Console.Write(Run(line));
+        }
+        _api.StopAsync().Wait();
+    }
+
+    /// <summary>Starts the API stand-in and the app, then the launcher activity; a second call starts the launcher again.</summary>
+    public static void Start()
+    {
+        if (_api == null)
+        {
+            _api = ApiServer.Build([]);
+            _api.StartAsync().Wait();
+            ActivityHost.MainLoop = Loop;
+            ActivityHost.MessageShown = m => Console.WriteLine("  [message] " + m);
+            Loop.Invoke(() => new DroidApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate());
+        }
+        var launcher = typeof(DroidApp).Assembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+        Loop.Invoke(() => ActivityHost.Launch(new Intent(DroidApp.Instance, launcher).SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask)));
+    }
+
+    /// <summary>Runs one command on the main loop, waits until the app is idle and returns the screen.</summary>
+    public static string Run(string command)
+    {
+        var parts = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        Loop.Invoke(() =>
+        {
+            switch (parts[0])
+            {
+                case "tap": Find<View>(parts[1]).PerformClick(); break;
+                case "type":
+                    var view = Find<View>(parts[1]);
+                    var edit = view as EditText ?? Views(view).OfType<EditText>().First();
+                    edit.Text = parts.Length > 2 ? parts[2] : "";
+                    break;
+                case "tab": Views(Root()).OfType<BottomNavigationView>().First(v => v.IsShown).SelectedItemId = int.Parse(parts[1]); break;
+                case "menu": ActivityHost.SelectMenuItem(Id(parts[1])); break;
+                case "back": ActivityHost.Back(); break;
+                case "screen": case "wait": break;
+                default: Console.WriteLine(Help); break;
+            }
+        });
+        return Screen();
+    }
+
+    /// <summary>Runs asynchronous work on the main loop, as the app's own calls run, and waits for it.</summary>
+    public static void Call(Func<Task> work)
+    {
+        Task task = null;
+        Loop.Invoke(() => task = work());
+        while (!task.IsCompleted) Loop.Invoke(() => { });
+        task.GetAwaiter().GetResult();
+    }
+
+    /// <summary>The current activity, its visible views (id, type, text, state) and any open dialog.</summary>
+    public static string Screen()
+    {
+        var text = new StringBuilder();
+        Loop.Invoke(() =>
+        {
+            text.AppendLine("== " + ActivityHost.Current?.GetType().Name);
+            if (ActivityHost.Current != null) Print(text, ActivityHost.Current.Window.DecorView, 1);
+            foreach (var dialog in Dialog.OpenDialogs.ToList())
+            {
+                text.AppendLine("-- " + dialog.GetType().Name);
+                if (dialog.ContentView != null) Print(text, dialog.ContentView, 1);
+            }
+        });
+        return text.ToString();
+    }
+
+    static void Print(StringBuilder text, View view, int depth)
+    {
+        if (view.Visibility != ViewStates.Visible) return;
+        var name = view.Id > 0 ? Res.NameOf("id", view.Id) : null;
+        var label = view switch
+        {
+            EditText e => $" [{e.Text}]",
+            TextView t when !string.IsNullOrEmpty(t.Text) => $" \"{t.Text}\"",
+            _ => ""
+        };
+        if (view is CompoundButton c) label += c.Checked ? " (on)" : " (off)";
+        if (!view.Enabled) label += " (disabled)";
+        if (view is BottomNavigationView nav)
+            for (var i = 0; i < nav.Menu.Size(); i++) label += $" [tab {nav.Menu.GetItem(i).ItemId}: {nav.Menu.GetItem(i).TitleFormatted}]";
+        var shown = name != null || label.Length > 0;
+        if (shown) text.Append(new string(' ', depth * 2)).Append(name ?? "-").Append(' ').Append(view.GetType().Name).AppendLine(label);
+        if (view is ViewGroup group)
+            for (var i = 0; i < group.ChildCount; i++) Print(text, group.GetChildAt(i), shown ? depth + 1 : depth);
+    }
+
+    static View Root() => (View)Dialog.OpenDialogs.LastOrDefault()?.ContentView ?? ActivityHost.Current?.Window.DecorView;
+
+    static int Id(string name) => (int)ActivityHost.ResourceClass.GetNestedType("Id").GetField(name).GetValue(null);
+
+    static IEnumerable<View> Views(View view)
+    {
+        yield return view;
+        if (view is ViewGroup group)
+            for (var i = 0; i < group.ChildCount; i++)
+                foreach (var child in Views(group.GetChildAt(i))) yield return child;
+    }
+
+    /// <summary>The n-th (from 1) shown view with this id name, in the top dialog or else the current activity.</summary>
+    static T Find<T>(string idAndIndex) where T : View
+    {
+        var parts = idAndIndex.Split(':');
+        var id = Id(parts[0]);
+        var matches = Views(Root()).Where(v => v.Id == id && v.IsShown).OfType<T>().ToList();
+        return matches.ElementAtOrDefault(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0) ?? throw new ArgumentException("no view " + idAndIndex);
+    }
+
+    /// <summary>The app's main thread: runs what is posted to it, one at a time, on the thread that pumps it.</summary>
+    sealed class MainLoop : SynchronizationContext
+    {
+        readonly BlockingCollection<Action> _queue = new();
+
+        public override void Post(SendOrPostCallback d, object state) => _queue.Add(() => d(state));
+
+        /// <summary>Runs the action on the loop, then pumps until nothing has been posted for a while.</summary>
+        public void Invoke(Action action)
+        {
+            var caller = Current;
+            SetSynchronizationContext(this);
+            _queue.Add(action);
+            while (_queue.TryTake(out var next, 600))
+            {
+                try { next(); }
+                catch (Exception e) { Console.WriteLine("  [error] " + e); }
+            }
+            SetSynchronizationContext(caller);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Xunit;
+using ZalvaTo.Lib.Core.Container;
+using ZalvaTo.Lib.Core.Services.Interfaces;
+using ZalvaTo.Stubs.AndroidHost;
+
+namespace ZalvaTo.Tests
+{
+    /// <summary>
+    /// Starts the phone's host: the account servers' stand-in, then the app through App.OnCreate and its launcher.
+    /// Every test uses the container that App builds.
+    /// </summary>
+    public sealed class AppFixture
+    {
+        public AppFixture() => Host.Start();
+
+        /// <summary>Signs out, starts the launcher and signs in on the sign-in screen; returns the screen that follows.</summary>
+        public static string SignIn(string username, string password = "Passw0rd!")
+        {
+            DependencyContainer.Get<IAccountService>().SignOut(false);
+            Host.Start();
+            Host.Run("type fragment_sign_in_usernameField " + username);
+            Host.Run("type fragment_sign_in_passwordField " + password);
+            var screen = Host.Run("tap fragment_sign_in_signInButton");
+            return screen.StartsWith("== EnrollInBiometricsActivity") ? Host.Run("tap enrollInBiometricsCancelButton") : screen;
+        }
+    }
+
+    [CollectionDefinition(nameof(AppFixture))]
+    public class AppCollection : ICollectionFixture<AppFixture> { }
+}

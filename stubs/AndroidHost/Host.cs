@@ -15,6 +15,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Google.Android.Material.BottomNavigation;
+using Google.Android.Material.Tabs;
 using ZalvaTo.Stubs.Api;
 using DroidApp = ZalvaTo.App.Droid.App;
 using Res = Android.Content.Res.Resources;
@@ -23,7 +24,7 @@ namespace ZalvaTo.Stubs.AndroidHost;
 
 public static class Host
 {
-    const string Help = "commands: screen | tap <id>[:n] | type <id>[:n] <text> | tab <n> | menu <id> | back | wait | quit";
+    const string Help = "commands: screen | tap <id>[:n] | tap \"text\"[:n] | type <id>[:n] <text> | tab <n> | menu <id> | pick <id>[:n] <position> | finger ok|cancel | back | wait | quit";
     static readonly MainLoop Loop = new();
     static Microsoft.AspNetCore.Builder.WebApplication _api;
 
@@ -50,7 +51,6 @@ public static class Host
             _api = ApiServer.Build([]);
             _api.StartAsync().Wait();
             ActivityHost.MainLoop = Loop;
-            ActivityHost.MessageShown = m => Console.WriteLine("  [message] " + m);
             Loop.Invoke(() => new DroidApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate());
         }
         var launcher = typeof(DroidApp).Assembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
@@ -61,24 +61,35 @@ public static class Host
     public static string Run(string command)
     {
         var parts = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        var seen = ActivityHost.ShownMessages.Count;
         Loop.Invoke(() =>
         {
             switch (parts[0])
             {
-                case "tap": Find<View>(parts[1]).PerformClick(); break;
+                case "tap": for (var v = Find<View>(command.Trim().Substring(4)); v != null && v.Enabled && !v.PerformClick(); v = v.Parent as View) { } break;
                 case "type":
                     var view = Find<View>(parts[1]);
                     var edit = view as EditText ?? Views(view).OfType<EditText>().First();
-                    edit.Text = parts.Length > 2 ? parts[2] : "";
+                    edit.RequestFocus();
+                    var typed = parts.Length > 2 ? parts[2] : "";
+                    // What extends the text already in the field goes in key by key, as a keyboard adds it.
+                    if (edit.Text.Length > 0 && typed.StartsWith(edit.Text)) foreach (var c in typed.Substring(edit.Text.Length)) edit.Append(c.ToString());
+                    else edit.Text = typed;
                     break;
-                case "tab": Views(Root()).OfType<BottomNavigationView>().First(v => v.IsShown).SelectedItemId = int.Parse(parts[1]); break;
+                case "tab":
+                    if (Views(Root()).OfType<BottomNavigationView>().FirstOrDefault(v => v.IsShown) is { } bottom) bottom.SelectedItemId = int.Parse(parts[1]);
+                    else Views(Root()).OfType<TabLayout>().First(v => v.IsShown).GetTabAt(int.Parse(parts[1])).Select();
+                    break;
                 case "menu": ActivityHost.SelectMenuItem(Id(parts[1])); break;
+                case "pick": Find<Spinner>(parts[1]).SetSelection(int.Parse(parts[2])); break;
+                case "finger": if (parts[1] == "ok") Android.Hardware.Biometrics.BiometricPrompt.Current?.Succeed(); else Android.Hardware.Biometrics.BiometricPrompt.Current?.Cancel(); break;
                 case "back": ActivityHost.Back(); break;
                 case "screen": case "wait": break;
                 default: Console.WriteLine(Help); break;
             }
         });
-        return Screen();
+        // The screen, then the toasts, dialogs and notices the command brought.
+        return Screen() + string.Concat(ActivityHost.ShownMessages.Skip(seen).Select(m => "  [message] " + m + Environment.NewLine));
     }
 
     /// <summary>Runs asynchronous work on the main loop, as the app's own calls run, and waits for it.</summary>
@@ -100,7 +111,7 @@ public static class Host
             if (ActivityHost.Current != null) Print(text, ActivityHost.Current.Window.DecorView, 1);
             foreach (var dialog in Dialog.OpenDialogs.ToList())
             {
-                text.AppendLine("-- " + dialog.GetType().Name);
+                text.AppendLine("-- " + dialog.GetType().Name + ": " + dialog.Describe());
                 if (dialog.ContentView != null) Print(text, dialog.ContentView, 1);
             }
         });
@@ -118,7 +129,11 @@ public static class Host
             _ => ""
         };
         if (view is CompoundButton c) label += c.Checked ? " (on)" : " (off)";
+        if (view is Spinner { SelectedItemPosition: >= 0 } s) label += $" <{((s.Adapter as BaseAdapter)?.GetView(s.SelectedItemPosition, null, s) as TextView)?.Text}>";
+        if (view is Google.Android.Material.TextField.TextInputLayout { ErrorEnabled: true, Error.Length: > 0 } input) label += $" !{input.Error}";
         if (!view.Enabled) label += " (disabled)";
+        if (view is TabLayout tabs)
+            for (var i = 0; i < tabs.TabCount; i++) label += $" [tab {i}: {tabs.GetTabAt(i).Text}{(tabs.GetTabAt(i).IsSelected ? " (on)" : "")}]";
         if (view is BottomNavigationView nav)
             for (var i = 0; i < nav.Menu.Size(); i++) label += $" [tab {nav.Menu.GetItem(i).ItemId}: {nav.Menu.GetItem(i).TitleFormatted}]";
         var shown = name != null || label.Length > 0;
@@ -128,6 +143,9 @@ public static class Host
     }
 
     static View Root() => (View)Dialog.OpenDialogs.LastOrDefault()?.ContentView ?? ActivityHost.Current?.Window.DecorView;
+
+    /// <summary>The views a tap or text can reach: the top dialog's (with an alert's buttons) or the current activity's.</summary>
+    static IEnumerable<View> Reachable() => Views(Root()).Concat((Dialog.OpenDialogs.LastOrDefault() as AlertDialog)?.Buttons ?? []);
 
     static int Id(string name) => (int)ActivityHost.ResourceClass.GetNestedType("Id").GetField(name).GetValue(null);
 
@@ -139,12 +157,13 @@ public static class Host
                 foreach (var child in Views(group.GetChildAt(i))) yield return child;
     }
 
-    /// <summary>The n-th (from 1) shown view with this id name, in the top dialog or else the current activity.</summary>
+    /// <summary>The n-th (from 1) shown view with this id name, or with this "text", in the top dialog or else the current activity.</summary>
     static T Find<T>(string idAndIndex) where T : View
     {
-        var parts = idAndIndex.Split(':');
-        var id = Id(parts[0]);
-        var matches = Views(Root()).Where(v => v.Id == id && v.IsShown).OfType<T>().ToList();
+        var text = idAndIndex.StartsWith('"') ? idAndIndex.Substring(1, idAndIndex.LastIndexOf('"') - 1) : null;
+        var parts = (text == null ? idAndIndex : idAndIndex.Substring(idAndIndex.LastIndexOf('"') + 1)).Split(':');
+        var id = text == null ? Id(parts[0]) : 0;
+        var matches = Reachable().Where(v => (text == null ? v.Id == id : (v as TextView)?.Text == text) && v.IsShown).OfType<T>().ToList();
         return matches.ElementAtOrDefault(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0) ?? throw new ArgumentException("no view " + idAndIndex);
     }
 

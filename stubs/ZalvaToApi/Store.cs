@@ -17,7 +17,7 @@ public record Ch(string chargeId, string chargeTypeId, string chargeType, decima
 public class Store
 {
     public static readonly JsonSerializerOptions Web = new(JsonSerializerDefaults.Web) { DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull };
-    public static readonly DateTime Month0 = new(DateTime.UtcNow.Year, DateTime.UtcNow.Month, 1, 0, 0, 0, DateTimeKind.Utc);
+    public static readonly DateTime Month0 = new(DateTime.UtcNow.Year, DateTime.UtcNow.Month, 1, 5, 0, 0, DateTimeKind.Utc); // midnight Eastern, as the app shows dates
     static readonly Random Rng = new();
     public readonly JsonObject Seed;
     public string Base;
@@ -87,7 +87,7 @@ public class Store
     public static IEnumerable<JsonObject> Statements(JsonObject a) => List(a["statements"]);
     public static JsonObject Order(JsonObject a, string no) => List(a["orders"]).FirstOrDefault(o => S(o, "orderNumber") == no);
     JsonObject Plan(string id) => List(Seed["plans"]).FirstOrDefault(p => S(p, "planId") == id);
-    IEnumerable<JsonObject> Available(JsonObject l) => List(Seed["plans"]).Where(p => S(p, "deviceType") == S(l, "deviceType"));
+    IEnumerable<JsonObject> Available(JsonObject l) => List(Seed["plans"]).Where(p => S(p, "deviceType") == S(l, "deviceType") && S(p, "planId") != S(l, "planId"));
     static JsonObject DefaultMop(JsonObject a) => List(a["mops"]).FirstOrDefault(m => B(m, "defaultMop"));
     static DateTime Exp(string mmYyyy) => DateTime.TryParseExact(mmYyyy, "MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out var d) ? d.AddMonths(1) : DateTime.MinValue;
     JsonObject Insurance(JsonNode dev) => List(Seed["insurancePlans"]).FirstOrDefault(p => dev?["insurancePlanId"] != null && S(p, "planId") == S(dev, "insurancePlanId") && S(p, "deviceOS") == S(dev, "deviceOS"));
@@ -203,13 +203,13 @@ public class Store
 
     public object Upgrade(JsonObject a, JsonObject u)
     {
-        var l = Line(a, S(u, "lineId")); var pre = D(u, "amountPreTax"); var tax = R(pre * 0.07m); var mop = DefaultMop(a); var p = Plan(S(u, "planId"));
+        var l = Line(a, S(u, "lineId")); var pre = D(u, "amountPreTax"); var tax = R(pre * 0.07m); var mop = DefaultMop(a); var p = Plan(S(u, "planId")); var f = Plan(S(u, "fromPlanId"));
         var taxes = new[] { new { chargeAmount = tax, sortOrder = 1, chargeDescription = "Sales tax", chargeType = "TAX" } };
         int.TryParse(S(a["profile"], "mobileAccountNumber"), out var man);
-        return new { card = new { type = S(mop, "cardType"), number = S(mop, "number"), expirationDate = S(mop, "expirationDate") }, createdDate = S(u, "createdDate"),
+        return new { card = new { type = S(mop, "cardType"), number = S(mop, "number"), expirationDate = S(mop, "expirationDate"), paymentAuthorizationNumber = S(u, "confirmationNumber") }, createdDate = S(u, "createdDate"),
             cycleStartDate = S(u, "cycleStartDate"), cycleEndDate = S(u, "cycleEndDate"), paymentDate = S(u, "createdDate"), amountPreTax = pre, amountPostTax = pre + tax, accountSecurityCode = 1234,
             lineId = int.Parse(S(u, "lineId")), mobileAccountNumber = man, transactionId = (int)D(u, "transactionId"), allInTaxesAndFees = taxes, taxesAndFees = taxes,
-            chargeItems = new[] { new Ch(S(p, "planId"), S(p, "planGroup"), S(p, "planName"), pre, 1) }, statementStatus = "PAID", lineName = S(l, "lineName"), lineNumber = S(l, "lineNumber"),
+            chargeItems = new object[] { new { chargeId = S(p, "planId"), chargeTypeId = S(p, "planGroup"), chargeType = S(p, "planName"), chargeAmount = pre, sortOrder = 0, chargeDetails = $"Plan switch to {S(p, "planName")}" }, new Ch(S(f, "planId"), S(f, "planGroup"), S(f, "planName"), 0, 1) }, statementStatus = "PAID", lineName = S(l, "lineName"), lineNumber = S(l, "lineNumber"),
             message = S(u, "message"), primaryAccountNumber = S(a["profile"], "accountNumber"), title = "Plan upgrade" };
     }
 
@@ -338,7 +338,9 @@ public class Store
             orderStatus = S(o, "status"), active = S(l, "lineStatus") == "ACTIVE", insured = ins != null, financed = rem > 0, isBYOD = B(d, "isBYOD"), is5G = B(d, "is5G"),
             callToActivate = B(l, "callToActivate"), remainingBalance = rem, monthlyDevicePayment = mo, price, termLength = D(d, "termLength"),
             remainingPaymentCount = mo > 0 ? (int)Math.Ceiling(rem / mo) : 0, percentPaid = price > 0 ? (int)((price - rem) * 100 / price) : 100, deliveryDate = Delivery(o),
-            deviceType = S(l, "deviceType"), deviceOS = S(d, "deviceOS"), insurancePlan = ins == null ? null : new { id = S(ins, "planId"), name = S(ins, "planName"), cost = D(ins, "planCost") },
+            deviceType = S(l, "deviceType"), deviceOS = S(d, "deviceOS"), insurancePlan = ins == null ? null : new { id = S(ins, "tier") ?? S(ins, "planId"), name = S(ins, "planName"), cost = D(ins, "planCost") },
+            remainingBalanceEU = D(d, "remainingBalanceEU"), hasPromotion = d["promotionName"] != null, promotionId = S(d, "promotionId"), promotionName = S(d, "promotionName"),
+            promotionDescription = S(d, "promotionDescription"), promotionDiscount = D(d, "promotionDiscount"),
             upgradeEligibilityStatus = S(d, "upgradeEligibilityStatus"), activationType = S(l, "activationType"), simPreInstalled = B(d, "simPreInstalled"), isLocked = false,
             portingErrorCode = S(l, "portingErrorCode"), activationStatus = S(l, "activationStatus"), lineStatus = S(l, "lineStatus") };
     }
@@ -355,11 +357,11 @@ public class Store
             is5G = B(l["device"], "is5G"), is5GPlan = B(p, "is5G"), prospectDevice = l["prospectDevice"] };
     }
 
-    static object[] Desc(JsonObject p) => new object[] { new { componentText = S(p, "planName"), componentType = "TITLE", sortOrder = 1 },
-        new { componentText = S(p, "planCopyText"), componentType = "DESCRIPTION", sortOrder = 2 } };
+    static object[] Desc(JsonObject p, string sub, string text) => new object[] { new { componentText = S(p, "planName"), componentType = "TITLE", sortOrder = 1 },
+        new { componentText = sub, componentType = "SUBTITLE", sortOrder = 2 }, new { componentText = text, componentType = "DESCRIPTION", sortOrder = 3 } };
 
     public object PlanInfos() => new { plans = List(Seed["plans"]).Select(p => new { active = true, planId = S(p, "planId"), planBundledCost = D(p, "planCost"), planCost = D(p, "planCost"),
-        sortOrder = (int)D(p, "sortOrder"), changePlanDescription = Desc(p), planDetailsDescription = Desc(p), planCopyText = S(p, "planCopyText"), planGroupedCopyText = S(p, "planCopyText"), planGroup = S(p, "planGroup") }) };
+        sortOrder = (int)D(p, "sortOrder"), changePlanDescription = Desc(p, "Switching plans", S(Seed["articles"]["change-plan"], "body")), planDetailsDescription = Desc(p, "What's included", S(p, "planCopyText")), planCopyText = S(p, "planName") + " Plan", planGroupedCopyText = S(p, "planGroupedCopyText"), planGroup = S(p, "planGroup") }) };
 
     public JsonObject LinePlan(JsonObject a, JsonObject l)
     {
@@ -379,7 +381,7 @@ public class Store
         if (p == cur || D(p, "planCost") <= D(cur, "planCost")) { if (p == cur) l.Remove("pendingPlanId"); else l["pendingPlanId"] = to; return Ok(); }
         int days = (CycleEnd(0) - DateTime.UtcNow.Date).Days + 1, all = (CycleEnd(0) - CycleStart(0)).Days + 1;
         var ups = Arr(a, "planUpgrades");
-        ups.Add(N(new { transactionId = 7001 + ups.Count, lineId = S(l, "lineId"), planId = to, amountPreTax = R((D(p, "planCost") - D(cur, "planCost")) * days / all), createdDate = Iso(DateTime.UtcNow),
+        ups.Add(N(new { transactionId = 7001 + ups.Count, confirmationNumber = Conf(), lineId = S(l, "lineId"), planId = to, fromPlanId = S(cur, "planId"), amountPreTax = R((D(p, "planCost") - D(cur, "planCost")) * days / all), createdDate = Iso(DateTime.UtcNow),
             cycleStartDate = Iso(CycleStart(0)), cycleEndDate = Iso(CycleEnd(0)), message = $"{S(l, "lineName")}: {S(cur, "planName")} to {S(p, "planName")}" }));
         l["planId"] = to; l.Remove("pendingPlanId");
         return Ok();
@@ -594,7 +596,7 @@ public class Store
 
     public object InsurancePlans(string os, string planId) => new { insurancePlans = List(Seed["insurancePlans"]).Where(p => os == null || string.Equals(S(p, "deviceOS"), os, StringComparison.OrdinalIgnoreCase))
         .Select(p => new { planId = S(p, "planId"), planType = S(p, "planType"), planCopyText = S(p, "planCopyText"), planCost = D(p, "planCost"), deviceOS = S(p, "deviceOS"),
-            active = S(p, "planId") == planId, sortOrder = (int)D(p, "sortOrder"), planDetailsDescription = new[] {
+            active = (S(p, "tier") ?? S(p, "planId")) == planId, sortOrder = (int)D(p, "sortOrder"), planDetailsDescription = new[] {
                 new { componentText = S(p, "planName"), componentType = "TITLE", sortOrder = 1, componentHref = (string)null },
                 new { componentText = S(p, "planCopyText"), componentType = "DESCRIPTION", sortOrder = 2, componentHref = (string)null },
                 new { componentText = "Terms and conditions", componentType = "LINK", sortOrder = 3, componentHref = Base + "web/device-protection" } } }) };

@@ -14,14 +14,16 @@ namespace ZalvaTo.Tests
         public AppFixture() => Host.Start();
 
         /// <summary>Signs out, starts the launcher and signs in on the sign-in screen; returns the screen that follows.</summary>
-        public static string SignIn(string username, string password = "Passw0rd!")
+        public static string SignIn(string username, string password = "Passw0rd!", bool closeSurvey = true)
         {
             DependencyContainer.Get<IAccountService>().SignOut(false);
             Host.Start();
             Host.Run("type fragment_sign_in_usernameField " + username);
             Host.Run("type fragment_sign_in_passwordField " + password);
             var screen = Host.Run("tap fragment_sign_in_signInButton");
-            return screen.StartsWith("== EnrollInBiometricsActivity") ? Host.Run("tap enrollInBiometricsCancelButton") : screen;
+            screen = screen.StartsWith("== EnrollInBiometricsActivity") ? Host.Run("tap enrollInBiometricsCancelButton") : screen;
+            // The satisfaction survey shows over the dashboard once a day while a campaign is open.
+            return closeSurvey && screen.StartsWith("== CsatActivity") ? Host.Run("back") : screen;
         }
     }
 

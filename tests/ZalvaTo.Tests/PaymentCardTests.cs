@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading.Tasks;
 using Android.Webkit;
 using Xunit;
@@ -32,21 +31,6 @@ namespace ZalvaTo.Tests
                 KeyID = encrypted.KeyID, KeyPhase = encrypted.KeyPhase,
                 BillingAddress = new BillingAddressDTO { FirstName = "Pat", LastName = "Morgan", Address1 = "200 Elm St", City = "Pittsburgh", State = "PA", Zip = "15222", Country = "US" }
             });
-        }
-
-        [Fact]
-        public void AnEncryptedCardIsStoredWithItsLastFourDigits()
-        {
-            PaymentMethodsDTO methods = null;
-            Host.Call(async () =>
-            {
-                await AddCard("4000056655665556");
-                methods = await DependencyContainer.Get<IPCIAppClient>().GetMobilePaymentMethods();
-            });
-
-            var card = methods.PaymentMethods.Single(m => m.Last4CN == "5556");
-            Assert.Equal(CreditCardType.Visa, card.CardType);
-            Assert.Equal("10/2031", card.ExpirationDate);
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace ZalvaTo.App.Droid.Activities
 
         private bool _shouldNotNavigateForward;
 
-        public static Intent NewIntent(Context context, string lineId, PhysicalDeviceType deviceType, bool shouldNotNavigateForward = true)
+        public static Intent NewIntent(Context context, string lineId, PhysicalDeviceType deviceType, bool shouldNotNavigateForward = false)
         {
             var intent = new Intent(context, typeof(AccountLineActivity));
             intent.PutExtra(nameof(_lineId), lineId);
@@ -29,11 +29,23 @@ namespace ZalvaTo.App.Droid.Activities
         {
             base.RetrieveExtras();
             _lineId = Intent.GetExtra<string>(nameof(_lineId));
+            _deviceType = Intent.GetExtra<PhysicalDeviceType>(nameof(_deviceType));
             _shouldNotNavigateForward = Intent.GetBooleanExtra(nameof(_shouldNotNavigateForward), false);
         }
 
         protected override void ConfigureFragments()
         {
+            if (_deviceType == PhysicalDeviceType.Smartwatch)
+            {
+                var watchFragment = FindFragment<WatchLineInfoFragment>(Resource.Id.activity_container);
+                if (watchFragment == null)
+                {
+                    watchFragment = WatchLineInfoFragment.NewInstance(_lineId, _shouldNotNavigateForward);
+                    AddFragment<WatchLineInfoViewModel>(watchFragment);
+                }
+                GetScreenViewModel = () => watchFragment.ViewModel;
+                return;
+            }
             var fragment = FindFragment<AccountLineFragment>(Resource.Id.activity_container);
             if (fragment == null)
             {

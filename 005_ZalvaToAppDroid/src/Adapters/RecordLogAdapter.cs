@@ -63,6 +63,7 @@ namespace ZalvaTo.App.Droid.Adapters
                     break;
                 case ShowMoreCell showMoreCell:
                     showMoreCell.ViewModel = viewModel as ShowMoreCellViewModel;
+                    showMoreCell.OnSelected = _ => showMoreCell.ViewModel?.ShowMoreAction?.Invoke();
                     break;
                 case RecordLogCellHeader headerCell:
                     headerCell.ViewModel = viewModel as SingleElementCellViewModel;

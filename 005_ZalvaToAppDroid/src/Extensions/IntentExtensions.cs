@@ -6,11 +6,12 @@ namespace ZalvaTo.App.Droid.Extensions
     public static class IntentExtensions
     {
         /// <summary>
-        /// Stores the extra as a JSON string, like BundleExtensions.PutArg.
+        /// Stores the extra as a JSON string, like BundleExtensions.PutArg; a string as it is, which GetExtra returns as is.
+        /// A callback (a delegate) cannot travel in an extra and is stored as null.
         /// </summary>
         public static Intent PutExtra<T>(this Intent intent, string key, T extra)
         {
-            return intent.PutExtra(key, JsonConvert.SerializeObject(extra));
+            return intent.PutExtra(key, extra as string ?? JsonConvert.SerializeObject(extra is System.Delegate ? null : (object)extra));
         }
 
         public static T GetExtra<T>(this Intent intent, string key)

@@ -70,6 +70,15 @@ namespace ZalvaTo.App.Droid.Fragments
             _feedbackDescription.ImportantForAccessibility = ImportantForAccessibility.Yes;
         }
 
+        protected override void SetupActions()
+        {
+            base.SetupActions();
+
+            ViewModel.OnFailedValidation = OnFailedValidation;
+            // The form stays open on save until the thank-you alert is confirmed.
+            ViewModel.OnDismiss = Activity.Finish;
+        }
+
         protected override void SetupControls(View view)
         {
             base.SetupControls(view);
@@ -116,6 +125,7 @@ namespace ZalvaTo.App.Droid.Fragments
             // The count label's spoken description is refreshed after every edit so screen readers
             // read the current character count.
             UpdateCountLabelContentDescription();
+            SetButtonColorAndState();
         }
 
         /// <summary>

@@ -74,6 +74,13 @@ namespace ZalvaTo.App.Droid.Fragments
             this.BindCommand(ViewModel, vm => vm.TurnOffBiometricsCommand, v => v._disableBiometricsButton);
         }
 
+        protected override void SetupActions()
+        {
+            base.SetupActions();
+            ViewModel.OnBiometricsDisabled = OnBiometricsDisabled;
+            ViewModel.OnDismiss = Activity.Finish;
+        }
+
         /// <summary>
         /// This hides the up arrow and moves accessibility focus to the title, so the changed
         /// screen is announced from its heading.

@@ -116,9 +116,7 @@ namespace ZalvaTo.App.Droid.Fragments
     protected override void SetupBindings()
     {
       base.SetupBindings();
-      // The sign-out command is bound to the whole settings frame, not to _signOutButton. Only the
-      // button's text is bound to it.
-      this.BindCommand(ViewModel, vm => vm.SignOutCommand, v => v._settingsFrame);
+      this.BindCommand(ViewModel, vm => vm.SignOutCommand, v => v._signOutButton);
       this.OneWayBind(ViewModel, vm => vm.SignOutButtonText, v => v._signOutButton.Text);
       this.OneWayBind(ViewModel, vm => vm.ContactInfoSettingsViewModel, v => v._contactInfoView.ViewModel);
       this.OneWayBind(ViewModel, vm => vm.DataNotificationsSectionViewModel, v => v._dataNotificationsView.ViewModel);

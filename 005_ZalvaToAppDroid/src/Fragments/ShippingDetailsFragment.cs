@@ -100,7 +100,7 @@ namespace ZalvaTo.App.Droid.Fragments
             this.OneWayBind(ViewModel, vm => vm.ManualConfirmDeliveryViewModel, v => v._manualConfirmDeliveryView.ViewModel);
             // The card is shown or hidden as a whole from HasManualConfirmDeliveryView, which is
             // converted to a view visibility value.
-            this.OneWayBind(ViewModel, vm => vm.HasManualConfirmDeliveryView, v => v._manualConfirmDeliveryContainer.Visibility, conversionHint: new IsVisibleConverter());
+            this.OneWayBind(ViewModel, vm => vm.HasManualConfirmDeliveryView, v => v._manualConfirmDeliveryContainer.Visibility, vmToViewConverterOverride: new IsVisibleConverter());
         }
     }
 }

@@ -2,6 +2,7 @@ using Android.Content;
 using ZalvaTo.App.Droid.Activities;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
+using ZalvaTo.Lib.Core.ViewModels.Screens;
 
 namespace ZalvaTo.App.Droid.Handlers
 {
@@ -34,7 +35,15 @@ namespace ZalvaTo.App.Droid.Handlers
             _threadManager.InvokeOnMainThread(() => CurrentContext.StartActivity(intent));
         }
 
-        private void ShowDashboard() => Start(DashboardActivity.NewIntent(CurrentContext), true);
+        // The satisfaction survey, when due, opens over the dashboard and closes itself.
+        private void ShowDashboard()
+        {
+            Start(DashboardActivity.NewIntent(CurrentContext), true);
+            if (CsatViewModel.ShouldShowCsat())
+            {
+                Start(CsatActivity.NewIntent(CurrentContext));
+            }
+        }
 
         // After the terms, the biometric enrolment prompt comes first when sign-in asked for it.
         private void ShowHome()
@@ -81,7 +90,7 @@ namespace ZalvaTo.App.Droid.Handlers
         public void OnPermissionRequestDismiss() => ShowDashboard();
 
         /// <summary>
-        /// The CSAT screen closes itself through its view model's OnDismiss.
+        /// The survey closes itself through its view model's OnDismiss, back to the dashboard.
         /// </summary>
         public void OnCsatDismissed()
         {

@@ -49,6 +49,18 @@ namespace ZalvaTo.App.Droid.Views
             this.OneWayBind(ViewModel, vm => vm.DataUsageDescription, v => v._dataUsageDescription.Text);
         }
 
+        protected override void SetupControls()
+        {
+            base.SetupControls();
+            _plansDTOLines.ClearSubViews();
+            foreach (var keyValuePair in ViewModel.Lines)
+            {
+                _plansDTOLines.AddView(keyValuePair.Key is ExpandableViewModel expandableViewModel
+                    ? new ExpandableView(Context) { ViewModel = expandableViewModel }
+                    : new SingleElementView(Context) { ViewModel = (SingleElementViewModel)keyValuePair.Key });
+            }
+        }
+
         protected override void SetupActions()
         {
             base.SetupActions();

@@ -15,7 +15,6 @@ namespace ZalvaTo.App.Droid.Views
     {
         public InsurancePlanDetailDescriptionView(Context context) : this(context, null)
         {
-            LayoutInflater.From(context).Inflate(Resource.Layout.item_insuranceplan_detail_description, this);
         }
 
         public InsurancePlanDetailDescriptionView(Context context, IAttributeSet attrs) : base(context, attrs)

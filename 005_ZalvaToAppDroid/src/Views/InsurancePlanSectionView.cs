@@ -24,9 +24,6 @@ namespace ZalvaTo.App.Droid.Views
         public InsurancePlanSectionView(Context context)
             : this(context, null)
         {
-            // The chained constructor already inflates this layout, so this call inflates it a
-            // second time into the same parent.
-            LayoutInflater.From(context).Inflate(Resource.Layout.insurance_plan_section_view, this);
         }
 
         public InsurancePlanSectionView(Context context, IAttributeSet attrs)

@@ -6,6 +6,7 @@ namespace ZalvaTo.App.Droid.Views {
     using Android.Views;
     using Android.Widget;
     using ReactiveUI;
+    using ZalvaTo.App.Droid;
     using ZalvaTo.App.Droid.Converters;
     using ZalvaTo.App.Droid.Extensions;
     using ZalvaTo.Lib.Core.ViewModels.Views;

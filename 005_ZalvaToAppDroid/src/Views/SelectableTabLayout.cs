@@ -27,11 +27,10 @@ public class SelectableTabLayout : KiteTabLayout, TabLayout.IOnTabSelectedListen
     {
         SetupListener();
     }
-    /// <summary>
-    /// The attrs are not passed on to the base; this always chains to the single-argument
-    /// constructor.
-    /// </summary>
-    public SelectableTabLayout(Context context, IAttributeSet attrs) : this(context) { } 
+    public SelectableTabLayout(Context context, IAttributeSet attrs) : base(context, attrs)
+    {
+        SetupListener();
+    }
     public int SelectedSegment
     {
         get

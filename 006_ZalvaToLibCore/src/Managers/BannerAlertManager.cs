@@ -40,7 +40,8 @@ namespace ZalvaTo.Lib.Core.Managers
                 BannerAlertCategoryType.CalifornialPastDueAndPaymentMethodExpired,
                 BannerAlertCategoryType.CaliforniaPastDue,
                 BannerAlertCategoryType.PortTransferAlbetoVoice,
-                BannerAlertCategoryType.PortTransferError
+                BannerAlertCategoryType.PortTransferError,
+                BannerAlertCategoryType.UnpaidBills
             };
         }
 

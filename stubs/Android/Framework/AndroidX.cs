@@ -495,9 +495,12 @@ namespace AndroidX.AppCompat.Widget
     public class SearchView : LinearLayout
     {
         IOnQueryTextListener _listener;
-        public SearchView(Context context) : base(context) { }
-        public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public SearchView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        EditText _field;
+        public SearchView(Context context) : base(context) => AddField(context);
+        public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) => AddField(context);
+        public SearchView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) => AddField(context);
+        /// <summary>The query's text field: typing into it changes the query.</summary>
+        void AddField(Context context) { AddView(_field = new EditText(context)); _field.TextChanged += (s, e) => { if (_field.Text != Query) SetQuery(_field.Text, false); }; }
         public string Query { get; private set; } = "";
         public string QueryHint { get; set; }
         public void SetOnQueryTextListener(IOnQueryTextListener listener) => _listener = listener;
@@ -505,6 +508,7 @@ namespace AndroidX.AppCompat.Widget
         public void SetQuery(string query, bool submit)
         {
             Query = query ?? "";
+            _field.Text = Query;
             RaisePropertyChanged(nameof(Query));
             if (_listener?.OnQueryTextChange(Query) != true) QueryTextChange?.Invoke(this, new QueryTextChangeEventArgs(true, Query));
             if (submit) { if (_listener?.OnQueryTextSubmit(Query) != true) QueryTextSubmit?.Invoke(this, new QueryTextSubmitEventArgs(true, Query)); }

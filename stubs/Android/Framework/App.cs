@@ -66,7 +66,7 @@ namespace Android.App
             {
                 var target = Stack.Last(a => a.GetType() == type);
                 foreach (var a in Stack.Skip(Stack.IndexOf(target) + 1).ToList()) Destroy(a);
-                if ((intent.Flags & ActivityFlags.SingleTop) != 0)
+                if ((intent.Flags & ActivityFlags.SingleTop) != 0 || type.GetCustomAttribute<ActivityAttribute>() is { LaunchMode: not LaunchMode.Multiple })
                 {
                     target.Intent = intent;
                     target.DispatchNewIntent(intent);
@@ -124,7 +124,7 @@ namespace Android.App
             var activity = Current;
             if (activity == null) return false;
             var item = activity.OptionsMenu?.FindItem(itemId) ?? new Views.MenuItem(itemId, null);
-            return activity.DispatchOptionsItemSelected(item);
+            return item.IsEnabled && activity.DispatchOptionsItemSelected(item);
         }
 
         internal static Type FindResourceClass()
@@ -325,7 +325,8 @@ namespace Android.App
             OpenDialogs.Add(this);
             ActivityHost.ShowMessage(Describe());
         }
-        internal virtual string Describe() => string.Join(" | ", new[] { Title }.Concat(Views.View.TextsOf(ContentView)).Where(s => !string.IsNullOrEmpty(s)));
+        /// <summary>The dialog's title and texts, as the host prints them.</summary>
+        public virtual string Describe() => string.Join(" | ", new[] { Title }.Concat(Views.View.TextsOf(ContentView)).Where(s => !string.IsNullOrEmpty(s)));
         public virtual void Dismiss()
         {
             if (!IsShowing) return;
@@ -354,7 +355,8 @@ namespace Android.App
             _buttons[whichButton] = button;
         }
         public Widget.Button GetButton(int whichButton) => _buttons.TryGetValue(whichButton, out var b) ? b : _buttons[whichButton] = new Widget.Button(Context);
-        internal override string Describe() => string.Join(" | ", new[] { Title, Message }.Concat(Views.View.TextsOf(ContentView)).Concat(_buttons.Values.Select(b => "[" + b.Text + "]")).Where(s => !string.IsNullOrEmpty(s)));
+        public IEnumerable<Widget.Button> Buttons => _buttons.Values;
+        public override string Describe() => string.Join(" | ", new[] { Title, Message }.Concat(Views.View.TextsOf(ContentView)).Concat(_buttons.Values.Select(b => "[" + b.Text + "]")).Where(s => !string.IsNullOrEmpty(s)));
 
         public class Builder
         {
@@ -497,6 +499,9 @@ namespace Android.Content
             if (ActivityHost.StartActivityHook != null) ActivityHost.StartActivityHook(this, intent);
             else if (intent.ComponentType != null) ActivityHost.Post(() => ActivityHost.Launch(intent, intent.ResultTarget, intent.RequestCode));
             else ActivityHost.ShowMessage("Opens " + (intent.Data?.ToString() ?? intent.Action));
+            // A web address opens in the browser, over the app.
+            if (intent.ComponentType == null && intent.Action == Intent.ActionView && intent.Data?.Scheme is "http" or "https")
+                ActivityHost.Post(() => ActivityHost.Launch(new Intent(this, typeof(BrowserActivity)) { Data = intent.Data }));
         }
     }
 
@@ -759,7 +764,14 @@ namespace Android.Content.Res
             return v.EndsWith("dp") || v.EndsWith("sp") ? f * DisplayMetrics.Density : f;
         }
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-        public Graphics.Drawables.Drawable GetDrawable(int id) => new Graphics.Drawables.Drawable { ResourceId = id };
+        public Graphics.Drawables.Drawable GetDrawable(int id)
+        {
+            var file = Path.Combine(ActivityHost.ResourceFolder, "drawable", NameOf("drawable", id) + ".xml");
+            // A <bitmap> drawable inflates to a BitmapDrawable, as on the phone.
+            return File.Exists(file) && XDocument.Load(file).Root.Name.LocalName == "bitmap"
+                ? new Graphics.Drawables.BitmapDrawable(new Graphics.Bitmap { Width = 1, Height = 1 }) { ResourceId = id }
+                : new Graphics.Drawables.Drawable { ResourceId = id };
+        }
         public Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => GetDrawable(id);
 
         public class Theme : Java.Lang.Object

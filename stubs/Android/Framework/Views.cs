@@ -372,6 +372,7 @@ namespace Android.Views
         int ItemId { get; }
         string TitleFormatted { get; }
         bool IsVisible { get; }
+        bool IsEnabled { get; }
         IMenuItem SetVisible(bool visible);
         IMenuItem SetChecked(bool isChecked);
         bool IsChecked { get; }
@@ -442,6 +443,7 @@ namespace Android.Views
             {
                 var item = menu.Add(0, LayoutInflater.IdOf(e.Attribute(XName.Get("id", View.AndroidNs))?.Value), 0, Resources.Resolve(e.Attribute(XName.Get("title", View.AndroidNs))?.Value));
                 if (e.Attribute(XName.Get("visible", View.AndroidNs))?.Value == "false") item.SetVisible(false);
+                if (e.Attribute(XName.Get("icon", View.AndroidNs))?.Value is string icon) item.SetIcon(Resources.Instance.GetIdentifier(icon.Substring(icon.IndexOf('/') + 1), "drawable", null));
             }
         }
     }

@@ -66,17 +66,23 @@ namespace Android.Widget
                 var before = _text.ToString();
                 var now = value ?? new Java.Lang.String("");
                 if (before == now.ToString()) { _text = now; return; }
-                foreach (var w in Watchers) w.BeforeTextChanged(_text, 0, before.Length, now.Length());
-                _text = now;
-                OnTextChanged(now, 0, before.Length, now.Length());
-                foreach (var w in Watchers) w.OnTextChanged(now, 0, before.Length, now.Length());
-                TextChanged?.Invoke(this, new TextChangedEventArgs(now, 0, before.Length, now.Length()));
-                var editable = new Editable(this);
-                foreach (var w in Watchers) w.AfterTextChanged(editable);
-                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
-                RaisePropertyChanged(nameof(Text));
-                RaisePropertyChanged(nameof(TextFormatted));
+                Change(now, 0, before.Length, now.Length());
             }
+        }
+        // Announces an edit of the range start..start+before replaced by count characters, as Android's watchers get it.
+        void Change(ICharSequence now, int start, int before, int count)
+        {
+            foreach (var w in Watchers) w.BeforeTextChanged(_text, start, before, count);
+            _text = now;
+            OnTextChanged(now, start, before, count);
+            foreach (var w in Watchers) w.OnTextChanged(now, start, before, count);
+            TextChanged?.Invoke(this, new TextChangedEventArgs(now, start, before, count));
+            // Bindings follow TextChanged, so they see the text before AfterTextChanged runs.
+            RaisePropertyChanged(nameof(Text));
+            RaisePropertyChanged(nameof(TextFormatted));
+            var editable = new Editable(this);
+            foreach (var w in Watchers) w.AfterTextChanged(editable);
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
         }
         IEnumerable<ITextWatcher> Watchers => _watchers?.ToList() ?? Enumerable.Empty<ITextWatcher>();
         public string Hint { get => _hint; set => Notify(ref _hint, value); }
@@ -87,7 +93,7 @@ namespace Android.Widget
         public virtual void SetText(ICharSequence text, BufferType type) => TextFormatted = text;
         public void SetText(string text, BufferType type) => Text = text;
         public void SetText(int resid) => Text = Context.GetString(resid);
-        public void Append(string text) => Text += text;
+        public void Append(string text) => Change(new Java.Lang.String(Text + text), Text.Length, 0, text.Length);
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public void SetRawInputType(InputTypes type) => InputType = type;
         public ImeAction ImeOptions { get; set; }
@@ -478,7 +484,7 @@ namespace Android.Widget
     public class Spinner : AdapterView<ISpinnerAdapter>
     {
         ISpinnerAdapter _adapter;
-        int _selected = -1;
+        int _selected = -1, _notified = -1;
         public Spinner(Context context) : base(context) { }
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
@@ -492,9 +498,14 @@ namespace Android.Widget
         public void SetSelection(int position)
         {
             if (_adapter == null || position < 0 || position >= _adapter.Count) return;
-            var changed = _selected != position;
             _selected = position;
-            if (changed) RaiseItemSelected((_adapter as BaseAdapter)?.GetView(position, null, this), position);
+            // As on Android, the listener hears of the selection after the next layout, once per change.
+            ActivityHost.Post(() =>
+            {
+                if (_notified == _selected) return;
+                _notified = _selected;
+                RaiseItemSelected((_adapter as BaseAdapter)?.GetView(_selected, null, this), _selected);
+            });
         }
         public void SetSelection(int position, bool animate) => SetSelection(position);
     }

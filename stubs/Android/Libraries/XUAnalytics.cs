@@ -131,12 +131,13 @@ namespace XUAnalytics.Core.Data
                 Status = AnalyticsStatus.Ready;
             }
             var visitId = Guid.NewGuid().ToString();
-            Raise(() =>
+            // The connector connects once an activity of the app is in front, then the tracker reports.
+            connector.WhenInFront(() => Raise(() =>
             {
                 ConnectionChanged?.Invoke(null, new ConnectionEventArgs(ConnectionResult.Success));
                 PropertyChanged?.Invoke(null, new PropertyEventArgs(PropertyType.VisitId, visitId));
                 StatusChanged?.Invoke(null, new StatusEventArgs(AnalyticsStatus.Ready));
-            });
+            }));
         }
 
         public static void Track(string name, Dictionary<string, object> values)
@@ -189,5 +190,23 @@ namespace XUAnalytics.Connector.Android
     {
         public Connector(global::Android.App.Application application) { Application = application; }
         public global::Android.App.Application Application { get; }
+
+        internal void WhenInFront(Action connected)
+        {
+            if (Application == null) connected();
+            else Application.RegisterActivityLifecycleCallbacks(new FirstResumed { Connected = connected });
+        }
+
+        sealed class FirstResumed : Java.Lang.Object, global::Android.App.Application.IActivityLifecycleCallbacks
+        {
+            public Action Connected;
+            public void OnActivityResumed(global::Android.App.Activity activity) { var c = Connected; Connected = null; c?.Invoke(); }
+            public void OnActivityCreated(global::Android.App.Activity activity, global::Android.OS.Bundle savedInstanceState) { }
+            public void OnActivityDestroyed(global::Android.App.Activity activity) { }
+            public void OnActivityPaused(global::Android.App.Activity activity) { }
+            public void OnActivitySaveInstanceState(global::Android.App.Activity activity, global::Android.OS.Bundle outState) { }
+            public void OnActivityStarted(global::Android.App.Activity activity) { }
+            public void OnActivityStopped(global::Android.App.Activity activity) { }
+        }
     }
 }

@@ -130,7 +130,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                     ProgressHUDHandler?.ShowProgressHUD(LocalizedStrings.Activation_VerifyingAgreements);
                     // Refresh the cached status first so the call below does not return the value
                     // read before signing.
-                    TriggerCacheRefresh(CacheRefreshType.ConsentCaptureStatus);
+                    TriggerCacheRefresh(CacheRefreshType.ConsentCaptureStatus, null, true);
                     // Fixed four-second wait before querying; this only delays the request and
                     // does not retry if the status is still pending.
                     await Task.Delay(4000);

@@ -1,0 +1,43 @@
+using System.Text.RegularExpressions;
+using Xunit;
+using ZalvaTo.Stubs.AndroidHost;
+
+namespace ZalvaTo.Tests
+{
+    /// <summary>
+    /// Current and past statements from the Billing tab on the phone's host.
+    /// </summary>
+    [Collection(nameof(AppFixture))]
+    public class StatementTests
+    {
+        [Fact]
+        public void TheCurrentStatementShowsTheBillsTotalAndThePastStatementOpens()
+        {
+            AppFixture.SignIn("alex");
+            var total = Regex.Match(Host.Run("tab 1"), "currentBillView_total_balance_value \\w+ \"([\\d.]+)\"").Groups[1].Value;
+
+            var current = Host.Run("tap viewCurrentCycle");
+            Assert.StartsWith("== CurrentStatementActivity", current);
+            Assert.Contains($"amountText Title2TextView \"${total}\"", current);
+            Assert.Contains("\"Alex watch\"", current);
+
+            Host.Run("back");
+            var past = Host.Run("tap viewStatements");
+            Assert.StartsWith("== HistoricStatementActivity", past);
+            var balance = Regex.Match(past, "detailBalanceTxt \\w+ \"(.+)\"").Groups[1].Value;
+            Assert.Contains($"amountText Title2TextView \"{balance}\"", past);
+        }
+
+        [Fact]
+        public void AnAccountWithoutStatementsShowsTheUnavailableState()
+        {
+            var screen = AppFixture.SignIn("pat");
+            if (screen.StartsWith("== TermsAndConditionsActivity")) screen = Host.Run("tap accept_button");
+            if (screen.StartsWith("== EnrollInBiometricsActivity")) Host.Run("tap enrollInBiometricsCancelButton");
+
+            var billing = Host.Run("tab 1");
+            Assert.Contains("Loading error unavailable title", billing);
+            Assert.DoesNotContain("Nav title view statements", billing);
+        }
+    }
+}

@@ -32,8 +32,6 @@ namespace Android.App
         public static Type ResourceClass;
         /// <summary>Text of every Toast, dialog and Snackbar shown, in order.</summary>
         public static readonly List<string> ShownMessages = new List<string>();
-        /// <summary>Called with each message as it is shown.</summary>
-        public static Action<string> MessageShown;
         /// <summary>The activity stack, top last.</summary>
         public static readonly List<Activity> Stack = new List<Activity>();
         public static Activity Current => Stack.LastOrDefault(a => !a.IsFinishing) ?? Stack.LastOrDefault();
@@ -41,7 +39,6 @@ namespace Android.App
         public static void ShowMessage(string text)
         {
             ShownMessages.Add(text);
-            MessageShown?.Invoke(text);
         }
 
         public static void Post(Action action, long delayMillis = 0)

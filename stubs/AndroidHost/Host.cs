@@ -24,7 +24,7 @@ namespace ZalvaTo.Stubs.AndroidHost;
 
 public static class Host
 {
-    const string Help = "commands: screen | tap <id>[:n] | tap \"text\"[:n] | type <id>[:n] <text> | tab <n> | menu <id> | pick <id>[:n] <position> | finger ok|cancel | back | wait | quit";
+    const string Help = "commands: screen | tap <id>[:n] | tap \"text\"[:n] | type <id>[:n] <text> | tab <n> | menu <id> | pick <id>[:n] <position> | finger ok|cancel | link <url> [json] | back | wait | quit";
     static readonly MainLoop Loop = new();
     static Microsoft.AspNetCore.Builder.WebApplication _api;
 
@@ -83,6 +83,7 @@ public static class Host
                 case "menu": ActivityHost.SelectMenuItem(Id(parts[1])); break;
                 case "pick": Find<Spinner>(parts[1]).SetSelection(int.Parse(parts[2])); break;
                 case "finger": if (parts[1] == "ok") Android.Hardware.Biometrics.BiometricPrompt.Current?.Succeed(); else Android.Hardware.Biometrics.BiometricPrompt.Current?.Cancel(); break;
+                case "link": Com.Selrania.Chatsdk.SELRANIA.Instance?.FollowDeepLink(parts[1], parts.Length > 2 ? parts[2] : null, ActivityHost.Current); break;
                 case "back": ActivityHost.Back(); break;
                 case "screen": case "wait": break;
                 default: Console.WriteLine(Help); break;

@@ -29,6 +29,19 @@ namespace ZalvaTo.Tests
         }
 
         [Fact]
+        public void AChatLinkOpensThePastStatementItNamesOverTheBillingTab()
+        {
+            AppFixture.SignIn("alex");
+            Host.Run("tab 2");
+            Host.Run("tap selrania_launch_button");
+
+            var statement = Host.Run("link zalvato://mobileapp.example/HistoricalStatement {\"statementid\":\"ST-1002\"}");
+            Assert.StartsWith("== HistoricStatementActivity", statement);
+            Assert.Contains("detailsTSStatusTxt Caption2TextView \"Bill statement past due\"", statement);
+            Assert.Contains("\"Nav title billing\"", Host.Run("back"));
+        }
+
+        [Fact]
         public void AnAccountWithoutStatementsShowsTheUnavailableState()
         {
             var screen = AppFixture.SignIn("pat");

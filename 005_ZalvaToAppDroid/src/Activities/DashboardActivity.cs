@@ -13,11 +13,14 @@ using ZalvaTo.App.Droid.Fragments;
 using ZalvaTo.App.Droid.Helpers;
 using static ZalvaTo.App.Droid.Injection.Presenter;
 using ZalvaTo.App.Droid.Utils;
+using ZalvaTo.Lib.Core.Attributes;
 using ZalvaTo.Lib.Core.Container;
+using ZalvaTo.Lib.Core.DTOs;
 using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Presenter;
+using ZalvaTo.Lib.Core.Presenter.Interfaces;
 using ZalvaTo.Lib.Core.Resources;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Screens;
@@ -33,7 +36,8 @@ namespace ZalvaTo.App.Droid.Activities
         Label = "",
         LaunchMode = Android.Content.PM.LaunchMode.SingleTop,
         ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
-    public class DashboardActivity : BaseActivity
+    [PresentationIdentifier(NavItemType.Root)]
+    public class DashboardActivity : BaseActivity, IHandleSubElement
     {
         #region ActivityFeatures
         /// <summary>
@@ -110,6 +114,25 @@ namespace ZalvaTo.App.Droid.Activities
 
             view.FindView(ref _bottomNavDivider, Resource.Id.primary_nav_divider);
             view.FindView(ref _bottomNavigationView, Resource.Id.primary_navigation);
+        }
+        #endregion
+
+        #region IHandleSubElement Implementation
+        /// <summary>
+        /// A deep link builds its path on a new instance, so the tab is selected on the dashboard
+        /// that is showing; a destination that is no tab leaves it as it is.
+        /// </summary>
+        public void HandleSubElement(EmbeddedNavConfigDTO navConfig, EmbeddedNavElement destination)
+        {
+            if (Injection.Presenter.ActivityTracker.CurrentActivity is DashboardActivity dashboard)
+            {
+                var index = dashboard.NavConfigManager.PrimaryNavElements.FindIndex(element => element.ItemType == destination.ItemType);
+
+                if (index >= 0)
+                {
+                    dashboard._bottomNavigationView.SelectedItemId = index;
+                }
+            }
         }
         #endregion
 

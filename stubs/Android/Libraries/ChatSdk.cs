@@ -1,4 +1,4 @@
-// Stand-in for the chat SDK (Com.Selrania.Chatsdk) and Android's Org.Json.JSONObject: keeps the configuration, user and handlers; OpenChat shows the chat being opened on the host's screen.
+// Stand-in for the chat SDK (Com.Selrania.Chatsdk) and Android's Org.Json.JSONObject: keeps the configuration, user and handlers; OpenChat shows the chat being opened on the host's screen; FollowDeepLink is a person tapping a link the agent sent in the open chat.
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -57,6 +57,12 @@ namespace Com.Selrania.Chatsdk
             OpenedChats.Add(User);
             DoesSELRANIAActivityExist = true;
             ActivityHost.ShowMessage("Chat opened for " + (User == null || User.IsAnonymousUser ? "an anonymous user" : "user " + User.UserIdentifier));
+        }
+
+        /// <summary>A link in the open chat is tapped: the app's deep-link handler gets its address and JSON data.</summary>
+        public void FollowDeepLink(string url, string json, Activity context)
+        {
+            if (DoesSELRANIAActivityExist) DeepLinkHandler?.HandleSELRANIADeepLink(url, json == null ? null : new Org.Json.JSONObject(json), context);
         }
     }
 }

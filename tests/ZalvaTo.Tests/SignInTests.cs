@@ -40,14 +40,16 @@ namespace ZalvaTo.Tests
             Assert.Contains("\"Alex watch\"", screen);
         }
 
-        [Fact]
-        public void AWrongPasswordOnThePhoneShowsTheInvalidCredentialsAlert()
+        [Theory]
+        [InlineData("sam", "wrong", "Sign in invalid credentials message")]
+        [InlineData("robin", "Passw0rd!", "Sign in all locked message")]
+        public void ARefusedSignInOnThePhoneShowsTheAlertForItsStatus(string username, string password, string message)
         {
-            var screen = AppFixture.SignIn("sam", "wrong");
+            var screen = AppFixture.SignIn(username, password);
 
             Assert.StartsWith("== SignInActivity", screen);
             Assert.Contains("-- AlertDialog", screen);
-            Assert.Contains("Sign in invalid credentials message", screen);
+            Assert.Contains(message, screen);
         }
     }
 }

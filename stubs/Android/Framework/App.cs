@@ -53,17 +53,18 @@ namespace Android.App
             else action();
         }
 
-        /// <summary>Creates the activity the intent names and runs OnCreate, OnStart and OnResume, pausing and stopping the one below.</summary>
+        /// <summary>Creates the activity the intent names and runs OnCreate, OnStart and OnResume, pausing and stopping the one below; a single-top activity on top, or one ClearTop reaches, gets the intent instead.</summary>
         public static Activity Launch(Intent intent, Action<int, Result, Intent> resultTarget = null, int requestCode = -1)
         {
             var type = intent.ComponentType ?? throw new ArgumentException("Intent names no activity");
+            var singleTop = (intent.Flags & ActivityFlags.SingleTop) != 0 || type.GetCustomAttribute<ActivityAttribute>() is { LaunchMode: not LaunchMode.Multiple };
             if ((intent.Flags & ActivityFlags.ClearTask) != 0)
                 foreach (var a in Stack.ToList()) Destroy(a);
-            else if ((intent.Flags & ActivityFlags.ClearTop) != 0 && Stack.Any(a => a.GetType() == type))
+            else if ((intent.Flags & ActivityFlags.ClearTop) != 0 && Stack.Any(a => a.GetType() == type) || singleTop && Current?.GetType() == type)
             {
                 var target = Stack.Last(a => a.GetType() == type);
                 foreach (var a in Stack.Skip(Stack.IndexOf(target) + 1).ToList()) Destroy(a);
-                if ((intent.Flags & ActivityFlags.SingleTop) != 0 || type.GetCustomAttribute<ActivityAttribute>() is { LaunchMode: not LaunchMode.Multiple })
+                if (singleTop)
                 {
                     target.Intent = intent;
                     target.DispatchNewIntent(intent);

@@ -110,7 +110,7 @@ public static class Host
         {
             text.AppendLine("== " + ActivityHost.Current?.GetType().Name);
             if (ActivityHost.Current != null) Print(text, ActivityHost.Current.Window.DecorView, 1);
-            foreach (var dialog in Dialog.OpenDialogs.ToList())
+            foreach (var dialog in Dialog.ShownDialogs.ToList())
             {
                 text.AppendLine("-- " + dialog.GetType().Name + ": " + dialog.Describe());
                 if (dialog.ContentView != null) Print(text, dialog.ContentView, 1);
@@ -143,10 +143,10 @@ public static class Host
             for (var i = 0; i < group.ChildCount; i++) Print(text, group.GetChildAt(i), shown ? depth + 1 : depth);
     }
 
-    static View Root() => (View)Dialog.OpenDialogs.LastOrDefault()?.ContentView ?? ActivityHost.Current?.Window.DecorView;
+    static View Root() => (View)Dialog.ShownDialogs.LastOrDefault()?.ContentView ?? ActivityHost.Current?.Window.DecorView;
 
     /// <summary>The views a tap or text can reach: the top dialog's (with an alert's buttons) or the current activity's.</summary>
-    static IEnumerable<View> Reachable() => Views(Root()).Concat((Dialog.OpenDialogs.LastOrDefault() as AlertDialog)?.Buttons ?? []);
+    static IEnumerable<View> Reachable() => Views(Root()).Concat((Dialog.ShownDialogs.LastOrDefault() as AlertDialog)?.Buttons ?? []);
 
     static int Id(string name) => (int)ActivityHost.ResourceClass.GetNestedType("Id").GetField(name).GetValue(null);
 

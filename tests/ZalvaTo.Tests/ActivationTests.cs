@@ -47,14 +47,15 @@ namespace ZalvaTo.Tests
         {
             StartActivation(1);
             Host.Run("tap keepYourCurrentNumberButton");
-            Host.Run("pick view_drop_down 1");
+            var carrier = Regex.Match(Host.Run("pick view_drop_down 1"), "view_drop_down Spinner (<.+>)").Groups[1].Value;
             Host.Run("type keep_number_text_field 4125550177");
             Host.Run("menu sma_close_light");
-            Assert.StartsWith("== PortTransferNumberFormActivity", Host.Run("tap okButton"));
+            var form = Host.Run("tap okButton");
+            Assert.StartsWith("== PortTransferNumberFormActivity", form);
+            Assert.Contains("view_drop_down Spinner " + carrier, form);
             foreach (var field in new[] { "firstNameTextfield Pat", "lastNameTextfield Morgan", "billingAddressTextfield 200 Elm St", "cityTextfield Pittsburgh",
                 "stateTextfield PA", "zipcodeTextfield 15222", "accountNumberTextfield", "accountPinTextfield 1234", "ssnTTextfield 6789" })
                 Host.Run("type " + field);
-            Host.Run("pick view_drop_down 1");
 
             var screen = Host.Run("menu sma_close_light");
             Assert.StartsWith("== PortTransferNumberFormActivity", screen);

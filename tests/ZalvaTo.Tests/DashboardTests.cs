@@ -34,6 +34,12 @@ namespace ZalvaTo.Tests
         }
 
         [Fact]
+        public void WithNoActivationToShowTheGreetingTellsOfTheOrdersOnTheirWay()
+        {
+            Assert.Contains("usage_overview BodyTextView \"Orders all orders shipped\"", AppFixture.SignIn("alex"));
+        }
+
+        [Fact]
         public void AnEmptyNicknameCannotBeSaved()
         {
             AppFixture.SignIn("alex");

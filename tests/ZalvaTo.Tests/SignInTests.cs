@@ -6,6 +6,7 @@ using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Exceptions;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Services.Interfaces;
+using ZalvaTo.Stubs.AndroidHost;
 
 namespace ZalvaTo.Tests
 {
@@ -38,6 +39,17 @@ namespace ZalvaTo.Tests
             Assert.True(screen.StartsWith("== DashboardActivity"), screen);
             Assert.Contains("\"Jordan\"", screen);
             Assert.Contains("\"Alex watch\"", screen);
+        }
+
+        [Fact]
+        public void AnAccountThatMustProveItsDeviceSignsInAfterTheImeiDigits()
+        {
+            Assert.StartsWith("== CPNIActivity", AppFixture.SignIn("sam"));
+            Host.Run("type CPNIFragment_CPNIImeiEditText 1234");
+
+            var screen = Host.Run("tap CPNIFragment_CPNIVerifyButton");
+            screen = screen.StartsWith("== EnrollInBiometricsActivity") ? Host.Run("tap enrollInBiometricsCancelButton") : screen;
+            Assert.StartsWith("== DashboardActivity", screen);
         }
 
         [Theory]

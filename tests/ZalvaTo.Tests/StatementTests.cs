@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZalvaTo.Stubs.AndroidHost;
@@ -29,12 +30,25 @@ namespace ZalvaTo.Tests
         }
 
         [Fact]
+        public void AMonthlyStatementInTheListOpensWithTheBalanceTheListShows()
+        {
+            AppFixture.SignIn("alex");
+            Host.Run("tab 1");
+            var row = Regex.Matches(Host.Run("tap \"Nav title view statements\""), "primary_label \\w+ \"(.+)\"\\s+amount_label \\w+ \"(.+)\"").Last();
+
+            var statement = Host.Run($"tap \"{row.Groups[1].Value}\"");
+            Assert.StartsWith("== HistoricStatementActivity", statement);
+            Assert.Contains($"detailBalanceTxt Title2TextView \"{row.Groups[2].Value}\"", statement);
+        }
+
+        [Fact]
         public void AChatLinkOpensThePastStatementItNamesOverTheBillingTab()
         {
             AppFixture.SignIn("alex");
             Host.Run("tab 2");
             Host.Run("tap selrania_launch_button");
 
+            Assert.StartsWith("== DashboardActivity", Host.Run("link https://shop.example/HistoricalStatement {\"statementid\":\"ST-1002\"}"));
             var statement = Host.Run("link zalvato://mobileapp.example/HistoricalStatement {\"statementid\":\"ST-1002\"}");
             Assert.StartsWith("== HistoricStatementActivity", statement);
             Assert.Contains("detailsTSStatusTxt Caption2TextView \"Bill statement past due\"", statement);

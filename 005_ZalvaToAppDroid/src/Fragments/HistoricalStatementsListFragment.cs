@@ -73,9 +73,9 @@ namespace ZalvaTo.App.Droid.Fragments
         }
 
         private void MonthlyRecurringChargeElementSelected(HistoricBillStatementOverview overview) {
-            // Only pro-rated refund statements open a detail screen; any other monthly charge type
-            // is ignored on tap.
-            if(overview.Type == StatementType.ProRatedRefundBilled){
+            // A pro-rated refund has no statement of its own, so only other types open a detail
+            // screen.
+            if(overview.Type != StatementType.ProRatedRefundBilled){
                 var intent = HistoricStatementActivity.NewIntent(this.Activity, overview);
                 StartActivity(intent);
             }

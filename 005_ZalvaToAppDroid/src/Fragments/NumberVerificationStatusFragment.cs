@@ -197,7 +197,7 @@ namespace ZalvaTo.App.Droid.Fragments
                 StartActivity(per);
                 if (_isVerified)
                 {
-                    Intent intent = PortTransferNumberFormActivity.NewIntent(Context, null, _device, null);
+                    Intent intent = PortTransferNumberFormActivity.NewIntent(Context, selectedCarriedItem, _device, listOfCarriers);
                     StartActivity(intent);
                 }
             }

@@ -104,9 +104,8 @@ namespace ZalvaTo.App.Droid.Providers
                 // Wait to provide announcement to allow previous announcement to complete
                 await Task.Delay(AnnouncementInitialWaitTime, token);
 
-                // The announcement here only happens if the overlay was dismissed during the delay
-                // and the token was not cancelled.
-                if (!IsCurrentlyPresented)
+                // Dismissing the overlay cancels the token, so this runs while it is still shown.
+                if (IsCurrentlyPresented)
                 {
                     AccessibilityUtil.Announce(context, LocalizedStrings.In_Progress);
                 }

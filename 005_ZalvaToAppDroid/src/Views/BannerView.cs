@@ -34,9 +34,6 @@ namespace ZalvaTo.App.Droid.Views
 
         public BannerView(Context context) : this(context, null)
         {
-            // This constructor chains to the two-argument one, which already inflates the layout,
-            // so the inflate runs twice here.
-            LayoutInflater.From(context).Inflate(Resource.Layout.error_banner, this);
         }
         
         public BannerView(Context context, IAttributeSet attrs) : base(context, attrs)

@@ -29,7 +29,6 @@ namespace ZalvaTo.App.Droid.Views
 
         public PageLoadErrorView(Context context) : this(context, null) 
         {
-            LayoutInflater.From(context).Inflate(Resource.Layout.page_load_error_layout, this);
         }
 
         public PageLoadErrorView(Context context, IAttributeSet attrs) : base(context, attrs) 

@@ -77,14 +77,14 @@ namespace ZalvaTo.Lib.Core.Extensions
         {
             // Floor goes toward negative infinity, so 1.239 gives 1.23 and -1.231 gives -1.24.
             // Default formatting drops trailing zeros, so 1.50 prints as "1.5".
-            return (Math.Floor((double)value * Math.Pow(10, decimalPlaces)) / Math.Pow(10, decimalPlaces)).ToString(CultureInfo.CreateSpecificCulture("en-US"));
+            return (Math.Floor(value * (decimal)Math.Pow(10, decimalPlaces)) / (decimal)Math.Pow(10, decimalPlaces)).ToString(CultureInfo.CreateSpecificCulture("en-US"));
 
         }
 
         public static string ToDecimalPointsWithoutRoundingwithDollarSign(this decimal value, int decimalPlaces = 2)
         {
             // The same floor as above, formatted as en-US currency.
-            return (Math.Floor((double)value * Math.Pow(10, decimalPlaces)) / Math.Pow(10, decimalPlaces)).ToString("C", CultureInfo.CreateSpecificCulture("en-US"));
+            return (Math.Floor(value * (decimal)Math.Pow(10, decimalPlaces)) / (decimal)Math.Pow(10, decimalPlaces)).ToString("C", CultureInfo.CreateSpecificCulture("en-US"));
         }
 
         /// <summary>

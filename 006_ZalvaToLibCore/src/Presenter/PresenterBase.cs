@@ -191,7 +191,7 @@ namespace ZalvaTo.Lib.Core.Presenter
             }
 
             // The last path segment must name a NavItemType. Anything else navigates to Root.
-            if (!Enum.TryParse(url.AbsolutePath.Split('/').Last(), out navItem))
+            else if (!Enum.TryParse(url.AbsolutePath.Split('/').Last(), out navItem))
             {
                 navItem = NavItemType.Root;
             }

@@ -28,7 +28,7 @@ namespace ZalvaTo.Lib.Core.Utils
         }
 
         /// <summary>
-        /// Precedence: a status card other than NotApplicable wins over order counts, and order
+        /// Precedence: a status card (anything but Unknown) wins over order counts, and order
         /// counts win over the plain time-of-day greeting. Returns a (ImageName, MessageTitle,
         /// ShippingState) tuple.
         /// </summary>
@@ -37,7 +37,7 @@ namespace ZalvaTo.Lib.Core.Utils
                                                                                                                      int shippedOrderCount,
                                                                                                                      ActivationLaunchPointStatusCard activationLaunchPointStatusCard)
         {
-            if (activationLaunchPointStatusCard != ActivationLaunchPointStatusCard.NotApplicable)
+            if (activationLaunchPointStatusCard != ActivationLaunchPointStatusCard.Unknown)
             {
                 return GetMessageAndImageBasedOnDeliveredOrdersBasedOnLineStatus(activationLaunchPointStatusCard);
             }

@@ -111,7 +111,7 @@ namespace Android.App
         /// <summary>What the back key does: closes the top dialog if it may be cancelled, else tells the activity.</summary>
         public static void Back()
         {
-            var dialog = Dialog.OpenDialogs.LastOrDefault();
+            var dialog = Dialog.ShownDialogs.LastOrDefault();
             if (dialog == null) Current?.OnBackPressed();
             else if (dialog.Cancelable) dialog.Cancel();
         }
@@ -321,7 +321,7 @@ namespace Android.App
         {
             IsShowing = true;
             OpenDialogs.Add(this);
-            ActivityHost.ShowMessage(Describe());
+            if (ShownDialogs.Contains(this)) ActivityHost.ShowMessage(Describe());
         }
         /// <summary>The dialog's title and texts, as the host prints them.</summary>
         public virtual string Describe() => string.Join(" | ", new[] { Title }.Concat(Views.View.TextsOf(ContentView)).Where(s => !string.IsNullOrEmpty(s)));
@@ -337,6 +337,8 @@ namespace Android.App
         public View FindViewById(int id) => ContentView?.FindViewById(id);
         /// <summary>Dialogs on screen, for the host to print and tap into.</summary>
         public static readonly List<Dialog> OpenDialogs = new List<Dialog>();
+        /// <summary>The open dialogs a person sees: a dialog shows in its activity's window, so one of an activity below waits until that activity is on top again.</summary>
+        public static IEnumerable<Dialog> ShownDialogs => OpenDialogs.Where(d => !(d.Context is Activity activity) || activity == ActivityHost.Current);
     }
 
     public class AlertDialog : Dialog

@@ -338,6 +338,8 @@ namespace ZalvaTo.App.Droid.Fragments
 
             screenViewModel.OnDisplayBanner = SetupBanner;
 
+            screenViewModel.OnHideBanner = HideBanner;
+
             screenViewModel.OnBannerCTA = BannerCTA;
         }
 
@@ -567,6 +569,17 @@ namespace ZalvaTo.App.Droid.Fragments
                 // Focus is delayed by two seconds so that the screen-reader title announcement on
                 // resume does not take it over.
                 AccessibilityUtil.Focus(_bannerView._bannerMessage, true, delayTime: 2000);
+            }
+        }
+
+        /// <summary>
+        /// Called when no banner applies any more after a reload, and when the banner is dismissed.
+        /// </summary>
+        private void HideBanner()
+        {
+            if (_bannerView != null)
+            {
+                _bannerView.Visibility = ViewStates.Gone;
             }
         }
 

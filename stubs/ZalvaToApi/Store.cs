@@ -108,7 +108,7 @@ public class Store
         && Date(u, "activityTimestamp") >= CycleStart(k) && Date(u, "activityTimestamp") < CycleStart(k - 1));
     static (int min, int msg, decimal gb) Totals(IEnumerable<JsonObject> us) => ((int)us.Where(u => S(u, "activityType") == "Voice").Sum(u => D(u, "activityLength")),
         us.Count(u => IsText(S(u, "activityType"))), R(us.Where(u => S(u, "activityType") == "Data").Sum(u => D(u, "activityLength")) / 1024));
-    static object TotalsJson(IEnumerable<JsonObject> us) { var t = Totals(us); return new { callsTotal = t.min, messagesTotal = t.msg, dataTotal = t.gb }; }
+    static object TotalsJson(IEnumerable<JsonObject> us) { var t = Totals(us); return new { callsTotal = us.Count(u => S(u, "activityType") == "Voice"), messagesTotal = t.msg, dataTotal = t.gb }; }
     decimal Rate(JsonObject u)
     {
         var c = Country(S(u, "toCountry")); var t = S(u, "activityType");

@@ -50,6 +50,7 @@ namespace ZalvaTo.Tests
             Assert.Contains("\"USB-C charger\"", screen);
             Assert.Contains("\"$3.50\"", screen);
             Assert.Contains("\"$63.47\"", screen);
+            Assert.Contains("statusLabel Caption2TextView \"Orders shipping status label Order shipping status in transit\"", screen);
 
             Host.Run("back");
             Host.Run("back");

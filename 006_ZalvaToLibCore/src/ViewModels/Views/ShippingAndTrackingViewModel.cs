@@ -5,6 +5,7 @@ using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Handlers.Interfaces;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
+using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Views
@@ -44,7 +45,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         /// </summary>
         public string ShippingMethodText => _shippingDetails?.ShippingMethod.Name;
 
-        public string ShippingStatusText => $"{LocalizedStrings.Orders_ShippingStatusLabel} {_order?.Status}";
+        public string ShippingStatusText => $"{LocalizedStrings.Orders_ShippingStatusLabel} {ShippingStatusUtil.GetStatusMessage(_order?.ShippingStatus)}";
 
         public bool HideTrackingURL => string.IsNullOrWhiteSpace(_order?.TrackingUrl);
 

@@ -188,7 +188,7 @@ public class Store
     object Overview(JsonObject st)
     {
         int k = (int)D(st, "cycle");
-        return new { date = S(st, "debitDate"), balance = S(st, "statementStatus") == "PAID" ? D(st, "statementTotal") : D(st, "amountDue"), cycleOffset = k, statementId = S(st, "statementId"),
+        return new { date = S(st, "statementStatus") == "PAID" ? S(List(st["payments"]).FirstOrDefault(), "date") ?? S(st, "debitDate") : S(st, "debitDate"), balance = S(st, "statementStatus") == "PAID" ? D(st, "statementTotal") : D(st, "amountDue"), cycleOffset = k, statementId = S(st, "statementId"),
             description = $"Service {CycleStart(k):MMM d} - {CycleEnd(k):MMM d}", title = CycleStart(k).ToString("MMMM yyyy", CultureInfo.InvariantCulture), type = "MRC" };
     }
 
@@ -285,7 +285,7 @@ public class Store
             m["number"] = pan[^4..];
             m["token"] = "tok-" + S(m, "mopId") + "-" + Rng.Next(1000, 9999);
         }
-        foreach (var k in new[] { "cardType", "expirationDate", "paymentType" }) if (b[k] != null) m[k] = b[k].DeepClone();
+        foreach (var k in new[] { "cardType", "expirationDate", "paymentType", "available" }) if (b[k] != null) m[k] = b[k].DeepClone();
         if (b["billingAddress"] != null) m["billingAddress"] = b["billingAddress"].DeepClone();
         return Ok();
     }

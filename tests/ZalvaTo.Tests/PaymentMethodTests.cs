@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 using ZalvaTo.Stubs.AndroidHost;
 
@@ -30,6 +31,24 @@ namespace ZalvaTo.Tests
             Assert.Contains("== ManagePaymentMethodActivity", screen);
             Assert.Contains("\"9424\"", screen);
             Assert.Contains("expires 11/2030", screen);
+        }
+
+        [Fact]
+        public void TheAutoPayCardIsKeptWhileAnotherCardIsDeleted()
+        {
+            var screen = AddCard("5555555555554444", "07/31");
+            var autoPayCard = Regex.Match(screen, "ItemTitle \\w+ \"(\\d+)\"[^\"]+\"[^\"]+\"\\s+autoPayDefaultText").Groups[1].Value;
+
+            Host.Run($"tap \"{autoPayCard}\"");
+            Assert.Contains("Alert has multiple MOPS attempting delete auto pay", Host.Run("tap deleteButton"));
+            Host.Run("tap viewAlertPrimaryButton");
+
+            Host.Run("tap \"4444\"");
+            Host.Run("tap deleteButton");
+            screen = Host.Run("tap viewAlertPrimaryButton");
+            Assert.StartsWith("== ManagePaymentMethodActivity", screen);
+            Assert.DoesNotContain("\"4444\"", screen);
+            Assert.Contains($"\"{autoPayCard}\"", screen);
         }
 
         [Fact]

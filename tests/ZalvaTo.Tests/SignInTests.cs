@@ -50,6 +50,7 @@ namespace ZalvaTo.Tests
             var screen = Host.Run("tap CPNIFragment_CPNIVerifyButton");
             screen = screen.StartsWith("== EnrollInBiometricsActivity") ? Host.Run("tap enrollInBiometricsCancelButton") : screen;
             Assert.StartsWith("== DashboardActivity", screen);
+            Assert.DoesNotContain("Loading error", screen);
         }
 
         [Theory]

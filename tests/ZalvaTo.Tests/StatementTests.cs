@@ -21,6 +21,8 @@ namespace ZalvaTo.Tests
             Assert.StartsWith("== CurrentStatementActivity", current);
             Assert.Contains($"amountText Title2TextView \"${total}\"", current);
             Assert.Contains("\"Alex watch\"", current);
+            // Each plan group's lines with their plan charges, as the seed prices them.
+            Assert.Matches("\"Unlimited Lines \\(1\\)\"[^\"]+\"\\$45.00\"", current);
 
             Host.Run("back");
             var past = Host.Run("tap viewStatements");

@@ -213,13 +213,14 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
 
                 // The service classifies the deletion against all of the customer's cards. Only
-                // DeleteAutoPayWithOneMOP offers a delete action. The other handled cases only
-                // explain why the card cannot be removed and then dismiss the screen. For any
-                // other use case, alertOptions is still null when it reaches ShowAlert.
+                // DeleteMopRemainingNonExpired (a card other than the autopay card) offers a delete
+                // action. The other handled cases only explain why the card cannot be removed and
+                // then dismiss the screen. For any other use case, alertOptions is still null when
+                // it reaches ShowAlert.
                 var useCase = _paymentMethodService.DetermineUseCase(paymentMethods, _card);
                 AlertOptions alertOptions = null;
 
-                if (useCase == OTMPUseCaseEnum.DeleteAutoPayWithOneMOP)
+                if (useCase == OTMPUseCaseEnum.DeleteMopRemainingNonExpired)
                 {
                     // ModalText is added per branch so that the modal-view event tracked after
                     // ShowAlert records which dialog was shown.
@@ -288,7 +289,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                             AnalyticsManager?.Track(AnalyticsConstantsFile.AnalyticsFeatures.OTMP.ManagePaymentFeatureAbandon);
                         });
                 }
-                else if (useCase == OTMPUseCaseEnum.DeleteAutoPayWithMultipleMOP || useCase == OTMPUseCaseEnum.DeleteMopRemainingNonExpired)
+                else if (useCase == OTMPUseCaseEnum.DeleteAutoPayWithMultipleMOP || useCase == OTMPUseCaseEnum.DeleteAutoPayWithOneMOP)
                 { 
                     dynamicValues.Add(AnalyticsConstantsFile.AnalyticsVariables.Common.ModalText, LocalizedStrings.Alert_Update_Update_Payment_Method);
                     alertOptions = AlertUtil.CreateExplicitDialog(

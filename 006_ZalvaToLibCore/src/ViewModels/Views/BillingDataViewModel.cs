@@ -22,7 +22,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         /// Plan group keys mapped to a charge type; any other group key is treated as UTD_PLUS.
         /// </summary>
         private const string _btg = "BTG";
-        private const string _unl = "UNL";
+        private const string _unl = "UTD";
         private const string _swap = "SWAP";
 
         private readonly string _analyticsActionEventExpand;

@@ -13,10 +13,8 @@ namespace ZalvaTo.Tests
         /// <summary>Signs in as the prospect and starts the n-th waiting line (0: the last), signing the agreements if asked.</summary>
         static string StartActivation(int n)
         {
-            var screen = AppFixture.SignIn("pat");
-            if (screen.StartsWith("== TermsAndConditionsActivity")) screen = Host.Run("tap accept_button");
-            if (screen.StartsWith("== EnrollInBiometricsActivity")) Host.Run("tap enrollInBiometricsCancelButton");
-            screen = Host.Run("tap btn_start_activation_account");
+            AppFixture.SignIn("pat");
+            var screen = Host.Run("tap btn_start_activation_account");
             screen = Host.Run("tap activateDeviceButton:" + (n > 0 ? n : Regex.Matches(screen, "activateDeviceButton ").Count));
             if (screen.StartsWith("== ReviewAgreementsActivity"))
             {

@@ -13,7 +13,7 @@ namespace ZalvaTo.Tests
     {
         public AppFixture() => Host.Start();
 
-        /// <summary>Signs out, starts the launcher and signs in on the sign-in screen; returns the screen that follows.</summary>
+        /// <summary>Signs out, starts the launcher and signs in on the sign-in screen, accepting the terms and declining the biometric offer when asked; returns the screen that follows.</summary>
         public static string SignIn(string username, string password = "Passw0rd!", bool closeSurvey = true)
         {
             DependencyContainer.Get<IAccountService>().SignOut(false);
@@ -21,6 +21,7 @@ namespace ZalvaTo.Tests
             Host.Run("type fragment_sign_in_usernameField " + username);
             Host.Run("type fragment_sign_in_passwordField " + password);
             var screen = Host.Run("tap fragment_sign_in_signInButton");
+            screen = screen.StartsWith("== TermsAndConditionsActivity") ? Host.Run("tap accept_button") : screen;
             screen = screen.StartsWith("== EnrollInBiometricsActivity") ? Host.Run("tap enrollInBiometricsCancelButton") : screen;
             // The satisfaction survey shows over the dashboard once a day while a campaign is open.
             return closeSurvey && screen.StartsWith("== CsatActivity") ? Host.Run("back") : screen;

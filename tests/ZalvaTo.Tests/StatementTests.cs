@@ -60,9 +60,7 @@ namespace ZalvaTo.Tests
         [Fact]
         public void AnAccountWithoutStatementsShowsTheUnavailableState()
         {
-            var screen = AppFixture.SignIn("pat");
-            if (screen.StartsWith("== TermsAndConditionsActivity")) screen = Host.Run("tap accept_button");
-            if (screen.StartsWith("== EnrollInBiometricsActivity")) Host.Run("tap enrollInBiometricsCancelButton");
+            AppFixture.SignIn("pat");
 
             var billing = Host.Run("tab 1");
             Assert.Contains("Loading error unavailable title", billing);

@@ -40,7 +40,7 @@ namespace ZalvaTo.App.Droid.Activities
         public static Intent ReturnIntent(Context context)
         {
             var intent = new Intent(context, typeof(ActivationDashboardActivity));
-            intent.SetFlags(ActivityFlags.ClearTop);
+            intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
             return intent;
         }
 

@@ -33,8 +33,9 @@ namespace ZalvaTo.App.Droid.Converters
 
         protected override TabLayout Convert(int fromValue, object conversionHint)
         {
-            // An index outside the tab range makes GetTabAt return null, and Select then throws.
-            _tabLayout?.GetTabAt(fromValue).Select();
+            // An index outside the tab range makes GetTabAt return null, and the current selection
+            // is left as it is.
+            _tabLayout?.GetTabAt(fromValue)?.Select();
 
             for (int i = 0; i < _tabLayout?.TabCount; i++)
             {

@@ -166,7 +166,7 @@ namespace ZalvaTo.App.Droid.Factories
                         typeface = Typeface.CreateFromAsset(context.Assets, $"Rutledge-{FontStyle.Light}.ttf");
                         break;
                     case "rutledge_lightItalic":
-                        typeface = Typeface.CreateFromAsset(context.Assets, $"Rutledge-{FontStyle.Light}.ttf");
+                        typeface = Typeface.CreateFromAsset(context.Assets, $"Rutledge-{FontStyle.LightItalic}.ttf");
                         break;
                     case "rutledge_regular":
                         typeface = Typeface.CreateFromAsset(context.Assets, $"Rutledge-{FontStyle.Regular}.ttf");

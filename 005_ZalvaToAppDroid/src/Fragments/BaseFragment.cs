@@ -680,10 +680,10 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             BottomSheetDialog bottomDialogSheet = new BottomSheetDialog(Context);
             var actionSheetView = new BottomSheetDialogView(Context);
-            // Picking an action closes the sheet. The completion handler is not passed to the
-            // sheet.
+            // Picking an action closes the sheet and then runs the completion handler, if any.
             actionSheetView.SetupActionSheet(actionSheetModel, () => {
                 bottomDialogSheet?.Dismiss ();
+                completionHandler?.Invoke();
             });
             bottomDialogSheet.SetContentView(actionSheetView);
             bottomDialogSheet.Show();

@@ -97,16 +97,14 @@ namespace ZalvaTo.App.Droid.Fragments
             _howItWorksLinearLayout?.ClearSubViews();
             foreach (var expandableViewModel in ViewModel.HowToExpandableViewModelsList)
             {
-                // Disposing here releases only the managed wrapper; the view stays attached
-                // because the layout holds it on the Java side.
-                using (var expandableView = new ExpandableView(Context)
+                // The layout holds the view on the Java side and the list keeps the managed
+                // wrapper for later section updates.
+                var expandableView = new ExpandableView(Context)
                 {
                     ViewModel = expandableViewModel,
-                })
-                {
-                    _howToExpandableViews.Add(expandableView);
-                    _howItWorksLinearLayout.AddView(expandableView);
-                }
+                };
+                _howToExpandableViews.Add(expandableView);
+                _howItWorksLinearLayout.AddView(expandableView);
             };
         }
 

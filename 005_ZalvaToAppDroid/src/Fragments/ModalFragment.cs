@@ -27,6 +27,7 @@ namespace ZalvaTo.App.Droid.Fragments
 
         public IMenuItem _saveMenuButton;
         private IApplicationManager _applicationManager;
+        private bool _isSaveEnabled;
 
         protected override int UpArrowResource => ThemeUtil.GetCloseButtonDrawableResource;
 
@@ -52,7 +53,7 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             // Runs before the base call so the save item is looked up from the current menu each
             // time it is prepared.
-            SetupSaveButtonInitialState(menu);
+            SetupSaveButtonInitialState(menu, _isSaveEnabled);
             base.OnPrepareOptionsMenu(menu);
         }
 
@@ -137,6 +138,7 @@ namespace ZalvaTo.App.Droid.Fragments
 
         public void SaveButtonEnabled(bool saveEnabled)
         {
+            _isSaveEnabled = saveEnabled;
              if (saveEnabled)
             {
                 _saveMenuButton?.SetEnabled(true);

@@ -96,7 +96,7 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.OnResume();
             // The guard keeps the layout listener from being registered again on every resume;
-            // Dispose removes it.
+            // OnDestroyView or Dispose removes it.
             if (_listenerAdded == false)
             {
                 View.RootView.ViewTreeObserver.AddOnGlobalLayoutListener(this);
@@ -307,12 +307,29 @@ namespace ZalvaTo.App.Droid.Fragments
             StartActivity(PaymentStatusActivity.NewIntent(Context, paymentSubmittedOnSave));
         }
 
+        public override void OnDestroyView()
+        {
+            RemoveLayoutListener();
+            base.OnDestroyView();
+        }
+
         protected override void Dispose(bool disposing)
         {
+            // The listener is removed before base disposal, while View may still be reachable.
+            if (disposing)
+            {
+                RemoveLayoutListener();
+            }
             base.Dispose(disposing);
-            // The listener is removed after base disposal, so View must still be reachable at that
-            // point.
-            View.RootView.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
+        }
+
+        private void RemoveLayoutListener()
+        {
+            if (_listenerAdded && View != null)
+            {
+                View.RootView.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
+                _listenerAdded = false;
+            }
         }
 
         /// <summary>

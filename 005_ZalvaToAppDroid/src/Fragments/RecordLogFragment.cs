@@ -133,8 +133,8 @@ namespace ZalvaTo.App.Droid.Fragments
             //OnDataSourceRefresh event is raised
             adapter.OnDatasourceUpdated();
 
-            // Runs on a thread-pool thread after a 1500 ms delay, so the refreshed rows have had
-            // time to lay out before their view holders are looked up.
+            // Waits 1500 ms on a thread-pool thread, so the refreshed rows have had time to lay out
+            // before their view holders are looked up on the UI thread.
             Task.Run(async() =>
             {
                 await Task.Delay(1500);
@@ -143,18 +143,21 @@ namespace ZalvaTo.App.Droid.Fragments
                 // the first row.
                 if(lastVisiblePositionBeforeDataSourceUpdated > 0)
                 {
-                    var itemViewHolder = _logsView?.FindViewHolderForAdapterPosition(lastVisiblePositionBeforeDataSourceUpdated) as RecordLogCellHeader;
-                    
-                    itemViewHolder?.CaptureAccessibilityFocus();
-
-                    // The row at that position may be either a header or a details cell; the
-                    // details cell is tried only when the header cast gives null.
-                    if(itemViewHolder == null)
+                    Activity?.RunOnUiThread(() =>
                     {
-                        var detailsCellViewHolder = _logsView?.FindViewHolderForAdapterPosition(lastVisiblePositionBeforeDataSourceUpdated) as RecordLogCell;
+                        var itemViewHolder = _logsView?.FindViewHolderForAdapterPosition(lastVisiblePositionBeforeDataSourceUpdated) as RecordLogCellHeader;
+                    
+                        itemViewHolder?.CaptureAccessibilityFocus();
 
-                        detailsCellViewHolder?.CaptureAccessibilityFocus();
-                    }
+                        // The row at that position may be either a header or a details cell; the
+                        // details cell is tried only when the header cast gives null.
+                        if(itemViewHolder == null)
+                        {
+                            var detailsCellViewHolder = _logsView?.FindViewHolderForAdapterPosition(lastVisiblePositionBeforeDataSourceUpdated) as RecordLogCell;
+
+                            detailsCellViewHolder?.CaptureAccessibilityFocus();
+                        }
+                    });
                 }                
             });
         }

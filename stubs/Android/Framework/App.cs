@@ -213,6 +213,7 @@ namespace Android.App
         public bool IsDestroyed => State == Destroyed;
         public string Title { get; set; }
         public View CurrentFocus => Window.DecorView.FindFocus();
+        public void RunOnUiThread(Action action) => ActivityHost.Post(action);
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public MenuInflater MenuInflater => new MenuInflater(this);
         public FragmentManager FragmentManager => _fragmentManager ??= new FragmentManager(this);

@@ -59,7 +59,7 @@ namespace ZalvaTo.App.Droid.TextFields
 			base.Initialize();
 			Password = "";
 			_editLayout.Hint = "Password";
-			_editText.InputType = InputTypes.TextVariationPassword;
+			_editText.InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
 			_editText.TransformationMethod = PasswordTransformationMethod.Instance;
 			// The show-password toggle is turned off, so the text always stays masked.
 			_editLayout.PasswordVisibilityToggleEnabled = false;

@@ -32,18 +32,17 @@ namespace ZalvaTo.App.Droid.Utils
         }
 
         /// <summary>
-        /// With hasDelay, the event is sent after delayTime ms (2000 by default) on a background
-        /// task; otherwise it is sent right away.
+        /// With hasDelay, the event is sent after delayTime ms (2000 by default) on the UI
+        /// thread; otherwise it is sent right away.
         /// </summary>
         public static void Focus(this View view, bool hasDelay = true, int delayTime = 2000)
         {
             if (hasDelay)
             {
-                Task.Run(async () =>
+                view?.PostDelayed(() =>
                 {
-                    await Task.Delay(delayTime);
                     view.SendAccessibilityEvent(EventTypes.ViewFocused);
-                });
+                }, delayTime);
                 return;
             }
 
@@ -57,11 +56,10 @@ namespace ZalvaTo.App.Droid.Utils
         {
             if (hasDelay)
             {
-                Task.Run(async () =>
+                view?.PostDelayed(() =>
                 {
-                    await Task.Delay(2000);
                     view.SendAccessibilityEvent(EventTypes.ViewAccessibilityFocused);
-                });
+                }, 2000);
                 return;
             }
 

@@ -34,7 +34,7 @@ namespace ZalvaTo.App.Droid.Utils
         public static Color GetColor(Context context, int colorInt)
         {
             var color = ContextCompat.GetColor(context, colorInt);
-            var hex = "#" + Integer.ToHexString(color);
+            var hex = "#" + Integer.ToHexString(color).PadLeft(8, '0');
             return Color.ParseColor(hex);
         }
 

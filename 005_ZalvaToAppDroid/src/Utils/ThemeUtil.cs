@@ -153,9 +153,9 @@ namespace ZalvaTo.App.Droid.Utils
             {
                 case TextColorType.Default:
                     return ColorResources.PrimaryTextColor;
-                // Invert returns the same pair as Primary, not InvertedTextColor.
+                // Invert returns the InvertedTextColor pair.
                 case TextColorType.Invert:
-                    return ColorResources.PrimaryTextColor;
+                    return ColorResources.InvertedTextColor;
                 case TextColorType.Green:
                     return ColorResources.GreenColor;
                 case TextColorType.Red:

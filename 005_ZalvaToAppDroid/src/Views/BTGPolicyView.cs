@@ -20,11 +20,12 @@ namespace ZalvaTo.App.Droid.Views
         LinearLayout _btgPolicyAccessibilityContainer;
 
         /// <summary>
-        /// This constructor does not inflate the layout, so FindViews has no child views to find
+        /// This constructor inflates the layout, so FindViews has child views to find
         /// when the view is built this way.
         /// </summary>
         public BTGPolicyView(Context context) : base(context)
         {
+            LayoutInflater.From(context).Inflate(Resource.Layout.btg_policy_view, this);
         }
 
         public BTGPolicyView(Context context, IAttributeSet attrs) : base(context, attrs)

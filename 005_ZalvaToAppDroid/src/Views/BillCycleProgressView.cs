@@ -73,6 +73,17 @@ namespace ZalvaTo.App.Droid.Views
             this.OneWayBind(ViewModel, vm => vm.MiddleTriangleArrow, v => v._centerTriangle, Context, new StringToImageConverter(_centerTriangle, false));
         }
 
+        protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
+        {
+            base.OnSizeChanged(w, h, oldw, oldh);
+            // The child views are found only once a view model is set, and the widths are final
+            // only after this layout pass.
+            if (ViewModel != null)
+            {
+                Post(SetupProgressLabel);
+            }
+        }
+
         protected override void StyleControls()
         {
             base.StyleControls();

@@ -29,10 +29,10 @@ namespace ZalvaTo.App.Droid.Views
         private Caption2TextView _contactMethodValue;
 
         /// <summary>
-        /// This constructor does not inflate the layout, so FindViews has no children to locate
-        /// unless the base class inflates them.
+        /// This constructor defers to the attribute constructor, which inflates the layout so
+        /// FindViews has children to locate.
         /// </summary>
-        public ContactInfoDescriptionView(Context context) : base(context, null)
+        public ContactInfoDescriptionView(Context context) : this(context, null)
         {
         }
 

@@ -29,10 +29,9 @@ namespace ZalvaTo.App.Droid.Views
         #endregion
 
         #region - Constructors -
-        public DeviceUpgradeEligibilityView(Context context) : base(context) { }
+        public DeviceUpgradeEligibilityView(Context context) : base(context) { LayoutInflater.From(context).Inflate(Resource.Layout.device_upgrade_eligibility_view, this); }
         /// <summary>
-        /// Only this constructor inflates the layout, so a view built with the context-only
-        /// constructor has no child views to find.
+        /// Both constructors inflate the layout, so the child views can be found.
         /// </summary>
         public DeviceUpgradeEligibilityView(Context context, IAttributeSet attrs) : base(context, attrs)  { View view = LayoutInflater.From(context).Inflate(Resource.Layout.device_upgrade_eligibility_view, this);  }
         #endregion

@@ -29,7 +29,7 @@ namespace ZalvaTo.App.Droid.Views
 
 		public LineOverviewView( Context context, IAttributeSet attrs ) : base( context, attrs )
 		{
-			
+			LayoutInflater.From( context ).Inflate( Resource.Layout.view_line_overview, this );
 		}
 		#endregion
 

@@ -20,11 +20,12 @@ namespace ZalvaTo.App.Droid.Views
 
         public ManualConfirmDeliveryView(Context context) : base(context)
         {
+            LayoutInflater.From(context).Inflate(Resource.Layout.manual_confirm_delivery_view, this);
         }
 
         public ManualConfirmDeliveryView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            // Only this constructor inflates the layout that the lookups by id depend on.
+            // Both constructors inflate the layout that the lookups by id depend on.
             LayoutInflater.From(context).Inflate(Resource.Layout.manual_confirm_delivery_view, this);
         }
 

@@ -21,6 +21,7 @@ namespace ZalvaTo.App.Droid.Views
 
         public PairedDevicesSectionView(Context context) : base(context)
         {
+            LayoutInflater.From(context).Inflate(2131493083, this);
         }
             
         public PairedDevicesSectionView(Context context, IAttributeSet attrs) : base(context, attrs)

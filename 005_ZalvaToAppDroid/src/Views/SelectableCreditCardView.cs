@@ -71,9 +71,6 @@ namespace ZalvaTo.App.Droid.Views
 
             EnableCheckChangedEvent();
 
-            // The listener keeps a reference to this view through the system AccessibilityManager
-            // for as long as it stays registered.
-            _accessibilityManager.AddAccessibilityStateChangeListener(this);
             this.SetAccessibilityDelegate(new ClickEventAccessibilityDelegate(this));
             SetupClickListener();
         }
@@ -146,6 +143,21 @@ namespace ZalvaTo.App.Droid.Views
         public void OnAccessibilityStateChanged(bool enabled)
         {
             SetupClickListener();
+        }
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            // The listener keeps a reference to this view through the system AccessibilityManager
+            // for as long as it stays registered, so it is held only while the view is attached.
+            _accessibilityManager.AddAccessibilityStateChangeListener(this);
+            SetupClickListener();
+        }
+
+        protected override void OnDetachedFromWindow()
+        {
+            _accessibilityManager.RemoveAccessibilityStateChangeListener(this);
+            base.OnDetachedFromWindow();
         }
     }
 }

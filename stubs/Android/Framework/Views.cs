@@ -624,6 +624,7 @@ namespace Android.Views.Accessibility
         public bool IsEnabled { get; set; }
         public bool IsTouchExplorationEnabled { get; set; }
         public void AddAccessibilityStateChangeListener(IAccessibilityStateChangeListener listener) { }
+        public void RemoveAccessibilityStateChangeListener(IAccessibilityStateChangeListener listener) { }
         public void SendAccessibilityEvent(Accessibility.AccessibilityEvent e) { }
         public interface IAccessibilityStateChangeListener { void OnAccessibilityStateChanged(bool enabled); }
     }

@@ -59,10 +59,6 @@ namespace ZalvaTo.App.Droid.Views
 			
 			EnableCheckChangedEvent();
 			
-			// Lets the row's clickability follow the accessibility service being switched on or
-			// off while the view is alive.
-			_accessibilityManager.AddAccessibilityStateChangeListener(this);
-
 			this.SetAccessibilityDelegate(new ClickEventAccessibilityDelegate(this));
 			
 			SetupClickListener();
@@ -117,6 +113,21 @@ namespace ZalvaTo.App.Droid.Views
 		public void OnAccessibilityStateChanged(bool enabled)
 		{
 			SetupClickListener();
+		}
+
+		protected override void OnAttachedToWindow()
+		{
+			base.OnAttachedToWindow();
+			// Lets the row's clickability follow the accessibility service being switched on or
+			// off while the view is attached.
+			_accessibilityManager.AddAccessibilityStateChangeListener(this);
+			SetupClickListener();
+		}
+
+		protected override void OnDetachedFromWindow()
+		{
+			_accessibilityManager.RemoveAccessibilityStateChangeListener(this);
+			base.OnDetachedFromWindow();
 		}
 	}
 }

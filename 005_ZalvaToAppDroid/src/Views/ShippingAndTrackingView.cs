@@ -26,7 +26,7 @@ namespace ZalvaTo.App.Droid.Views
         /// Chains to the two-argument constructor, so a view built from code gets the same inflated
         /// layout as one built from XML.
         /// </summary>
-        public ShippingAndTrackingView(Context context) : base(context, null) { }
+        public ShippingAndTrackingView(Context context) : this(context, null) { }
         public ShippingAndTrackingView(Context context, IAttributeSet? attrs) : base(context, attrs)
         {
             // The layout is inflated into this view as its parent, so FindViews can look up the

@@ -16,11 +16,12 @@ namespace ZalvaTo.App.Droid.Views
     {
         public ShippingDetailsTrackingView(Context context) : base(context)
         {
+            LayoutInflater.From(context).Inflate(Resource.Layout.shipping_details_tracking_view, this);
         }
 
         /// <summary>
-        /// Only this constructor inflates the layout; a view built through the context-only
-        /// constructor has no children for FindViews to look up.
+        /// Inflates the layout, as the context-only constructor also does, so FindViews has
+        /// children to look up.
         /// </summary>
         public ShippingDetailsTrackingView(Context context, IAttributeSet attrs) : base(context, attrs)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
@@ -14,10 +15,21 @@ namespace ZalvaTo.Lib.Core.Clients.Converters
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            DateTime dateValue = DateTime.Parse(reader.Value.ToString());
+            DateTime dateValue = reader.Value is DateTime ? (DateTime)reader.Value : DateTime.Parse(reader.Value.ToString());
 			TimeZoneInfo timeZone = TimeZoneInfo.FindSystemTimeZoneById(EasternTimeZoneKey);
 			return TimeZoneInfo.ConvertTime(dateValue, timeZone);
 		}
+
+        /// <summary>
+        /// Writes the Eastern time read above back as its UTC instant, so reading it again (from
+        /// the session cache) converts from the same instant instead of shifting it once more.
+        /// </summary>
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            TimeZoneInfo timeZone = TimeZoneInfo.FindSystemTimeZoneById(EasternTimeZoneKey);
+            DateTime easternTime = DateTime.SpecifyKind((DateTime)value, DateTimeKind.Unspecified);
+            writer.WriteValue(TimeZoneInfo.ConvertTimeToUtc(easternTime, timeZone).ToString("o", CultureInfo.InvariantCulture));
+        }
     }
 
 }

@@ -31,8 +31,8 @@ namespace ZalvaTo.Lib.Core.Datasources
         {
             _needsFlatmap = needsFlatmap;
             ActivityType = activityType;
-            // Only the offset and record list are reset here; view model lists are rebuilt on the
-            // next Update that carries records.
+            // The offset, record list and view model lists are reset here; view model lists are
+            // rebuilt on the next Update that carries records.
             Initialize();
         }
 
@@ -61,8 +61,8 @@ namespace ZalvaTo.Lib.Core.Datasources
         public int CellModelGroupCount => _nestedRecordLogCellViewModels?.Count ?? 0;
         public int CellModelCountForGroup(int groupIndex)
         {
-            // Throws NullReferenceException if no records have arrived yet, because the nested
-            // list is only created on the first non-empty page.
+            // Returns 0 while no records have arrived, because the nested list stays empty until
+            // the first non-empty page.
             if (_nestedRecordLogCellViewModels.Count > 0)
             {
                 return _nestedRecordLogCellViewModels?.ElementAt(groupIndex)?.Count() ?? 0;
@@ -122,6 +122,8 @@ namespace ZalvaTo.Lib.Core.Datasources
         {
             _recordOffset = 0;
             _records = new List<UsageDetailRecord>();
+            _nestedRecordLogCellViewModels = new List<List<BaseViewModel>>();
+            _flatMappedRecordLogCellElementsViewModels = new List<BaseViewModel>();
         }
 
         private void HandleShowMoreViewModel(UsageDetails usageDetails)

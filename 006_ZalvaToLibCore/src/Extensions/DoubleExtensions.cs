@@ -27,7 +27,13 @@ namespace ZalvaTo.Lib.Core.Extensions
         {
             // Floor goes toward negative infinity, so -1.231 gives "-1.24". Default formatting
             // drops trailing zeros, so 3.0 prints as "3".
-            return (Math.Floor(value * Math.Pow(10, decimalPlaces)) / Math.Pow(10, decimalPlaces)).ToString(CultureInfo.CreateSpecificCulture("en-US"));
+            double factor = Math.Pow(10, decimalPlaces);
+            double floored = Math.Floor(value * factor);
+            if ((floored + 1) / factor <= value)
+            {
+                floored += 1;
+            }
+            return (floored / factor).ToString(CultureInfo.CreateSpecificCulture("en-US"));
         }
     }
 }

@@ -139,7 +139,7 @@ namespace ZalvaTo.Lib.Core.Flows.Base
                 }
 
                 // Status is never reset inside the loop, so after a failure only the failure step
-                // runs. On the next pass GetFailureStep returns null once that step has left
+                // runs. On the next pass GetFailureStep returns null once that step has run or left
                 // NotStarted, which ends the loop.
                 if (Status == StepStatus.Failure)
                 {
@@ -168,7 +168,7 @@ namespace ZalvaTo.Lib.Core.Flows.Base
                 Logger.Debug(TAG, "Flow " + GetType().Name + " failed with no failure step defined.", null);
             }
 
-            return _failureStep?.Status == StepStatus.NotStarted ? _failureStep : null;
+            return _failureStep?.Status == StepStatus.NotStarted && _currentStep != _failureStep ? _failureStep : null;
         }
 
         /// <summary>

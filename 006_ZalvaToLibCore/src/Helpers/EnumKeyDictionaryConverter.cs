@@ -60,9 +60,12 @@ namespace ZalvaTo.Lib.Core.Helpers
                 // A name the enum does not define (the check is case-sensitive) maps to the enum's
                 // zero value, so several unknown names all land on that one key.
                 var key = Enum.IsDefined(enumType, item.Key) ? Enum.Parse(enumType, item.Key) : Activator.CreateInstance(enumType);
-                // String tokens are added as their raw text. Any other token is re-serialized and
+                // String tokens are added as their raw text when the value type accepts a string,
+                // and converted to the value type otherwise. Any other token is re-serialized and
                 // deserialized into the value type.
-                var itemValue = item.Value.Type == JTokenType.String ? item.Value.ToString() : JsonConvert.DeserializeObject(item.Value.ToString(), valueType);
+                var itemValue = item.Value.Type == JTokenType.String
+                    ? (valueType.GetTypeInfo().IsAssignableFrom(typeof(string).GetTypeInfo()) ? item.Value.ToString() : item.Value.ToObject(valueType))
+                    : JsonConvert.DeserializeObject(item.Value.ToString(), valueType);
 
                 // Remove-then-add means a repeated key keeps the last value, where a plain Add
                 // would throw.

@@ -90,7 +90,9 @@ namespace ZalvaTo.Lib.Core.Repositories
         public void InvalidateCachedUsageSummaries()
         {
             _sessionCache.Delete<List<UsageSummary>>(UsageSummariesKey);
-            _sessionCache.Delete<List<UsagePlanSummary>>(UsageDetailsSummaryKey);
+            // The summary keys are formatted per line, plan type and cycle, so every cached
+            // summary is dropped by type.
+            _sessionCache.DeleteAll<List<SummaryDataByCountry>>();
         }
     }
 }

@@ -147,9 +147,9 @@ namespace ZalvaTo.Lib.Core.Services
                 historicalBillStatementOverviews.AddRange(historicBillStatementOverview.PaidStatementOverviews);
             }
 
-            // First throws when no overview matches the id, even though the id passed the checks
+            // Null is returned when no overview matches the id, even though the id passed the checks
             // above.
-            var statementForStatementId = historicalBillStatementOverviews.Where(overview => overview.StatementId == statementId).First();
+            var statementForStatementId = historicalBillStatementOverviews.Where(overview => overview.StatementId == statementId).FirstOrDefault();
 
             return statementForStatementId;
         }
@@ -171,10 +171,10 @@ namespace ZalvaTo.Lib.Core.Services
                     break;
                 case StatementStatusType.Overdue:
                     // Only the overdue list always drops plan-upgrade statements, whatever the
-                    // feature flag says; a null PastDueStatementOverviews throws here.
+                    // feature flag says; a null PastDueStatementOverviews yields null here.
                     statements = historicBillStatementOverview?
                         .PastDueStatementOverviews
-                        .Where(s => s.Type != StatementType.PlanUpgrade)
+                        ?.Where(s => s.Type != StatementType.PlanUpgrade)
                         .ToList();
                     break;
                 case StatementStatusType.Paid:

@@ -141,7 +141,7 @@ namespace ZalvaTo.Lib.Core.Services
             {
                 throw new NullReferenceException("orderDetails is null");
             }
-            if (orderDetails?.ShippingDetails.ShippingEvents != null)
+            if (orderDetails?.ShippingDetails?.ShippingEvents != null)
             {
                 // Events are sorted newest first, so the tracking number below comes from the
                 // latest event.

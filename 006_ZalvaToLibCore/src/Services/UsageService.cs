@@ -39,7 +39,7 @@ namespace ZalvaTo.Lib.Core.Services
             List<Usage> usagesDefinitiveList = new List<Usage>();
 
             // going over the Usage Summaries list and only filtering specific Line id, then adding it the Usages List
-            usagesSummaries.FindAll(summary => summary.LineUsages.Any(lineUsage => lineUsage.LineId == lineId)).ForEach(usageSummary =>
+            usagesSummaries.FindAll(summary => summary.LineUsages != null && summary.LineUsages.Any(lineUsage => lineUsage.LineId == lineId)).ForEach(usageSummary =>
             {
                 // First cannot fail here because FindAll kept only summaries containing this line;
                 // a line with no usage yields an empty list.

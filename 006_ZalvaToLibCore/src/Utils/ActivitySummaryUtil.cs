@@ -82,7 +82,7 @@ namespace ZalvaTo.Lib.Core.Utils
 
 			// Devices are matched to delivered orders by order number; deliveredOrderNumbers is
 			// null only when deliveredOrders is, which also skips the branch below.
-			var deliveredDevices = listOfDevices?.Where(device => deliveredOrderNumbers.Contains(device?.OrderNumber)).ToList();
+			var deliveredDevices = listOfDevices?.Where(device => deliveredOrderNumbers?.Contains(device?.OrderNumber) == true).ToList();
 
 			var casReadyToActivate = deliveredDevices?.Where(device => device.LineStatus == LineStatusType.ActivationReady).ToList();
             // Failures count only among devices that are activation-ready.
@@ -100,7 +100,7 @@ namespace ZalvaTo.Lib.Core.Utils
             {
                 // Not-started lines count only when their LineId belongs to a delivered device.
                 ndelNotStarted = activitySummary?.LineSummaries?.Where(line => line?.ProspectDevice?.ActivationStatus == NdelProspectDeviceActivationStatus.NotStarted)
-                    .Where(line => deliveredDevices.Select(device => device.LineId).Contains(line?.LineId)).ToList();
+                    .Where(line => deliveredDevices?.Select(device => device.LineId).Contains(line?.LineId) == true).ToList();
 
                 ndelStarted = activitySummary?.LineSummaries?.Where(line => line?.ProspectDevice?.ActivationStatus == NdelProspectDeviceActivationStatus.Started).ToList();
                 ndelFailedOnDevice = activitySummary?.LineSummaries?.Where(line => line?.ProspectDevice?.ActivationStatus == NdelProspectDeviceActivationStatus.Failed).ToList();

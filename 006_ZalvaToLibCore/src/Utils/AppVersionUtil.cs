@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 using ZalvaTo.Lib.Core.Extensions;
@@ -90,9 +91,8 @@ namespace ZalvaTo.Lib.Core.Utils
 				return minor;
 			}
 
-			// The parse uses the current culture, so in cultures with a comma decimal separator
-			// "2.1" may not parse as 2.1.
-			double.TryParse(minorVersionString, out minor);
+			// The parse uses the invariant culture, so "2.1" parses as 2.1 in every culture.
+			double.TryParse(minorVersionString, NumberStyles.Float, CultureInfo.InvariantCulture, out minor);
 
 			return minor;
 		}

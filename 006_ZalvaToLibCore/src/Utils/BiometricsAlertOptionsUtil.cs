@@ -74,7 +74,7 @@ namespace ZalvaTo.Lib.Core.Utils
 
                     // Enrollment is re-prompted only when the device is neither locked out nor
                     // without biometrics.
-                    if (currentAuthenticationType != LocalAuthenticationType.LockedOut && currentAuthenticationType != LocalAuthenticationType.None)
+                    if (localAuthenticationManager != null && currentAuthenticationType != LocalAuthenticationType.LockedOut && currentAuthenticationType != LocalAuthenticationType.None)
                     {
                         localAuthenticationManager.ShouldPromptToEnrollInBiometrics = true;
                     }

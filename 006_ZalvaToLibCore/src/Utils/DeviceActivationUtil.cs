@@ -12,13 +12,6 @@ namespace ZalvaTo.Lib.Core.Utils
     /// </summary>
     public class DeviceActivationUtil
     {
-        /// <summary>
-        /// Shared static buffer: every call clears and refills it and returns this same instance,
-        /// so a caller holding an earlier result sees it change on the next call, and concurrent
-        /// calls interleave.
-        /// </summary>
-        private static readonly List<DeviceV2> listOfdevicesEligibleForActivation = new List<DeviceV2>();
-
         public static List<DeviceV2> GetEligibleDevicesListForActivation(IList<DeviceV2> listOfDevices, bool hasManualDeliveryConfirmed, IList<LineSummary> lineSummaries)
         {
             if (listOfDevices == null)
@@ -92,9 +85,11 @@ namespace ZalvaTo.Lib.Core.Utils
             var orderedListOfActivationPending = listOfActivationPending?.Where(device => device.ActivationStatus == ActivationStatusType.Pending).OrderBy(lineName => lineName.LineName).ToList();
             var orderedListOfPortingPending = listOfActivationPending?.Where(device => device.ActivationStatus == ActivationStatusType.PortingPending).OrderBy(lineName => lineName.LineName).ToList();
 
+            // Each call builds and returns its own list, so results are not shared between
+            // callers or between concurrent calls.
             // Order of these AddRange calls is the priority order of the result; moving a line
             // changes which device is offered first.
-            listOfdevicesEligibleForActivation.Clear();
+            var listOfdevicesEligibleForActivation = new List<DeviceV2>();
             listOfdevicesEligibleForActivation.AddRange(orderedListOfActivationError);
             listOfdevicesEligibleForActivation.AddRange(failedPreviousActivationAttempt);
             listOfdevicesEligibleForActivation.AddRange(swapListOfActivationReady);

@@ -65,11 +65,21 @@ namespace ZalvaTo.Lib.Core.Utils
             // false instead of throwing.
             var responseAPIJson = await (exception.HttpResponseMessage?.Content?.ReadAsStringAsync() ?? Task.FromResult(string.Empty));
             // All three must hold: a non-empty body, a "message" text with that phrase, and status
-            // 405. A body that is not a JSON object, or that has no "message" key, throws here
-            // instead of returning false.
-            return responseAPIJson != string.Empty &&
-                   ((JObject)JsonConvert.DeserializeObject(responseAPIJson)).GetValue("message").ToString()
-                       .Contains("Card already in customer wallet") && exception.StatusCode.Equals(405);
+            // 405. A body that is not a JSON object, or that has no "message" key, gives false.
+            if (responseAPIJson == string.Empty || !exception.StatusCode.Equals(405))
+            {
+                return false;
+            }
+
+            try
+            {
+                return (JsonConvert.DeserializeObject(responseAPIJson) as JObject)?.GetValue("message")?.ToString()
+                    .Contains("Card already in customer wallet") == true;
+            }
+            catch (JsonException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

@@ -373,9 +373,9 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
         private void OnCacheRefresh(object sender, CacheRefreshEventArgs e)
         {
             RecentCacheRefreshType = e.Type;
-            // Every refresh event overwrites the flag, so an event for a type this screen does not
-            // use clears an earlier pending refresh.
-            _needsCacheRefresh = CacheRefreshTypes?.Contains(e.Type) ?? false;
+            // A refresh event for a type this screen uses sets the flag; other types leave an
+            // earlier pending refresh in place.
+            _needsCacheRefresh = _needsCacheRefresh || (CacheRefreshTypes?.Contains(e.Type) ?? false);
         }
 
         private void RemoveMaintenancePage()

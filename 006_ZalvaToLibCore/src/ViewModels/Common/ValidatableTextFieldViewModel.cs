@@ -466,10 +466,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
         /// </summary>
         public void OnClearText()
         {
-            // The element name sent to analytics is the text as it was before clearing.
+            // The element name sent to analytics is the field's placeholder name.
             var analyticVars = new System.Collections.Generic.Dictionary<string, object>()
             {
-                { AnalyticsConstants.Variables.Common.ElementName, TextValue },
+                { AnalyticsConstants.Variables.Common.ElementName, PlaceholderText },
             };
             AnalyticsManager.Track(AnalyticsConstants.EventNames.CommonActions.Clear, analyticVars);
             TextValue = string.Empty;

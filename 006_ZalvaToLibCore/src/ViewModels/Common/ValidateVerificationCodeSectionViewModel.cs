@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ReactiveUI;
 using ZalvaTo.Lib.Core.Constants;
 using ZalvaTo.Lib.Core.Enums;
+using ZalvaTo.Lib.Core.Helpers;
 using ZalvaTo.Lib.Core.Models;
 using ZalvaTo.Lib.Core.Resources;
 
@@ -14,6 +15,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
     /// </summary>
     public class ValidateVerificationCodeSectionViewModel : BaseViewModel
     {
+        private static readonly string TAG = typeof(ValidateVerificationCodeSectionViewModel).Name;
         private ValidatableTextFieldViewModel _verificationCodeViewModel;
 
         /// <summary>
@@ -32,23 +34,27 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
 
             VerifyButtonText = LocalizedStrings.Settings_VerifyButton;
             ResendCodeButtonText = LocalizedStrings.Resend_Code_Button;
-            // The command result is the Task itself, not awaited; failures from VerifyCode surface
-            // only through that Task.
-            VerifyCodeCommand = ReactiveCommand.Create(VerifyCode);
-            // The same applies to ResendCode: the returned Task is not awaited, so its failures
-            // are not seen by the command.
-            ResendCodeCommand = ReactiveCommand.Create(ResendCode);
+            // VerifyCode is awaited inside the command, so the command stays busy while it runs
+            // and its failures reach the command's error stream.
+            VerifyCodeCommand = ReactiveCommand.CreateFromTask(VerifyCode);
+            // The same applies to ResendCode: the returned Task is awaited, so its failures
+            // are seen by the command.
+            ResendCodeCommand = ReactiveCommand.CreateFromTask(ResendCode);
+            // Both callbacks show their own alerts; anything that still escapes is logged here
+            // rather than reaching ReactiveUI's default handler, which would end the app.
+            VerifyCodeCommand.ThrownExceptions.Subscribe(ex => Logger.Error(TAG, "VerifyCode() Failed: ", ex));
+            ResendCodeCommand.ThrownExceptions.Subscribe(ex => Logger.Error(TAG, "ResendCode() Failed: ", ex));
         }
 
         /// <summary>
         /// Verify Code Command.
         /// </summary>
-        public ReactiveCommand<Unit, Task> VerifyCodeCommand { get; set; }
+        public ReactiveCommand<Unit, Unit> VerifyCodeCommand { get; set; }
 
         /// <summary>
         /// Resend Code Command.
         /// </summary>
-        public ReactiveCommand<Unit, Task> ResendCodeCommand { get; set; }
+        public ReactiveCommand<Unit, Unit> ResendCodeCommand { get; set; }
 
         /// <summary>
         /// Unset text field action

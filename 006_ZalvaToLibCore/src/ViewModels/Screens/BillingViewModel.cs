@@ -430,7 +430,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                     AddNextPaymentViewModel = AddNextPaymentViewModel.NewInstance(
                         LocalDisposables,
                         _activitySummary?.NextPayment,
-                        _activitySummary?.AccountBalanceSummary.Current > 0);
+                        _activitySummary?.AccountBalanceSummary?.Current > 0);
                 }
             }
         }

@@ -16,7 +16,6 @@ using ZalvaTo.Lib.Core.ViewModels.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
@@ -96,7 +95,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         {
             _planService = planService;
             _configManager = configManager;
-            // Read once at construction; each poll iteration blocks for this long.
+            // Read once at construction; each poll iteration waits for this long.
             _sleepTime = _configManager.LoopTimeout;
         }
 
@@ -250,14 +249,14 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         /// <summary>
         /// Polls for up to 10 tries, using a fixed count rather than the configured one, until the
         /// reported plan type equals the requested one. The cache is invalidated each time so
-        /// GetPlan does not return the stale plan. Thread.Sleep blocks the calling thread; with a
-        /// timeout of 500 ms, a change never seen takes about 5 seconds.
+        /// GetPlan does not return the stale plan. Each try waits without blocking the thread;
+        /// with a timeout of 500 ms, a change never seen takes about 5 seconds.
         /// </summary>
         private async Task VerifyPlanUpgraded(PlanType newPlanType)
         {
             for (int i = 0; i < 10; i++)
             {
-                Thread.Sleep(_sleepTime);
+                await Task.Delay(_sleepTime);
                 _planService.InvalidateCachedPlan(_lineId);
                 Task<Plan> planTask = _planService.GetPlan(_lineId);
                 await Task.WhenAll(planTask);
@@ -277,7 +276,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         {
             for (int i = 0; i < _configManager.LoopIterations; i++)
             {
-                Thread.Sleep(_sleepTime);
+                await Task.Delay(_sleepTime);
                 _planService.InvalidateCachedPlan(_lineId);
                 Task<Plan> planTask = _planService.GetPlan(_lineId);
 

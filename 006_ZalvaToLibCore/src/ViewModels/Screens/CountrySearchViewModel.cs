@@ -145,7 +145,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 { AnalyticsConstants.Variables.CountrySearch.ResponseTime, (int) responseTime}
 			};
 
-            if (countries.Count == 0)
+            if (countries == null || countries.Count == 0)
             {
                 AnalyticsManager.Track(AnalyticsConstants.EventNames.CountrySearch.SearchNoResults, trackingData);
             } 

@@ -215,7 +215,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         {
             // Only tiers strictly above current usage are offered. With usage 3.2 and tiers 2, 5,
             // 10, only 5 and 10 remain.
-            _availableDataTierOptions = AccountSettings.DataTierOptions
+            _availableDataTierOptions = (AccountSettings.DataTierOptions ?? Enumerable.Empty<DataTierOption>())
                 .Where(option => option.OptionValue > _totalByTheGigUsage).ToList();
             var dropDownItems = _availableDataTierOptions
                 .Select(dataTierOption => new DropDownItem<int>(dataTierOption.OptionValue, dataTierOption.DisplayText))

@@ -158,7 +158,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             // save-and-make-payment alert, and zero or a credit leads to the plain auto-pay
             // confirmation. This reads _accountBalanceSummary, which is only set once Start has
             // finished LoadData.
-            _paymentSubmittedOnSave = _accountBalanceSummary.Unpaid > 0.0M;
+            _paymentSubmittedOnSave = _accountBalanceSummary?.Unpaid > 0.0M;
             if(_paymentSubmittedOnSave){
                 var alertOptions = PaymentMethodAlertsUtil.SetAutoPayAndMakePaymentAlertOptions(OnUseForAutoPay, AnalyticsManager, true);
                 AlertHandler?.ShowAlert(alertOptions);

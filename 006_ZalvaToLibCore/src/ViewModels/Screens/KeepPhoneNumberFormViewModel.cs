@@ -417,9 +417,9 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             };
             ProgressHUDHandler?.ShowProgressHUD(LocalizedStrings.Activation_CheckingPhoneNumber_ProgressBar);
 
-            // This stays null if the eligibility call throws. The catch below then falls through,
-            // so the progress HUD is still dismissed, analytics still tracked and OnNext still
-            // invoked, with eligibility reported as false.
+            // This is null if the eligibility call or the line update throws. The catch below then
+            // falls through, so the progress HUD is still dismissed, analytics still tracked and
+            // OnNext still invoked, with eligibility reported as false.
             PortingEligibilityDTO eligibilityDTO = null;
             try
             {
@@ -471,14 +471,14 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             catch (Exception ex)
             {
                 Helpers.Logger.Error(TAG, "VerifyPhoneNumber's  Failed: ", ex);
+                eligibilityDTO = null;
             }
             ProgressHUDHandler?.DismissProgressHUD();
             AnalyticsManager?.Track(AnalyticsEvents.CommonActions.ContinueButtonAction, values);
             // ResetFields is handed to the next step as a callback so that screen can disable Save
             // here again.
             OnNext?.Invoke(eligibilityDTO?.IsEligible ?? false, _device, SelectedCarrierItem, phoneNumber, ResetFields, _listOfCarriers);
-            // The return value matches what OnNext received, not whether the line update
-            // succeeded.
+            // The return value matches what OnNext received.
             return eligibilityDTO?.IsEligible ?? false;
         }
 

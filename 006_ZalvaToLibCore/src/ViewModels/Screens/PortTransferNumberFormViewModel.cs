@@ -160,6 +160,12 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             // directly. If loading fails before SetupTextFieldViewModelsAndDropDownViewModels
             // runs, these properties are still null. The SMB-only and residential-only fields are
             // hooked only for the customer type that created them.
+            if (PreviousCarrierDropDownViewModel == null)
+            {
+                OnContainerDarkMode?.Invoke(IsSmbCustomerType);
+                return;
+            }
+
             if (IsSmbCustomerType)
             {
                 IdentificationMethodDropDownViewModel.OnPickerDismiss += OnPropertyChanged;

@@ -214,19 +214,23 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         {
             UsageDetails usageDetails = null;
 
-            // Activity type and plan type are read when the load runs, not when it was requested,
-            // so a page request finishing after a tab switch queries and updates the tab selected
-            // now.
+            // Activity type, datasource and plan type are read when the load runs, not when it was
+            // requested. The results go to that tab's datasource even if the tab changes while the
+            // call is out; only a tab that is still selected is redrawn.
             async Task action()
             {
                 var activityType = SelectedRecordLogActivityType;
+                var datasource = CurrentRecordLogDatasource;
                 var planType = CurrentDropDownViewModel.SelectedKey;
                 // Offset is a record count paged in chunks of PaginationChunkSize, e.g. the third
                 // page starts at offset 40.
                 usageDetails = await _usageService.GetUsageDetails(_lineInformation.LineId, activityType, planType, PaginationChunkSize, recordOffset, _lineInformation.CycleOffset);
                 CreateLineDetailsViewModels(usageDetails, activityType);
-                CurrentRecordLogDatasource.Update(usageDetails);
-                OnDatasourceRefresh?.Invoke(CurrentRecordLogDatasource);
+                datasource.Update(usageDetails);
+                if (activityType == SelectedRecordLogActivityType)
+                {
+                    OnDatasourceRefresh?.Invoke(datasource);
+                }
             }
 
             // Runs after action, so the dictionary reflects the fetched cycle dates; it is null if
@@ -272,9 +276,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
         void CreateLineDetailsViewModels(UsageDetails usageDetails, RecordLogActivityType activityType)
         {
-            // Built against the current tab's drop-down, so it must be called while that tab is
-            // still selected.
-            var recordLogDetailsViewModel = new RecordLogLineDetailsViewModel(usageDetails, _lineInformation, activityType, CurrentDropDownViewModel);
+            // Built against the drop-down of the given activity type's tab.
+            var recordLogDetailsViewModel = new RecordLogLineDetailsViewModel(usageDetails, _lineInformation, activityType, DropDownViewModelFor(activityType));
             if (_LineDetailsViewModels == null)
             {
                 _LineDetailsViewModels = new Dictionary<RecordLogActivityType, RecordLogLineDetailsViewModel>();
@@ -283,7 +286,25 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             // One details view model per activity type; a later load for the same type replaces
             // the earlier one.
             _LineDetailsViewModels[activityType] = recordLogDetailsViewModel;
-            RecordLogDetailsViewModel = recordLogDetailsViewModel;
+            if (activityType == SelectedRecordLogActivityType)
+            {
+                RecordLogDetailsViewModel = recordLogDetailsViewModel;
+            }
+        }
+
+        private DropDownViewModel<RecordLogPlanType> DropDownViewModelFor(RecordLogActivityType activityType)
+        {
+            switch (activityType)
+            {
+                case RecordLogActivityType.Voice:
+                    return CallsDropDownViewModel;
+                case RecordLogActivityType.Text:
+                    return TextsDropDownViewModel;
+                case RecordLogActivityType.Data:
+                    return DataDropDownViewModel;
+                default:
+                    return null;
+            }
         }
 
         /// <summary>

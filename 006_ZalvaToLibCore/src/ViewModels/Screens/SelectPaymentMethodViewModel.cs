@@ -250,6 +250,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         /// </summary>
         private void UpdateSelectedCreditCardInfo(int index)
         {
+            if (index >= PaymentMethodsSelectableGroupViewModel?.CellViewModels.Count)
+            {
+                return;
+            }
             var selectedCreditCard = (SelectableCreditCardViewModel)PaymentMethodsSelectableGroupViewModel?.CellViewModels[index];
             CurrentPaymentMethod = _paymentMethods.Find(paymentmethod => paymentmethod.PaymentMethodId == selectedCreditCard.PaymentMethodId);
         }

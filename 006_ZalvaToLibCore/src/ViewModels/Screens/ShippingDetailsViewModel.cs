@@ -24,10 +24,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
     public class ShippingDetailsViewModel : ScreenViewModel
     {
         /// <summary>
-        /// Static, so it is shared by every instance. A later NewInstance call replaces it for any
-        /// screen already open, and LoadData and pull-to-refresh will then fetch that newer order.
+        /// Held per instance, so each screen keeps the order it was created for, and LoadData and
+        /// pull-to-refresh fetch that order.
         /// </summary>
-        static string _localOrderNumber;
+        string _localOrderNumber;
         OrderShippingDetails _orderShippingDetails;
 
         #region services
@@ -40,9 +40,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         public static ShippingDetailsViewModel NewInstance(string orderNumber)
         {
             var viewModel = DependencyContainer.Get<ShippingDetailsViewModel>();
-            // This line writes the shared static field, while OrderNumber is set on the resolved
-            // instance only.
-            _localOrderNumber = orderNumber;
+            // This line writes the raw order number on the resolved instance, alongside OrderNumber.
+            viewModel._localOrderNumber = orderNumber;
             // OrderNumber carries the localized prefix, so the analytics OrderId sent from
             // _orderNumber includes that prefix along with the raw number.
             viewModel.OrderNumber = $"{LocalizedStrings.Order}{orderNumber}";
@@ -110,8 +109,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
 
         #region helpers
         /// <summary>
-        /// Loads shipping details for the order number held in the static field, so the order set
-        /// by the most recent NewInstance call is the one loaded. The status check also needs a
+        /// Loads shipping details for the order number held by this instance, so the order set
+        /// by the NewInstance call that created it is the one loaded. The status check also needs a
         /// second service call for the order lines. HandleLoadData wraps the whole body.
         /// </summary>
         async Task LoadData()

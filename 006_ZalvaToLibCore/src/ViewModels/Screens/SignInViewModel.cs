@@ -246,8 +246,9 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         var accountId = await _accountService.SignIn(UsernameTextFieldViewModel.TextValue, PasswordTextFieldViewModel.TextValue, SaveCredentials);
         TrackLogin(AnalyticsConstants.EventNames.SignIn.LoginSuccess, accountId, _isBiometricLogin);
 
-        // Blocks on the async check with .Result inside an async method instead of awaiting it.
-        if (CheckUsernameToStoreCredentials().Result)
+        // Refreshes the username match before the check, then awaits the check.
+        await _localCredentialsManager?.UpdateCurrentAndStoredUsernameMatch(UsernameTextFieldViewModel.TextValue);
+        if (await CheckUsernameToStoreCredentials())
         {
           await _localCredentialsManager?.SetCredentials(UsernameTextFieldViewModel.TextValue, PasswordTextFieldViewModel.TextValue);
         }

@@ -55,10 +55,14 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 
             OkButtonCommand = ReactiveCommand.CreateFromTask(OkButtonPressed);
 
-            // Failures from the device lookup are only logged, so OnOkButtonPressed is not invoked
-            // when that call throws.
+            // Failures from the device lookup are logged and OnOkButtonPressed is still invoked,
+            // so the user can proceed when that call throws.
             OkButtonCommand.ThrownExceptions
-                .Subscribe(ex => Logger.Error(TAG, $"OkButtonPressed() Failed: ", ex));
+                .Subscribe(ex =>
+                {
+                    Logger.Error(TAG, $"OkButtonPressed() Failed: ", ex);
+                    OnOkButtonPressed?.Invoke();
+                });
         }
 
         #endregion

@@ -227,10 +227,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             }
             else
             {
-                // _accountSettings is dereferenced here without a check, so this needs NewInstance
-                // to have been given non-null settings.
+                // _accountSettings may be null when NewInstance was given no settings, so the guid
+                // is passed on as null in that case.
                 OnVerifyContactInfo?.Invoke(ContactInfoVerificationMethod.TEXT,
-                                      _accountSettings.PhoneContactGuid,
+                                      _accountSettings?.PhoneContactGuid,
                                       FormattedMobileNumberValue);
             }
         }
@@ -250,7 +250,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             else
             {
                 OnVerifyContactInfo?.Invoke(ContactInfoVerificationMethod.EMAIL,
-                                    _accountSettings.EmailContactGuid,
+                                    _accountSettings?.EmailContactGuid,
                                     EmailAddressValue);
             }
         }

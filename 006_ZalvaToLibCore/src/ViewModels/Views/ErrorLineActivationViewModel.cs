@@ -35,6 +35,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         string _errorImage, _lineName, _lineNumber, _unableToActivateDetails, _okButtonText;
         public string _customerSupportButtonText;
         string _learnHowToGetTransferPinButtonText;
+        ReactiveCommand<Unit, Unit> _customerSupportCommand;
 
         private const string verizon = "Verizon";
 
@@ -54,7 +55,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             // still qualifies when the porting carrier name contains "Verizon". The "== true"
             // makes a null porting detail count as false.
             HasUnableToTransfer = device != null && device.ActivationType == ActivationType.PortNumber && !device.CallToActivate &&
-                                 (!PortingErrorCodeUtil.DeviceHas6PPortingError(_device) || _activationDetails?.PortingDetails?.CarrierName.Contains(verizon) == true);
+                                 (!PortingErrorCodeUtil.DeviceHas6PPortingError(_device) || _activationDetails?.PortingDetails?.CarrierName?.Contains(verizon) == true);
 
             // Read from the device here, but UpdateViewModelWithNewStatus reads it from the status
             // instead, so the two sources must agree.
@@ -135,7 +136,11 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             set => SetProperty(ref _learnHowToGetTransferPinButtonText, value);
         }
 
-        public ReactiveCommand<Unit, Unit> CustomerSupportCommand { get; private set; }
+        public ReactiveCommand<Unit, Unit> CustomerSupportCommand
+        {
+            get => _customerSupportCommand;
+            private set => SetProperty(ref _customerSupportCommand, value);
+        }
 
         public ReactiveCommand<Unit, Unit> OkButtonCommand { get; }
 
@@ -158,7 +163,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         {
             // Same rule as the constructor, but CallToActivate now comes from the status. A null
             // status or a null device gives the activation layout.
-            HasUnableToTransfer = _device is { ActivationType: ActivationType.PortNumber } && lineActivationStatus is { CallToActivate: false } && (!PortingErrorCodeUtil.DeviceHas6PPortingError(_device) || _activationDetails?.PortingDetails?.CarrierName.Contains(verizon) == true);
+            HasUnableToTransfer = _device is { ActivationType: ActivationType.PortNumber } && lineActivationStatus is { CallToActivate: false } && (!PortingErrorCodeUtil.DeviceHas6PPortingError(_device) || _activationDetails?.PortingDetails?.CarrierName?.Contains(verizon) == true);
             DeviceIn6PErrorState = (lineActivationStatus != null && PortingErrorCodeUtil.DeviceHas6PPortingError(lineActivationStatus));
             ScreenTitle = HasUnableToTransfer ? LocalizedStrings.AccountLine_UnableToTransfer : LocalizedStrings.Activation_UnableToActivateTitle;
             LineNumber = DetermineLineNumber(_device, _activationDetails);

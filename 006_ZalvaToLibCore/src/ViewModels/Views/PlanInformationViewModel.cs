@@ -148,10 +148,9 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
                 OnPrimaryButtonCallToAction = () =>
                 {
                     TrackPlanSwitchConfirmation();
-                    // The target is the first plan offered by the active plan, not _thisPlan; with
-                    // no offered plans FirstOrDefault returns null and reading Type throws. The
-                    // returned task is not awaited, so the dialog callback completes at once.
-                    _onChangePlan?.Invoke(_activePlan.AvailablePlans.FirstOrDefault().Type);
+                    // The target is this row's plan, _thisPlan. The returned task is not
+                    // awaited, so the dialog callback completes at once.
+                    _onChangePlan?.Invoke(_thisPlan.Type);
                     return Task.CompletedTask;
                 },
                 OnSecondaryButtonCallToAction = () =>

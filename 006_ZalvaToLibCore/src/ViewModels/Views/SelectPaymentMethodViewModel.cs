@@ -140,9 +140,16 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
 
                 SetupPaymentMethodsSelectableGroup();
 
-                // With an empty list, index 0 is out of range for CellViewModels, so this depends
-                // on at least one saved method.
-                UpdateSelectedCreditCardInfo(DEFAULT_CELL_SELECTION);
+                // With an empty list, index 0 is out of range for CellViewModels, so the first
+                // entry is selected only when at least one saved method exists.
+                if (_paymentMethods.Count > DEFAULT_CELL_SELECTION)
+                {
+                    UpdateSelectedCreditCardInfo(DEFAULT_CELL_SELECTION);
+                }
+                else
+                {
+                    CurrentPaymentMethod = null;
+                }
             };
 
             await HandleLoadData(loadDataFunc, () => null, true);

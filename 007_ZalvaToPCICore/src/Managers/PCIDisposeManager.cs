@@ -23,15 +23,15 @@ namespace ZalvaTo.PCI.Core.Managers
 		{
 			_disposableInstances.ForEach(weakDisposable => 
 			{
-				// A target already collected throws and stops the loop, leaving later entries
-				// undisposed.
+				// A target already collected is skipped, so later entries are still
+				// disposed.
 				if (weakDisposable.TryGetTarget(out var target))
 				{
 					target.DisposeOfPCI();
 				}
 				else 
 				{
-					throw new Exception("Disposable already disposed?");
+					return;
 				}
 			
 			});

@@ -77,20 +77,8 @@ namespace ZalvaTo.App.Droid.Fragments
             ViewModel.TextFieldViewModel.OnTextChanged = () =>
             {
                 // Checked on every text change, so the save button always follows the current
-                // validity.
-                if (ViewModel.TextFieldViewModel.IsTextValid)
-                {
-                    // The button may not exist yet, hence the null checks.
-                    _saveMenuButton?.SetEnabled(true);
-                    _saveMenuButton?.Icon.SetAlpha(255);
-                }
-                else
-                {
-                    _saveMenuButton?.SetEnabled(false);
-                    // 51 of 255 is about 20% opacity, which greys out the icon while saving is
-                    // disabled.
-                    _saveMenuButton?.Icon.SetAlpha(51);
-                }
+                // validity, also when the menu is prepared again.
+                SaveButtonEnabled(ViewModel.TextFieldViewModel.IsTextValid);
             };
         }
     }

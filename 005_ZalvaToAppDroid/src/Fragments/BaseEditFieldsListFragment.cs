@@ -30,6 +30,7 @@ namespace ZalvaTo.App.Droid.Fragments
         #region Privates
 
         IMenuItem _saveMenuButton;
+        bool _saveEnabled;
         IApplicationManager _applicationManager;
 
         LinearLayout textfieldsContainer;
@@ -71,9 +72,15 @@ namespace ZalvaTo.App.Droid.Fragments
             
             _saveMenuButton = menu?.FindItem(id);
             
-            // Every menu preparation resets Save to disabled, so it stays off until the view model
-            // calls OnSaveEnabled again.
-            OnSaveDisabled();
+            // Every menu preparation sets Save again from what the view model last reported.
+            if (_saveEnabled)
+            {
+                OnSaveEnabled();
+            }
+            else
+            {
+                OnSaveDisabled();
+            }
 
             base.OnPrepareOptionsMenu(menu);
         }
@@ -146,13 +153,15 @@ namespace ZalvaTo.App.Droid.Fragments
 
         void OnSaveEnabled()
         {
-            // Null until the options menu is prepared; callbacks before that change nothing.
+            // Null until the options menu is prepared; the state is kept for that preparation.
+            _saveEnabled = true;
             _saveMenuButton?.SetEnabled(true);
             _saveMenuButton?.Icon.SetAlpha(Enabled);
         }
 
         void OnSaveDisabled()
         {
+            _saveEnabled = false;
             _saveMenuButton?.SetEnabled(false);
             _saveMenuButton?.Icon.SetAlpha(Disabled);
         }

@@ -32,15 +32,6 @@ namespace ZalvaTo.App.Droid.Fragments
         /// </summary>
         protected override bool IsScreenDismissable => false;
 
-        public override void OnPrepareOptionsMenu(IMenu menu)
-        {
-            base.OnPrepareOptionsMenu(menu);
-
-            // Save starts disabled on every menu preparation; SaveButtonEnabled re-enables it when
-            // the view model reports valid input.
-            SetupSaveButtonInitialState(menu, false);
-        }
-
         public static CsatFragment NewInstance()
         {
             return new CsatFragment();

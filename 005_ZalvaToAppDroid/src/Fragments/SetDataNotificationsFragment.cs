@@ -28,6 +28,7 @@ namespace ZalvaTo.App.Droid.Fragments
         private static readonly int _disabledButtonAlpha = 51;
 
         IMenuItem saveMenuButton;
+        bool _isSaveEnabled;
 
         private DataNotificationsSettingsView _dataNotificationsView;
         private UsageSoFarView _usageSoFarView;
@@ -49,12 +50,11 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.OnPrepareOptionsMenu(menu); // Always call when you override android callbacks.
 
-            // Called again whenever the menu is invalidated, so Save is reset to disabled every
-            // time the menu is prepared.
+            // Called again whenever the menu is invalidated, so Save is set again from what the
+            // view model last reported.
             saveMenuButton = menu?.FindItem(Resource.Id.action_main_save);
 
-            saveMenuButton?.SetEnabled(false);
-            saveMenuButton?.Icon.SetAlpha(_disabledButtonAlpha);
+            OnSaveEnabledUpdated(_isSaveEnabled);
         }
 
         protected override void RetrieveArguments()
@@ -106,6 +106,7 @@ namespace ZalvaTo.App.Droid.Fragments
         /// </summary>
         private void OnSaveEnabledUpdated(bool saveEnabled)
         {
+            _isSaveEnabled = saveEnabled;
             if (saveEnabled)
             {
                 saveMenuButton?.SetEnabled(true);

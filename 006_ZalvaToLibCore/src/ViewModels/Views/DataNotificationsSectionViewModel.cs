@@ -71,7 +71,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             // When no tier is selected, -1 is used as the lookup value, so the options are
             // searched for an OptionValue of -1.
             var threshold = accountSettings.SelectedTierThreshold ?? -1;
-            var threshHoldObject = accountSettings.DataTierOptions.
+            var threshHoldObject = accountSettings.DataTierOptions?.
                 FirstOrDefault(o => o.OptionValue == threshold);
             var hasReachedThreshold = accountSettings.ThresholdNotificationEnabled ?? false;
             var hasDataPlan = accountSettings.HasDataPlan ?? false;

@@ -93,7 +93,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         {
             // Only tiers above current pay-per-gigabyte usage are offered; with 2.4 GB used, tiers
             // of 1 and 2 are hidden and 3 or more remain.
-            _availableDataTierOptions = _accountSettings.DataTierOptions.Where(option => option.OptionValue > _totalByTheGigUsage).ToList();
+            _availableDataTierOptions = (_accountSettings.DataTierOptions ?? Enumerable.Empty<DataTierOption>()).Where(option => option.OptionValue > _totalByTheGigUsage).ToList();
 
             var dropDownItemList = _availableDataTierOptions.Select(o => new DropDownItem<int>(o.OptionValue, o.DisplayText)).ToList();
             // If the saved threshold is no longer offered, FindIndex returns -1 and no item is

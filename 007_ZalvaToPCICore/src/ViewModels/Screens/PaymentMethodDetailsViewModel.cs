@@ -413,7 +413,7 @@ namespace ZalvaTo.PCI.Core.ViewModels.Screens
             // autopay switch is on. In that case the save runs only after the user confirms the
             // alert, which is handed AttemptAddorUpdateTask as its action. Otherwise the save runs
             // straight away.
-            _paymentSubmittedOnSave = _accountBalanceSummary.Unpaid > 0 && _paymentMethodDTO.IsDefault;
+            _paymentSubmittedOnSave = _accountBalanceSummary?.Unpaid > 0 && _paymentMethodDTO.IsDefault;
 
             if (_paymentSubmittedOnSave)
             {

@@ -229,6 +229,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 _listOfCarriers = await _activationService.GetActivationCarriers();
             };
             await HandleLoadData(GetListOfCarriers);
+            if (_listOfCarriers == null)
+            {
+                return;
+            }
             GetCarrierList(_listOfCarriers);
             // The field and drop-down are created after the list is built because the drop-down
             // takes CarrierList as its items, with index 0 as its default.

@@ -38,7 +38,7 @@ namespace ZalvaTo.App.Droid.Providers
 
         public void Warn(string TAG, string msg, Exception ex)
         {
-            Log.Warning(ex, msg); // does not support a named/anonymous tag.
+            Log.Warning(TAG, msg, ex);
         }
 
         public void Error(string TAG, string msg, Exception ex)

@@ -10,7 +10,7 @@ namespace ZalvaTo.Tests
     [Collection(nameof(AppFixture))]
     public class PaymentMethodTests
     {
-        private static string AddCard(string number, string expiry)
+        private static string AddCard(string number, string expiry, bool visitBillingAddress = false)
         {
             AppFixture.SignIn("alex");
             Host.Run("tab 1");
@@ -20,13 +20,19 @@ namespace ZalvaTo.Tests
             Host.Run("type expiration_date_field " + expiry);
             Host.Run("type security_code_field 123");
             Host.Run("type zipcode_field 19103");
+            if (visitBillingAddress)
+            {
+                // Coming back prepares the menu again; Save stays as the filled form left it.
+                Host.Run("tap edit_address_button");
+                Host.Run("back");
+            }
             return Host.Run("menu sma_close_light");
         }
 
         [Fact]
         public void ACardAddedOnTheScreenIsListedWithItsLastFourDigits()
         {
-            var screen = AddCard("6011000990139424", "11/30");
+            var screen = AddCard("6011000990139424", "11/30", visitBillingAddress: true);
 
             Assert.Contains("== ManagePaymentMethodActivity", screen);
             Assert.Contains("\"9424\"", screen);

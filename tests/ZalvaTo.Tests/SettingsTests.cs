@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
+using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Stubs.AndroidHost;
 
 namespace ZalvaTo.Tests
@@ -81,10 +82,15 @@ namespace ZalvaTo.Tests
                 Host.Run("tap enrollInBiometricsContinueButton");
                 Host.Run("tab 3");
                 Host.Run("tap btnSignOut");
+                // Another account signing in with its password leaves the fingerprint to the enrolled one.
+                AppFixture.SignIn("pat");
+                DependencyContainer.Get<IAccountService>().SignOut(false);
+                Host.Start();
                 Host.Run("tap fragment_sign_in_biometrics_button");
                 var screen = Host.Run("finger ok");
                 if (screen.StartsWith("== CsatActivity")) screen = Host.Run("back");
                 Assert.StartsWith("== DashboardActivity", screen);
+                Assert.Contains("\"Jordan\"", screen);
 
                 Host.Run("tab 3");
                 Host.Run("tap biometricSettingsSingleElementView");
@@ -97,6 +103,17 @@ namespace ZalvaTo.Tests
                 var manager = DependencyContainer.Get<ILocalAuthenticationManager>();
                 if (manager.EnrolledInBiometricsInApp) manager.EnrolledInBiometricsInApp = false;
             }
+        }
+
+        [Fact]
+        public void SettingsWithoutDataTierOptionsLoadAndOpenTheDataNotifications()
+        {
+            AppFixture.SignIn("pat");
+            Assert.DoesNotContain("Loading error", Host.Run("tab 3"));
+
+            var screen = Host.Run("tap dataNotificationsSingleElementView");
+            Assert.StartsWith("== DataNotificationsPreferencesActivity", screen);
+            Assert.DoesNotContain("Loading error", screen);
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace ZalvaTo.App.Droid.Fragments
             view.FindView(ref _disableBiometricsTitle, Resource.Id.fragment_disable_sign_in_with_faceid_title_txt);
             view.FindView(ref _disableBiometricsMessage, Resource.Id.fragment_disable_sign_in_with_faceid_message_txt);
             view.FindView(ref _disableBiometricsButton, Resource.Id.fragment_disable_sign_in_with_faceid_btn);
-            view.FindView(ref _dismissModalButton, 2131296752);
+            view.FindView(ref _dismissModalButton, Resource.Id.dismiss_modal_button);
         }
 
         protected override void SetupBindings()

@@ -31,7 +31,7 @@ namespace ZalvaTo.App.Droid.Fragments
 		#region Base Properties
 		protected override bool DisplaysUpArrow => true;
 
-		protected override int FragmentLayout => 2131493114;
+		protected override int FragmentLayout => Resource.Layout.review_statement_payment_fragment;
 
 		/// <summary>
 		/// Relies on RetrieveArguments having filled these fields first; otherwise the view model
@@ -67,11 +67,11 @@ namespace ZalvaTo.App.Droid.Fragments
 		protected override void FindViews(Android.Views.View view)
 		{
 			base.FindViews(view);
-			view.FindView(ref _reviewPaymentHeading, 2131297276);
-			view.FindView(ref _reviewPaymentDetails, 2131297275);
-			view.FindView(ref _paymentInfoStackView, 2131297145);
-			view.FindView(ref _makePaymentButton, 2131297274);
-			view.FindView(ref _cancelButton, 2131297273);
+			view.FindView(ref _reviewPaymentHeading, Resource.Id.review_payment_heading);
+			view.FindView(ref _reviewPaymentDetails, Resource.Id.review_payment_details);
+			view.FindView(ref _paymentInfoStackView, Resource.Id.payment_info_stack_view);
+			view.FindView(ref _makePaymentButton, Resource.Id.review_payment_confirm_button);
+			view.FindView(ref _cancelButton, Resource.Id.review_payment_cancel_button);
 		}
 
 		protected override void SetupBindings()

@@ -33,13 +33,13 @@ namespace ZalvaTo.App.Droid.ViewHolders
 
             // The numbers are resource ids resolved into the fields; each one must exist in the
             // inflated row layout or the field stays unset.
-            itemView.FindView(ref _phoneNumberOrCountryInfo, 2131297183);
-            itemView.FindView(ref _callLocation, 2131296538);
-            itemView.FindView(ref _callDuration, 2131296537);
-            itemView.FindView(ref _callDirectionImage, 2131296536);
-            itemView.FindView(ref _indentedDivider, 2131296887);
-            itemView.FindView(ref _contentView, 2131296625);
-            itemView.FindView(ref _wifiInternationalIcon, 2131296901);
+            itemView.FindView(ref _phoneNumberOrCountryInfo, Resource.Id.phone_number_or_country_info);
+            itemView.FindView(ref _callLocation, Resource.Id.call_location);
+            itemView.FindView(ref _callDuration, Resource.Id.call_duration);
+            itemView.FindView(ref _callDirectionImage, Resource.Id.call_direction_image);
+            itemView.FindView(ref _indentedDivider, Resource.Id.indented_divider);
+            itemView.FindView(ref _contentView, Resource.Id.content_view);
+            itemView.FindView(ref _wifiInternationalIcon, Resource.Id.international_wifi_icon);
         }
 
         protected override void SetupBindings()

@@ -20,7 +20,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
         public RecordLogCellHeader(View itemView)
             : base(itemView)
         {
-            itemView.FindView(ref _dateHeader, 2131297257);
+            itemView.FindView(ref _dateHeader, Resource.Id.record_log_date_header);
         }
 
         protected override void SetupBindings()

@@ -46,19 +46,19 @@ namespace ZalvaTo.App.Droid.Views
 		{
 			// Inflating with this as root attaches the layout to the panel itself; FindViews then
 			// locates the children inside it.
-			var view = LayoutInflater.From(context).Inflate(2131492910, this);
+			var view = LayoutInflater.From(context).Inflate(Resource.Layout.amount_due_details_view, this);
 		}
 
 		protected override void FindViews(View view)
 		{
 			base.FindViews(view);
 
-			view.FindView(ref _billingStatmentLayout, 2131296492);
-			view.FindView(ref _balanceContainer, 2131296450);
-			view.FindView(ref _balanceTitle, 2131296452);
-			view.FindView(ref _balanceAmountValue, 2131296453);
-			view.FindView(ref _balanceDescription, 2131296451);
-			view.FindView(ref _makePaymentButton, 2131296988);
+			view.FindView(ref _billingStatmentLayout, Resource.Id.billingStatmentLayout);
+			view.FindView(ref _balanceContainer, Resource.Id.balance_container);
+			view.FindView(ref _balanceTitle, Resource.Id.balance_title);
+			view.FindView(ref _balanceAmountValue, Resource.Id.balance_amount_value);
+			view.FindView(ref _balanceDescription, Resource.Id.balance_description);
+			view.FindView(ref _makePaymentButton, Resource.Id.make_payment_button);
 		}
 
 		protected override void SetupBindings()

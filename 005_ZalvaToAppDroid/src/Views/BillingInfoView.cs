@@ -35,7 +35,7 @@ namespace ZalvaTo.App.Droid.Views
 
         public BillingInfoView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            LayoutInflater.From(context).Inflate(2131492963, this);
+            LayoutInflater.From(context).Inflate(Resource.Layout.billing_info_view, this);
         }
         
         protected override void FindViews(View view)

@@ -21,12 +21,12 @@ namespace ZalvaTo.App.Droid.Views
 
         public PairedDevicesSectionView(Context context) : base(context)
         {
-            LayoutInflater.From(context).Inflate(2131493083, this);
+            LayoutInflater.From(context).Inflate(Resource.Layout.paired_devices_section_view, this);
         }
             
         public PairedDevicesSectionView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            LayoutInflater.From(context).Inflate(2131493083, this);
+            LayoutInflater.From(context).Inflate(Resource.Layout.paired_devices_section_view, this);
         }
 
         protected override void FindViews(View view)

@@ -26,8 +26,8 @@ namespace ZalvaTo.App.Droid.Views
 		{
 			// The integer arguments are resource ids and must match the cell layout; a mismatch
 			// leaves the field unset and binding fails later.
-			itemView.FindView(ref _headingLinearLayout, 2131296852);
-			itemView.FindView(ref _headingTitleText, 2131296853);
+			itemView.FindView(ref _headingLinearLayout, Resource.Id.heading_linear_layout);
+			itemView.FindView(ref _headingTitleText, Resource.Id.heading_title_text);
 		}
 
 		protected override void SetupBindings()

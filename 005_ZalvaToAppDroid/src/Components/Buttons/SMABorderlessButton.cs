@@ -56,8 +56,8 @@ namespace ZalvaTo.App.Droid.Components.Buttons
         {
             textColorListResource = Resource.Color.button_borderless_text_selector;
             backgroundCompatibleResource = Resource.Drawable.button_borderless_background_compatible;
-            backgroundLegacyDarkResource = 2131165723;
-            backgroundLegacyLightResource = 2131165725;
+            backgroundLegacyDarkResource = Resource.Drawable.button_borderless_background_legacy_dark;
+            backgroundLegacyLightResource = Resource.Drawable.button_borderless_background_legacy_light;
 
             // Dark mode is only applied when the manager resolves and reports it on; a null
             // manager leaves the selector colors.

@@ -29,12 +29,12 @@ namespace ZalvaTo.App.Droid.Components.Buttons
         /// <summary>
         /// The resource id to the background drawable that will be applied to this button, used in SetColors. This is the version of the resource used on anroid versions before API level 21.
         /// </summary>
-        protected int backgroundLegacyDarkResource = 2131165735;
+        protected int backgroundLegacyDarkResource = Resource.Drawable.button_default_background_legacy;
 
         /// <summary>
         /// The resource id to the background drawable that will be applied to this button, used in SetColors. This is the version of the resource used on anroid versions before API level 21.
         /// </summary>
-        protected int backgroundLegacyLightResource = 2131165735;
+        protected int backgroundLegacyLightResource = Resource.Drawable.button_default_background_legacy;
 
         protected SMAButtonBase(Context context) : base(context)
         {

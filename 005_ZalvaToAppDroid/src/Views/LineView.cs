@@ -76,7 +76,7 @@ namespace ZalvaTo.App.Droid.Views
             this.OneWayBind(ViewModel, vm => vm.LineNameContactInfoAccessibilityLabel, v => v._nicknameAndNumberContainer.ContentDescription);
             this.OneWayBind(ViewModel, vm => vm.UsageSoFarViewModel, v => v._usageSoFarView.ViewModel);
             this.OneWayBind(ViewModel, vm => vm.StatusText, v => v._lineStatus.Text);
-            this.OneWayBind(ViewModel, vm => vm.HasStatusText, v => v._lineStatus.Visibility, new IsGoneConverter());
+            this.OneWayBind(ViewModel, vm => vm.IsStatusTextEmpty, v => v._lineStatus.Visibility, new IsGoneConverter());
             this.OneWayBind(ViewModel, vm => vm.IsWatchLine, v => v._lineNumber.Visibility, new IsGoneConverter());
 			this.OneWayBind(ViewModel, vm => vm.IsWatchLine, v => v._usageSoFarViewContainer.Visibility, new IsGoneConverter());
             this.BindCommand(ViewModel, vm => vm.EditNickNameCommand, v => v._editNicknameButton)

@@ -26,8 +26,8 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             var viewModel = DependencyContainer.Get<LineViewModel>();
             viewModel.InheritedParentDisposables = parentDisposables;
 
-            // Initialize must run before HasStatusText is computed, because HasStatusText reads
-            // the StatusText that Initialize sets.
+            // Initialize must run before IsStatusTextEmpty is computed, because IsStatusTextEmpty
+            // reads the StatusText that Initialize sets.
             viewModel.Initialize(accountLineSummary, activationStatus);
             viewModel.ShowLatencyView = showLatencyView;
 
@@ -35,9 +35,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             viewModel.EditNameText = LocalizedStrings.NavTitle_EditNickname;
             viewModel.EditNicknameAccessibilityLabel = LocalizedStrings.NavTitle_EditNickname;
 
-            // True when StatusText is null or empty, which is the inverse of what the name
-            // suggests. Any binding depends on this exact meaning.
-            viewModel.HasStatusText = string.IsNullOrEmpty(viewModel.StatusText);
+            viewModel.IsStatusTextEmpty = string.IsNullOrEmpty(viewModel.StatusText);
             // IsWatchLine is set last. It only matters when editing starts, where it chooses the
             // analytics event.
             viewModel.IsWatchLine = isWatchLine;
@@ -165,7 +163,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
             private set;
         }
 
-        public bool HasStatusText
+        public bool IsStatusTextEmpty
         {
             get;
             private set;

@@ -74,7 +74,7 @@ namespace ZalvaTo.Lib.Core.Services
                         deliveredDevices.Clear();
                         // Delivery is matched on the exact string "DELIVERED"; any other shipping
                         // status leaves the order's devices out.
-                        deliveredDevices = allDevices?.Where(device => deliveredOrderNumbers.Contains(device?.OrderNumber))?.ToList();
+                        deliveredDevices = allDevices?.Where(device => deliveredOrderNumbers?.Contains(device?.OrderNumber) == true)?.ToList();
                     }
                     // A manually confirmed order number adds its devices even when the order is
                     // not yet marked delivered, so a device can appear twice if its order is also

@@ -170,11 +170,19 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                     // falls through with just the log entry.
                     if (apiClientException.StatusCode.Equals(405))
                     {
-                        // Assumes the body is a JSON object with a "message" field; a different
-                        // shape throws here, and since this is inside a catch block the exception
-                        // is not caught by the later Exception handler.
-                        JObject messageJson = (JObject)JsonConvert.DeserializeObject(result);
-                        String message = messageJson.GetValue("message").ToString();
+                        // A body that is not a JSON object with a "message" field gives an empty
+                        // message, since an exception here, inside a catch block, would not be
+                        // caught by the later Exception handler.
+                        JObject messageJson;
+                        try
+                        {
+                            messageJson = JsonConvert.DeserializeObject(result) as JObject;
+                        }
+                        catch (JsonException)
+                        {
+                            messageJson = null;
+                        }
+                        String message = messageJson?.GetValue("message")?.ToString() ?? string.Empty;
                         if (message.Contains(noBalanceDueString1) || message.Contains(noBalanceDueString2) || message.Contains(noBalanceDueString3))
                         {
                             String modalViewName = AnalyticsEvents.OTMP.ModalViewNoPaymentDue;

@@ -63,7 +63,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Views
         /// </summary>
         private List<PairedDevicesItemViewModel> SetupPairedDevicesViewModels(IList<PairedDevice> pairedDevices)
         {
-            var newList = pairedDevices.Select(item => new PairedDevicesItemViewModel(item, false)
+            var newList = (pairedDevices ?? new List<PairedDevice>()).Select(item => new PairedDevicesItemViewModel(item, false)
             {
                 OnDeviceItemSelected = OnDeviceItemSelected,
                 ShouldNotNavigateForward = ShouldNotNavigateForward

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZalvaTo.Lib.Core.Container;
@@ -59,7 +60,13 @@ namespace ZalvaTo.Tests
             Host.Run("tap \"Nav title view current cycle\"");
             Host.Run("tap \"Alex\"");
 
-            Assert.Contains("[tab 0: Record log calls (on)]", Host.Run("tap billing_other_charges_log_button"));
+            var calls = Host.Run("tap billing_other_charges_log_button");
+            Assert.Contains("[tab 0: Record log calls (on)]", calls);
+            // Opened again, the records come from the session cache and keep their times.
+            Host.Run("back");
+            var times = Regex.Matches(calls, @"\d+:\d\d [AP]M ET").Select(match => match.Value).ToList();
+            Assert.NotEmpty(times);
+            Assert.Equal(times, Regex.Matches(Host.Run("tap billing_other_charges_log_button"), @"\d+:\d\d [AP]M ET").Select(match => match.Value));
             var texts = Host.Run("tab 1");
             Assert.Contains("[tab 1: Record log texts (on)]", texts);
             Assert.Contains("Record log show more", texts);

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZalvaTo.Lib.Core.Container;
+using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Services.Interfaces;
 using ZalvaTo.Stubs.AndroidHost;
 
@@ -74,6 +75,13 @@ namespace ZalvaTo.Tests
             var more = Host.Run("tap InformationRequestLabel");
             Assert.True(Regex.Matches(more, "\"Record log text\"").Count > Regex.Matches(texts, "\"Record log text\"").Count, more);
             Assert.DoesNotContain("Record log show more", more);
+        }
+
+        [Fact]
+        public void UsageAmountsAreCutToTwoDecimalsWithoutLosingAHundredth()
+        {
+            Assert.Equal("0.29", 0.29.ToDoubleWithDecimalPointsWithoutRounding());
+            Assert.Equal("1.23", 1.239.ToDoubleWithDecimalPointsWithoutRounding());
         }
     }
 }

@@ -214,18 +214,19 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
         {
             UsageDetails usageDetails = null;
 
-            // Activity type, datasource and plan type are read when the load runs, not when it was
+            // Activity type, datasource and drop-down are read when the load runs, not when it was
             // requested. The results go to that tab's datasource even if the tab changes while the
             // call is out; only a tab that is still selected is redrawn.
             async Task action()
             {
                 var activityType = SelectedRecordLogActivityType;
                 var datasource = CurrentRecordLogDatasource;
-                var planType = CurrentDropDownViewModel.SelectedKey;
+                var dropDownViewModel = CurrentDropDownViewModel;
+                var planType = dropDownViewModel.SelectedKey;
                 // Offset is a record count paged in chunks of PaginationChunkSize, e.g. the third
                 // page starts at offset 40.
                 usageDetails = await _usageService.GetUsageDetails(_lineInformation.LineId, activityType, planType, PaginationChunkSize, recordOffset, _lineInformation.CycleOffset);
-                CreateLineDetailsViewModels(usageDetails, activityType);
+                CreateLineDetailsViewModels(usageDetails, activityType, dropDownViewModel);
                 datasource.Update(usageDetails);
                 if (activityType == SelectedRecordLogActivityType)
                 {
@@ -274,10 +275,10 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             };
         }
 
-        void CreateLineDetailsViewModels(UsageDetails usageDetails, RecordLogActivityType activityType)
+        void CreateLineDetailsViewModels(UsageDetails usageDetails, RecordLogActivityType activityType, DropDownViewModel<RecordLogPlanType> dropDownViewModel)
         {
-            // Built against the drop-down of the given activity type's tab.
-            var recordLogDetailsViewModel = new RecordLogLineDetailsViewModel(usageDetails, _lineInformation, activityType, DropDownViewModelFor(activityType));
+            // Built against the drop-down of the tab the load was made for.
+            var recordLogDetailsViewModel = new RecordLogLineDetailsViewModel(usageDetails, _lineInformation, activityType, dropDownViewModel);
             if (_LineDetailsViewModels == null)
             {
                 _LineDetailsViewModels = new Dictionary<RecordLogActivityType, RecordLogLineDetailsViewModel>();
@@ -289,21 +290,6 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
             if (activityType == SelectedRecordLogActivityType)
             {
                 RecordLogDetailsViewModel = recordLogDetailsViewModel;
-            }
-        }
-
-        private DropDownViewModel<RecordLogPlanType> DropDownViewModelFor(RecordLogActivityType activityType)
-        {
-            switch (activityType)
-            {
-                case RecordLogActivityType.Voice:
-                    return CallsDropDownViewModel;
-                case RecordLogActivityType.Text:
-                    return TextsDropDownViewModel;
-                case RecordLogActivityType.Data:
-                    return DataDropDownViewModel;
-                default:
-                    return null;
             }
         }
 

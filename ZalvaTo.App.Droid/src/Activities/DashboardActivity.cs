@@ -261,9 +261,10 @@ namespace ZalvaTo.App.Droid.Activities
             }
             catch (Exception ex)
             {
+                var appErrorMessage = $"AlertView Exception Message: {ex?.Message}";
                 // Caps the message near 1000 characters before sending it to analytics; a 1200
                 // character text is cut to its first 999.
-                var appErrorMessageParam = $"AlertView Exception Message: {ex?.Message}".Length <= 1000 ? $"AlertView Exception Message: {ex?.Message}" : $"AlertView Exception Message: {ex?.Message}".Substring(0, 999);
+                var appErrorMessageParam = appErrorMessage.Length <= 1000 ? appErrorMessage : appErrorMessage.Substring(0, 999);
                 var appClientErrorCode = $"DashboardActivity Exception Type: {ex.GetType().Name}";
                 var analyticsData = new Dictionary<string, object>
                 {

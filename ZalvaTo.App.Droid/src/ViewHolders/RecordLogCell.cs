@@ -31,7 +31,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
         {
             _context = context;
 
-            // The numbers are resource ids resolved into the fields; each one must exist in the
+            // The resource ids are resolved into the fields; each one must exist in the
             // inflated row layout or the field stays unset.
             itemView.FindView(ref _phoneNumberOrCountryInfo, Resource.Id.phone_number_or_country_info);
             itemView.FindView(ref _callLocation, Resource.Id.call_location);

@@ -24,7 +24,7 @@ namespace ZalvaTo.App.Droid.Views
 
 		public SingleHeadingCellView(View itemView) : base(itemView)
 		{
-			// The integer arguments are resource ids and must match the cell layout; a mismatch
+			// The resource ids must match the cell layout; a mismatch
 			// leaves the field unset and binding fails later.
 			itemView.FindView(ref _headingLinearLayout, Resource.Id.heading_linear_layout);
 			itemView.FindView(ref _headingTitleText, Resource.Id.heading_title_text);

@@ -29,10 +29,6 @@ namespace ZalvaTo.PCI.Core.Managers
 				{
 					target.DisposeOfPCI();
 				}
-				else 
-				{
-					return;
-				}
 			
 			});
 

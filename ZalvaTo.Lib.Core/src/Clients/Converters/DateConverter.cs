@@ -15,7 +15,7 @@ namespace ZalvaTo.Lib.Core.Clients.Converters
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            DateTime dateValue = reader.Value is DateTime ? (DateTime)reader.Value : DateTime.Parse(reader.Value.ToString());
+            DateTime dateValue = reader.Value is DateTime readDate ? readDate : DateTime.Parse(reader.Value.ToString());
 			TimeZoneInfo timeZone = TimeZoneInfo.FindSystemTimeZoneById(EasternTimeZoneKey);
 			return TimeZoneInfo.ConvertTime(dateValue, timeZone);
 		}

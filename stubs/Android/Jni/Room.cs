@@ -1,4 +1,4 @@
-// Stand-in for the Room binding (Android.Arch.Persistence.Room, Android.Arch.Persistence.Db) that 004's MetricsDatabase derives from: no Java VM stands behind it.
+// Stand-in for the Room binding (Android.Arch.Persistence.Room, Android.Arch.Persistence.Db) that Selrania.Metrics.Binding's MetricsDatabase derives from: no Java VM stands behind it.
 using System;
 using Android.Runtime;
 

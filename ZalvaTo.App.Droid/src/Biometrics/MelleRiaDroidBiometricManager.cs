@@ -49,9 +49,9 @@ namespace ZalvaTo.App.Droid.Biometrics
             _keyStore = ProvidesKeystore();
             _cipher = ProvidesCipher();
             _keyGenerator = ProvidesKeyGenerator();
-            // 29 is Android 10, where BiometricManager became available; below it only the
+            // Q is Android 10, where BiometricManager became available; below it only the
             // fingerprint service is queried.
-            if ((int)Build.VERSION.SdkInt < 29)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Q)
             {
                 if (_fingerprintManager == null)
                 {
@@ -72,7 +72,7 @@ namespace ZalvaTo.App.Droid.Biometrics
 
         public bool BiometricsSupportedOnDevice()
         {
-            if ((int)Build.VERSION.SdkInt < 29)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Q)
             {
                 if (_fingerprintManager == null)
                 {
@@ -97,7 +97,7 @@ namespace ZalvaTo.App.Droid.Biometrics
         {
             try
             {
-                if ((int)Build.VERSION.SdkInt < 29)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.Q)
                 {
                     return _fingerprintManager != null && _fingerprintManager.HasEnrolledFingerprints;
                 }

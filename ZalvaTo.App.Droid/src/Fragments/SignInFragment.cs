@@ -222,10 +222,10 @@ namespace ZalvaTo.App.Droid.Fragments
 
         private void SignInWithBiometrics()
         {
-            // Below API level 29 the fingerprint dialog is shown. From 29 on, the view model's
+            // Below Q (API level 29) the fingerprint dialog is shown. From Q on, the view model's
             // authentication manager builds the prompt. Both paths report back through the
             // IBiometricPromptCallBack methods on this fragment.
-            if ((int)Build.VERSION.SdkInt < 29)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Q)
             {
                 _fingerPrintAuthenticationDialogFragment = new FingerprintAuthenticationDialogFragment(this);
                 _fingerPrintAuthenticationDialogFragment.SetStage(FingerprintAuthenticationDialogFragment.Stage.FINGERPRINT);

@@ -76,7 +76,7 @@ namespace ZalvaTo.App.Droid.Components.Buttons
         private void SetStyle()
         {
             // StateListAnimator exists only from API 21, so older versions skip this.
-            if ((int)Build.VERSION.SdkInt > 20)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 // Disable default shadow using the theme.
                 StateListAnimator = null;

@@ -19,16 +19,16 @@ namespace ZalvaTo.Lib.Core.Models
 		public string ItemTypeInternal { get; set; }
 		/// <summary>
 		/// Parsed on every read; an unmatched or null NavType gives the enum's default value, since
-		/// TryParse overwrites temp on failure.
+		/// TryParse overwrites itemType on failure.
 		/// </summary>
 		public NavItemType ItemType
 		{
 			get
 			{
-				var temp = NavItemType.Unknown;
-				System.Enum.TryParse(ItemTypeInternal, out temp);
+				var itemType = NavItemType.Unknown;
+				System.Enum.TryParse(ItemTypeInternal, out itemType);
 
-				return temp;
+				return itemType;
 			}
 		}
 

@@ -120,13 +120,13 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                 // Only charge items whose SortOrder is exactly 0 are kept here, and they are used
                 // only when the feature flag is on. A null item or a null SortOrder never equals
                 // 0, so such items are dropped.
-                var sortOrder = _planUpgradeResponse?.ChargeItems?.Where(sortOrder => sortOrder?.SortOrder == 0);
-                bool flag = DynamicConfigManager.GetFeatureFlag(FeatureFlagType.PlanSwitchStatementsChargeItems);
+                var sortOrderZeroChargeItems = _planUpgradeResponse?.ChargeItems?.Where(chargeItem => chargeItem?.SortOrder == 0);
+                bool isChargeItemsFlagOn = DynamicConfigManager.GetFeatureFlag(FeatureFlagType.PlanSwitchStatementsChargeItems);
                 // With the flag off, every charge item gets a section from the one-argument
                 // overload. With the flag on, only the SortOrder-0 items are used, and each
                 // section also receives the whole response. An empty or null list gives an empty
                 // PlansSection, never null.
-                PlansSection = !flag ? SetupPlansSections(_planUpgradeResponse?.ChargeItems) : SetupPlansSections(sortOrder?.ToList(), _planUpgradeResponse);
+                PlansSection = !isChargeItemsFlagOn ? SetupPlansSections(_planUpgradeResponse?.ChargeItems) : SetupPlansSections(sortOrderZeroChargeItems?.ToList(), _planUpgradeResponse);
 
                 // This runs only after every property above has been assigned, so listeners see a
                 // complete state.

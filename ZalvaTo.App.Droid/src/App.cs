@@ -29,7 +29,7 @@ namespace ZalvaTo.App.Droid
             // The cast assumes the tracker also implements the Android lifecycle callback
             // interface; registering before Bootstrap means activities started during module setup
             // are still tracked.
-            RegisterActivityLifecycleCallbacks((Application.IActivityLifecycleCallbacks)Injection.Presenter.ActivityTracker);
+            RegisterActivityLifecycleCallbacks(Injection.Presenter.ActivityTracker);
 
             Bootstrap();
         }

@@ -143,7 +143,7 @@ public static class Host
             for (var i = 0; i < group.ChildCount; i++) Print(text, group.GetChildAt(i), shown ? depth + 1 : depth);
     }
 
-    static View Root() => (View)Dialog.ShownDialogs.LastOrDefault()?.ContentView ?? ActivityHost.Current?.Window.DecorView;
+    static View Root() => Dialog.ShownDialogs.LastOrDefault()?.ContentView ?? ActivityHost.Current?.Window.DecorView;
 
     /// <summary>The views a tap or text can reach: the top dialog's (with an alert's buttons) or the current activity's.</summary>
     static IEnumerable<View> Reachable() => Views(Root()).Concat((Dialog.ShownDialogs.LastOrDefault() as AlertDialog)?.Buttons ?? []);

@@ -62,7 +62,7 @@ namespace ZalvaTo.App.Droid.Biometrics
                     // Every error is tracked with the device name before it is routed to the
                     // caller.
                     Analytics.TrackEvent("GetBiometricAuthenticationCallback() - Error", new System.Collections.Generic.Dictionary<string, string> {{ "BiometricErrorCode, Device Name =", errorCode.ToString() + " ," + _deviceManager.DeviceName}});
-                    switch ((BiometricErrorCode)errorCode)
+                    switch (errorCode)
                     {
                         // Both lockout kinds map to the lock-out callback; this call has no null
                         // check, unlike the others.

@@ -11,7 +11,7 @@ namespace ZalvaTo.App.Droid.Extensions
         /// </summary>
         public static Intent PutExtra<T>(this Intent intent, string key, T extra)
         {
-            return intent.PutExtra(key, extra as string ?? JsonConvert.SerializeObject(extra is System.Delegate ? null : (object)extra));
+            return intent.PutExtra(key, extra as string ?? JsonConvert.SerializeObject(extra is System.Delegate ? null : extra));
         }
 
         public static T GetExtra<T>(this Intent intent, string key)

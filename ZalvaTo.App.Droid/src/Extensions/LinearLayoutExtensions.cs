@@ -67,7 +67,7 @@ namespace ZalvaTo.App.Droid.Extensions
             T lastViewModel = singleElementViewModels[singleElementViewModels.Count - 1];
             foreach (var viewModel in singleElementViewModels)
             {
-                SingleElementViewModel baseViewModel = viewModel as SingleElementViewModel;
+                SingleElementViewModel baseViewModel = viewModel;
                 // Compared by reference. The flag is only ever set to true here and is never reset
                 // on the other items.
                 if (baseViewModel == lastViewModel)

@@ -19,9 +19,9 @@ namespace ZalvaTo.App.Droid.Extensions
 
             // Only the first direct child whose exact type is LinearLayout is taken. Subclasses do
             // not match, because GetType is compared, not "is".
-            for (int i = 0; i < ((global::Android.Views.ViewGroup)multilineTextField.TextInputWrapper).ChildCount; i++)
+            for (int i = 0; i < multilineTextField.TextInputWrapper.ChildCount; i++)
             {
-                global::Android.Views.View childView = ((global::Android.Views.ViewGroup)multilineTextField.TextInputWrapper).GetChildAt(i);
+                global::Android.Views.View childView = multilineTextField.TextInputWrapper.GetChildAt(i);
                 if (childView.GetType() == typeof(LinearLayout))
                 {
                     linearLayout = childView as LinearLayout;

@@ -136,8 +136,8 @@ namespace ZalvaTo.App.Droid.Fragments
             // The deep-link flag is read from the hosting activity's intent extras. GetBoolean
             // returns false when the key is absent, so a screen opened normally is treated as not
             // deep-linked.
-            if (ViewModel is ScreenViewModel && ViewModel != null && (this.Activity as Activity).Intent.Extras != null)
-                (ViewModel as ScreenViewModel).IsNavigatedThroughDeepLink = (this.Activity as Activity).Intent.Extras.GetBoolean("DeepLinkNavigationKey");
+            if (ViewModel is ScreenViewModel && ViewModel != null && Activity.Intent.Extras != null)
+                (ViewModel as ScreenViewModel).IsNavigatedThroughDeepLink = Activity.Intent.Extras.GetBoolean("DeepLinkNavigationKey");
 
             base.OnCreate(savedInstanceState);
         }
@@ -314,13 +314,13 @@ namespace ZalvaTo.App.Droid.Fragments
             
             // The view model drives the loading cover through these callbacks. The activity owns
             // the actual cover and error views.
-            screenViewModel.OnLoading = (Action)(() => DisplayLoadingViews(true, false));
+            screenViewModel.OnLoading = () => DisplayLoadingViews(true, false);
 
-            screenViewModel.OnLoadSuccess = (Action)(() => DisplayLoadingViews(false, false));
+            screenViewModel.OnLoadSuccess = () => DisplayLoadingViews(false, false);
 
             // The shared error view model is filled in place before it is shown, so the values
             // from the latest error overwrite the previous ones.
-            screenViewModel.OnLoadError = (Action<string, string, string, PageLoadErrorType>)((error, title, message, pageLoadErrorType) =>
+            screenViewModel.OnLoadError = (error, title, message, pageLoadErrorType) =>
             {
                 PageLoadErrorViewModel viewModel = screenViewModel.PageLoadErrorViewModel;
                 viewModel.ExceptionString = error;
@@ -330,7 +330,7 @@ namespace ZalvaTo.App.Droid.Fragments
                 this.DisplayLoadingViews(false, true, viewModel);
 
                 (ViewModel as ScreenViewModel)?.TrackPageLoadErrorScreenPageView(null, pageLoadErrorType);
-            });
+            };
 
             screenViewModel.OnPageErrorAlert = ShowPageUnderMaintenanceView;
 
@@ -657,8 +657,8 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             // The action bar is looked up by its resource name in the app package. If it is not
             // found, the title keeps its default accessibility role.
-            var titleId = Resources.GetIdentifier("action_bar", "id", ((Context) Activity).PackageName);
-            if (!(((Activity) Activity).Window.DecorView.FindViewById(titleId) is View actionBarView))
+            var titleId = Resources.GetIdentifier("action_bar", "id", Activity.PackageName);
+            if (!(Activity.Window.DecorView.FindViewById(titleId) is View actionBarView))
             {
                 return;
             }

@@ -69,8 +69,8 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             base.SetupActions();
 
-            ((CustomerFeedbackFormViewModel)ViewModel).OnFailedValidation = OnFailedValidation;
-            ((CustomerFeedbackFormViewModel)ViewModel).OnDismiss = Dismissed;
+            ViewModel.OnFailedValidation = OnFailedValidation;
+            ViewModel.OnDismiss = Dismissed;
             // The view model pushes save availability through this callback rather than a binding.
             ViewModel.OnSaveEnabledUpdated = SaveButtonEnabled;
         }
@@ -87,16 +87,16 @@ namespace ZalvaTo.App.Droid.Fragments
         private void AfterTextChanged(object sender, AfterTextChangedEventArgs e)
         {
             // Whitespace-only input is trimmed so a comment of blanks does not count as text.
-            if (string.IsNullOrWhiteSpace(((CustomerFeedbackFormViewModel)ViewModel).CustomerFeedbackTextFieldViewModel.TextValue))
+            if (string.IsNullOrWhiteSpace(ViewModel.CustomerFeedbackTextFieldViewModel.TextValue))
             {
-                ((CustomerFeedbackFormViewModel)ViewModel).CustomerFeedbackTextFieldViewModel.TrimText();
+                ViewModel.CustomerFeedbackTextFieldViewModel.TrimText();
             }
 
             // Reaching the counter limit is treated as a validation failure, which leads to
             // OnFailedValidation announcing the message for accessibility.
             if (_csatTextfield.TextInputWrapper.EditText.Text.Length >= _csatTextfield.TextInputWrapper.CounterMaxLength)
             {
-                ((CustomerFeedbackFormViewModel)ViewModel).FailValidation();
+                ViewModel.FailValidation();
             }
 
             // Runs after every edit so the counter's spoken description follows the current
@@ -106,7 +106,7 @@ namespace ZalvaTo.App.Droid.Fragments
 
         private void OnFailedValidation()
         {
-            AccessibilityUtil.Announce(Context, ((CustomerFeedbackFormViewModel)ViewModel).CustomerFeedbackTextFieldViewModel.ValidationFailMessage);
+            AccessibilityUtil.Announce(Context, ViewModel.CustomerFeedbackTextFieldViewModel.ValidationFailMessage);
         }
 
         private void UpdateCountLabelContentDescription()
@@ -117,7 +117,7 @@ namespace ZalvaTo.App.Droid.Fragments
             // dereferenced.
             if (csatCounter != null)
             {
-                csatCounter.ContentDescription = ((CustomerFeedbackFormViewModel)ViewModel).CustomerFeedbackTextFieldViewModel.TextCountAccessibilityMessage;
+                csatCounter.ContentDescription = ViewModel.CustomerFeedbackTextFieldViewModel.TextCountAccessibilityMessage;
             }
         }
 

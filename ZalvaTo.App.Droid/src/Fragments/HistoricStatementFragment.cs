@@ -128,11 +128,11 @@ namespace ZalvaTo.App.Droid.Fragments
             // holds references to this fragment's methods.
             ViewModel.OnDisplayAdditionalCharges = OnDisplayAdditionalCharges;
             ViewModel.OnDisplayCredits = OnDisplayCredits;
-            ((StatementViewModel)ViewModel).OnShowRecordLogs = ShowRecordLogs;
-            ((StatementViewModel)ViewModel).OnShowCharges = ShowCharges;
+            ViewModel.OnShowRecordLogs = ShowRecordLogs;
+            ViewModel.OnShowCharges = ShowCharges;
             ViewModel.OnViewAllInTaxesAndFees = ViewAllInTaxesAndFees;
             ViewModel.OnDisplayStatementPayments = OnDisplayStatementPayments;
-            ((StatementViewModel)ViewModel).OnAdditionalChargesAndCredits = OnAdditionalChargesAndCredits;
+            ViewModel.OnAdditionalChargesAndCredits = OnAdditionalChargesAndCredits;
         }
 
         /// <summary>

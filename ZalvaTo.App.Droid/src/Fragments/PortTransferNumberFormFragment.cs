@@ -222,7 +222,7 @@ namespace ZalvaTo.App.Droid.Fragments
             // NavigateUpTo runs before isFailure is checked, so the up-navigation is attempted
             // even on failure. Only when it succeeds and there was no failure is the activation
             // screen restarted. Every other case falls through to the dashboard.
-            if (((Activity)Activity).NavigateUpTo(intent) && !isFailure)
+            if (Activity.NavigateUpTo(intent) && !isFailure)
             {
                 // ClearTop makes the existing StartActivationActivity come to the top instead of
                 // stacking a second copy above this screen.

@@ -142,7 +142,7 @@ namespace ZalvaTo.App.Droid.Fragments
             // maintenance falls through to the base handling.
             if (!ViewModel.IsPageUnderMaintenance && item.ItemId == Resource.Id.supportSearch)
             {
-                ((ScreenViewModel)ViewModel).TrackSupportSearchStarted();
+                ViewModel.TrackSupportSearchStarted();
                 StartActivityWithSlideAnimation(SupportSearchActivity.NewIntent(Activity));
                 return true;
             }

@@ -45,16 +45,16 @@ namespace ZalvaTo.App.Droid.Views
             base.SetupBindings();
 
             // BINDINGS
-            this.OneWayBind(ViewModel, vm => vm.PlaceholderText, v => ((TextInputLayout)v.TextInputWrapper).Hint);
+            this.OneWayBind(ViewModel, vm => vm.PlaceholderText, v => v.TextInputWrapper.Hint);
             // The converter is seeded with the layout's current error text, read once while
             // bindings are set up.
-            this.OneWayBind(ViewModel, vm => vm.ValidationFailMessage, v => ((TextInputLayout)v.TextInputWrapper).ErrorFormatted, new StringToICharSequenceConverter(((TextInputLayout)TextInputWrapper).ErrorFormatted));
+            this.OneWayBind(ViewModel, vm => vm.ValidationFailMessage, v => v.TextInputWrapper.ErrorFormatted, new StringToICharSequenceConverter(TextInputWrapper.ErrorFormatted));
             // The error area is shown only while validation has failed, so a stale message stays
             // hidden once the entry passes.
-            this.OneWayBind(ViewModel, vm => vm.HasFailedValidation, v => ((TextInputLayout)v.TextInputWrapper).ErrorEnabled);
+            this.OneWayBind(ViewModel, vm => vm.HasFailedValidation, v => v.TextInputWrapper.ErrorEnabled);
             this.OneWayBind(ViewModel, vm => vm.IsEnabled, v => v.TextInputWrapper.Enabled);
             // The only two-way binding, so typed text flows back into TextValue for validation.
-            this.Bind(ViewModel, vm => vm.TextValue, v => ((TextView)v.TextInputEditText).Text);
+            this.Bind(ViewModel, vm => vm.TextValue, v => v.TextInputEditText.Text);
         }
 
         protected override void SetupActions()
@@ -65,7 +65,7 @@ namespace ZalvaTo.App.Droid.Views
             // assigned before it asks for focus or cursor moves.
             ViewModel.OnUpdateScreenFocus = UpdateScreenFocus;
             ViewModel.OnSetTextfieldCursorFocusToEnd = SetTextfieldCursorFocusToEnd;
-            ((View)TextInputEditText).OnFocusChangeListener = this;
+            TextInputEditText.OnFocusChangeListener = this;
         }
 
         protected override void SetupControls()
@@ -75,13 +75,13 @@ namespace ZalvaTo.App.Droid.Views
             // set filter for max character length
             if (ViewModel.MaxEntryLength > 0)
             {
-                ((TextView)((TextInputLayout)TextInputWrapper).EditText).SetFilters(new IInputFilter[] 
+                TextInputWrapper.EditText.SetFilters(new IInputFilter[] 
                 {
                     new InputFilterLengthFilter(ViewModel.MaxEntryLength)
                 });
             }
 
-            ((TextView)((TextInputLayout)TextInputWrapper).EditText).InputType = TextFieldTypeUtil.DetermineTextFieldType(ViewModel.TextFieldInputType);
+            TextInputWrapper.EditText.InputType = TextFieldTypeUtil.DetermineTextFieldType(ViewModel.TextFieldInputType);
         }
 
         protected override void SetupAccessibility()
@@ -89,13 +89,13 @@ namespace ZalvaTo.App.Droid.Views
             base.SetupAccessibility();
 
             // same with the descendance setting but this is needed for old android devices according to Google for it both to work
-            ((View)TextInputWrapper).ImportantForAccessibility = ImportantForAccessibility.No;
+            TextInputWrapper.ImportantForAccessibility = ImportantForAccessibility.No;
         }
 
         public void AnnounceErrorForPopulatedText()
         {
             // Announces only when the field holds text; an empty field gets no spoken error.
-            if (!string.IsNullOrEmpty(((TextView)((TextInputLayout)TextInputWrapper).EditText).Text))
+            if (!string.IsNullOrEmpty(TextInputWrapper.EditText.Text))
             {
                 AnnounceForAccessibility(ViewModel.ValidationFailMessage);
             }
@@ -111,7 +111,7 @@ namespace ZalvaTo.App.Droid.Views
         {
             // Moves the cursor past the last character, e.g. offset 5 for "12345", so further
             // typing appends.
-            TextInputWrapper.EditText.SetSelection(((TextView)TextInputWrapper.EditText).Length());
+            TextInputWrapper.EditText.SetSelection(TextInputWrapper.EditText.Length());
         }
 
 
@@ -127,14 +127,14 @@ namespace ZalvaTo.App.Droid.Views
             {
                 // if the textfield is selected after displaying a validation error then delete the text inside
                 ViewModel.PotentiallyDeleteTextValueOnFirstFocus();
-                ((TextView)TextInputEditText).Hint = ViewModel.HintTextMessage;
+                TextInputEditText.Hint = ViewModel.HintTextMessage;
 
                 // Listeners are told after the view model has had a chance to clear the text.
                 ViewModel.OnFocusChanged?.Invoke(ViewModel, true);
             }
             else
             {
-                ((TextView)TextInputEditText).Hint = string.Empty;
+                TextInputEditText.Hint = string.Empty;
 
                 // if specified, validate after focus has been removed from the textfield
                 if (ViewModel.AutomaticValidation)

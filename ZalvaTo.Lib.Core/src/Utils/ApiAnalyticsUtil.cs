@@ -49,7 +49,7 @@ namespace ZalvaTo.Lib.Core.Utils
 
 					// A body without a "message" key throws here, and the catch then returns only
 					// the reason phrase.
-					if (((object)jsonObj.GetValue("message")).ToString().IsNullOrWhiteSpace())
+					if (jsonObj.GetValue("message").ToString().IsNullOrWhiteSpace())
 					{
 						return response?.ReasonPhrase;
 					}

@@ -11,8 +11,8 @@ namespace Android.Runtime
         public JValue(int value) { _value = value; }
         public JValue(long value) { _value = value; }
         public JValue(float value) { _value = BitConverter.SingleToInt32Bits(value); }
-        public JValue(IntPtr value) { _value = (long)value; }
-        public JValue(IJavaObject value) { _value = (long)(value?.Handle ?? IntPtr.Zero); }
+        public JValue(IntPtr value) { _value = value; }
+        public JValue(IJavaObject value) { _value = value?.Handle ?? IntPtr.Zero; }
     }
 
     public static unsafe class JNIEnv

@@ -239,7 +239,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
             var isPaidInFull = BaseDevice?.RemainingBalance == decimal.Zero;
             // A missing device or status maps to the enum value 0 rather than skipping the
             // section, so the upgrade section is always built.
-            var upgradeEligibilityStatus = (UpgradeEligibilityStatusType)(BaseDevice?.UpgradeEligibilityStatus ?? 0);
+            var upgradeEligibilityStatus = BaseDevice?.UpgradeEligibilityStatus ?? 0;
 
             var upgradeOptions = _deviceService.GetDeviceUpgradeOptions(isByod, isPaidInFull, upgradeEligibilityStatus);
 

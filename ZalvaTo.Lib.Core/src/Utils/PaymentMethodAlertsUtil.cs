@@ -66,19 +66,23 @@ namespace ZalvaTo.Lib.Core.Utils
             var responseAPIJson = await (exception.HttpResponseMessage?.Content?.ReadAsStringAsync() ?? Task.FromResult(string.Empty));
             // All three must hold: a non-empty body, a "message" text with that phrase, and status
             // 405. A body that is not a JSON object, or that has no "message" key, gives false.
-            if (responseAPIJson == string.Empty || !exception.StatusCode.Equals(405))
-            {
-                return false;
-            }
+            return responseAPIJson != string.Empty &&
+                   GetResponseMessage(responseAPIJson)?.Contains("Card already in customer wallet") == true && exception.StatusCode.Equals(405);
+        }
 
+        /// <summary>
+        /// The "message" text of an error response body, or null when the body is not a JSON
+        /// object or has no "message" key.
+        /// </summary>
+        public static string GetResponseMessage(string responseJson)
+        {
             try
             {
-                return (JsonConvert.DeserializeObject(responseAPIJson) as JObject)?.GetValue("message")?.ToString()
-                    .Contains("Card already in customer wallet") == true;
+                return (JsonConvert.DeserializeObject(responseJson) as JObject)?.GetValue("message")?.ToString();
             }
             catch (JsonException)
             {
-                return false;
+                return null;
             }
         }
 

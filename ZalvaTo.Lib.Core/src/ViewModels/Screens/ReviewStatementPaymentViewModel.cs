@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reactive;
 using System.Threading.Tasks;
-using Newtonsoft.Json.Linq;
 using ReactiveUI;
 using ZalvaTo.Lib.Core.Constants;
 using ZalvaTo.Lib.Core.Container;
@@ -18,7 +17,6 @@ using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Lib.Core.ViewModels.Common;
 using ZalvaTo.Lib.Core.ViewModels.Views;
 
-using Newtonsoft.Json;
 using static ZalvaTo.Lib.Core.Resources.AnalyticsConstantsFile;
 
 namespace ZalvaTo.Lib.Core.ViewModels.Screens
@@ -173,16 +171,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Screens
                         // A body that is not a JSON object with a "message" field gives an empty
                         // message, since an exception here, inside a catch block, would not be
                         // caught by the later Exception handler.
-                        JObject messageJson;
-                        try
-                        {
-                            messageJson = JsonConvert.DeserializeObject(result) as JObject;
-                        }
-                        catch (JsonException)
-                        {
-                            messageJson = null;
-                        }
-                        String message = messageJson?.GetValue("message")?.ToString() ?? string.Empty;
+                        String message = PaymentMethodAlertsUtil.GetResponseMessage(result) ?? string.Empty;
                         if (message.Contains(noBalanceDueString1) || message.Contains(noBalanceDueString2) || message.Contains(noBalanceDueString3))
                         {
                             String modalViewName = AnalyticsEvents.OTMP.ModalViewNoPaymentDue;

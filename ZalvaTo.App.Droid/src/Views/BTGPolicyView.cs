@@ -20,12 +20,11 @@ namespace ZalvaTo.App.Droid.Views
         LinearLayout _btgPolicyAccessibilityContainer;
 
         /// <summary>
-        /// This constructor inflates the layout, so FindViews has child views to find
-        /// when the view is built this way.
+        /// This constructor chains to the attribute constructor, which inflates the layout, so
+        /// FindViews has child views to find when the view is built this way.
         /// </summary>
-        public BTGPolicyView(Context context) : base(context)
+        public BTGPolicyView(Context context) : this(context, null)
         {
-            LayoutInflater.From(context).Inflate(Resource.Layout.btg_policy_view, this);
         }
 
         public BTGPolicyView(Context context, IAttributeSet attrs) : base(context, attrs)

@@ -29,9 +29,10 @@ namespace ZalvaTo.App.Droid.Views
         #endregion
 
         #region - Constructors -
-        public DeviceUpgradeEligibilityView(Context context) : base(context) { LayoutInflater.From(context).Inflate(Resource.Layout.device_upgrade_eligibility_view, this); }
+        public DeviceUpgradeEligibilityView(Context context) : this(context, null) { }
         /// <summary>
-        /// Both constructors inflate the layout, so the child views can be found.
+        /// The context-only constructor chains here, so both inflate the layout and the child views
+        /// can be found.
         /// </summary>
         public DeviceUpgradeEligibilityView(Context context, IAttributeSet attrs) : base(context, attrs)  { View view = LayoutInflater.From(context).Inflate(Resource.Layout.device_upgrade_eligibility_view, this);  }
         #endregion

@@ -18,14 +18,14 @@ namespace ZalvaTo.App.Droid.Views
         private BodyTextView _hasOrderArrivedLabel;
         private SMABorderlessButton _confirmDeliveryButton;
 
-        public ManualConfirmDeliveryView(Context context) : base(context)
+        public ManualConfirmDeliveryView(Context context) : this(context, null)
         {
-            LayoutInflater.From(context).Inflate(Resource.Layout.manual_confirm_delivery_view, this);
         }
 
         public ManualConfirmDeliveryView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            // Both constructors inflate the layout that the lookups by id depend on.
+            // Both constructors inflate the layout that the lookups by id depend on, the context-only
+            // one by chaining here.
             LayoutInflater.From(context).Inflate(Resource.Layout.manual_confirm_delivery_view, this);
         }
 

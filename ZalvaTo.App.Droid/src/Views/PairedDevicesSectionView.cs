@@ -19,9 +19,8 @@ namespace ZalvaTo.App.Droid.Views
         Title2TextView _pairedDevicesTitle;
         LinearLayout _pairedDevicesLayout;
 
-        public PairedDevicesSectionView(Context context) : base(context)
+        public PairedDevicesSectionView(Context context) : this(context, null)
         {
-            LayoutInflater.From(context).Inflate(Resource.Layout.paired_devices_section_view, this);
         }
             
         public PairedDevicesSectionView(Context context, IAttributeSet attrs) : base(context, attrs)

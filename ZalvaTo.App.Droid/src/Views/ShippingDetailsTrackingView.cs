@@ -14,14 +14,13 @@ namespace ZalvaTo.App.Droid.Views
     /// </summary>
     public class ShippingDetailsTrackingView : BaseLinearLayout<ShippingDetailsTrackingViewModel>
     {
-        public ShippingDetailsTrackingView(Context context) : base(context)
+        public ShippingDetailsTrackingView(Context context) : this(context, null)
         {
-            LayoutInflater.From(context).Inflate(Resource.Layout.shipping_details_tracking_view, this);
         }
 
         /// <summary>
-        /// Inflates the layout, as the context-only constructor also does, so FindViews has
-        /// children to look up.
+        /// Inflates the layout, also for the context-only constructor, which chains here, so
+        /// FindViews has children to look up.
         /// </summary>
         public ShippingDetailsTrackingView(Context context, IAttributeSet attrs) : base(context, attrs)
         {

@@ -55,6 +55,7 @@ namespace ZalvaTo.App.Droid.Views
 
             view.FindView<BodyTextView>(ref _paymentDateText, Resource.Id.payment_date_text);
             view.FindView<Caption2TextView>(ref _paymentDateValue, Resource.Id.payment_date_value);
+            view.FindView<ImageView>(ref _paymentMethodIcon, Resource.Id.payment_method_icon);
             view.FindView<PaymentInformationView>(ref _paymentInformationView, Resource.Id.payment_information_view);
             view.FindView<BodyTextView>(ref _paymentConfirmationCodeText, Resource.Id.payment_confirmation_code_text);
             view.FindView<Caption2TextView>(ref _paymentConfirmationCodeValue, Resource.Id.payment_confirmation_code_value);

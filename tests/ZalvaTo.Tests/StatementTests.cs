@@ -20,6 +20,7 @@ namespace ZalvaTo.Tests
             var current = Host.Run("tap viewCurrentCycle");
             Assert.StartsWith("== CurrentStatementActivity", current);
             Assert.Contains($"amountText Title2TextView \"${total}\"", current);
+            Assert.Contains("payment_method_icon ImageView", current);
             Assert.Contains("\"Alex watch\"", current);
             // Each plan group's lines with their plan charges, as the seed prices them.
             Assert.Matches("\"Unlimited Lines \\(1\\)\"[^\"]+\"\\$45.00\"", current);
@@ -55,6 +56,11 @@ namespace ZalvaTo.Tests
             Assert.StartsWith("== HistoricStatementActivity", statement);
             Assert.Contains("detailsTSStatusTxt Caption2TextView \"Bill statement past due\"", statement);
             Assert.Contains("\"Nav title billing\"", Host.Run("back"));
+
+            // A link whose query holds a parameter without "=" opens the statement its query names.
+            Host.Run("tab 2");
+            Host.Run("tap selrania_launch_button");
+            Assert.StartsWith("== HistoricStatementActivity", Host.Run("link zalvato://mobileapp.example/HistoricalStatement?statementid=ST-1002&chat"));
         }
 
         [Fact]

@@ -177,12 +177,12 @@ namespace ZalvaTo.Lib.Core.Presenter
             var navItem = NavItemType.Unknown;
 
             // Caller-supplied data is used only when non-empty. Otherwise query keys are
-            // lower-cased and values kept.
+            // lower-cased and values kept; a parameter without "=" has no key and is skipped.
             if (data is null || !data.Any())
             {
                 var query = url.Query;
                 var queryDictionary = System.Web.HttpUtility.ParseQueryString(query);
-                data = queryDictionary.AllKeys.ToDictionary(k => k.ToLower(), k => queryDictionary[k]);
+                data = queryDictionary.AllKeys.Where(k => k != null).ToDictionary(k => k.ToLower(), k => queryDictionary[k]);
             }
 
             if (url.Scheme != "zalvato" || url.Host != "mobileapp.example")

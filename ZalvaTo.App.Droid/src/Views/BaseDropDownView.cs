@@ -24,7 +24,7 @@ namespace ZalvaTo.App.Droid.Views
         private Spinner _dropDown;
         private Caption2TextView _chooseType;
 
-        public BaseDropDownView(Android.Content.Context context) : base(context, null) { }
+        public BaseDropDownView(Android.Content.Context context) : this(context, null) { }
 
         public BaseDropDownView(Android.Content.Context context, IAttributeSet attrs) : base(context, attrs)
         {

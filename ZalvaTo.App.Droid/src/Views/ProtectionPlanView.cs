@@ -23,7 +23,7 @@ namespace ZalvaTo.App.Droid.Views
         /// <inheritdoc />
         [Preserve]
         public ProtectionPlanView(Context context)
-            : base(context)
+            : this(context, null)
         {
         }
 
@@ -31,8 +31,6 @@ namespace ZalvaTo.App.Droid.Views
         public ProtectionPlanView(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {
-            // Only this constructor inflates the layout. The Context-only constructor leaves the
-            // view without its children.
             LayoutInflater.From(context).Inflate(Resource.Layout.protection_plan_view, this);
         }
 

@@ -12,13 +12,9 @@ namespace ZalvaTo.App.Droid.Views
 {
     public class ShippingDetailsCarrierView : BaseLinearLayout<ShippingDetailsCarrierViewModel>
     {
-        public ShippingDetailsCarrierView(Context context) : base(context)
+        public ShippingDetailsCarrierView(Context context) : this(context, null)
         { }
 
-        /// <summary>
-        /// Only this constructor inflates the layout. A view built with the context-only
-        /// constructor has no child views to find.
-        /// </summary>
         public ShippingDetailsCarrierView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             LayoutInflater.From(context).Inflate(Resource.Layout.view_shipping_details_carrier, this);

@@ -20,10 +20,7 @@ namespace ZalvaTo.App.Droid.Views
         private Title2TextView _smartWatchesTitle;
         private LinearLayout _watchesLayout;
 
-        /// <summary>
-        /// This constructor inflates no layout, so FindViews has no children of its own to find.
-        /// </summary>
-        public YourLinesView(Context context) : base(context)
+        public YourLinesView(Context context) : this(context, null)
         {
         }
 

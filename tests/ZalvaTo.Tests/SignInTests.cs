@@ -6,6 +6,7 @@ using ZalvaTo.Lib.Core.Enums;
 using ZalvaTo.Lib.Core.Exceptions;
 using ZalvaTo.Lib.Core.Managers.Interfaces;
 using ZalvaTo.Lib.Core.Services.Interfaces;
+using ZalvaTo.Lib.Core.Utils;
 using ZalvaTo.Stubs.AndroidHost;
 
 namespace ZalvaTo.Tests
@@ -63,6 +64,13 @@ namespace ZalvaTo.Tests
             Assert.StartsWith("== SignInActivity", screen);
             Assert.Contains("-- AlertDialog", screen);
             Assert.Contains(message, screen);
+        }
+
+        [Fact]
+        public void AVersionWithPatchTenIsNewerThanPatchNine()
+        {
+            Assert.False(AppVersionUtil.IsOutdated("5.2.10", "5.2.9"));
+            Assert.True(AppVersionUtil.IsUpdated("5.2.10", "5.2.9"));
         }
     }
 }

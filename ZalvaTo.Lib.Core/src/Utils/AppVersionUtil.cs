@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 
 using ZalvaTo.Lib.Core.Extensions;
@@ -13,8 +12,8 @@ namespace ZalvaTo.Lib.Core.Utils
 	public static class AppVersionUtil
 	{
 		/// <summary>
-		/// Compares only major and minor; for example "5.2" against a supported "5.10" parses the
-		/// minors as 2 and 10, so the install is outdated.
+		/// Compares the major, then the minor and patch; for example "5.2.9" against a supported
+		/// "5.2.10" is outdated.
 		/// </summary>
 		public static bool IsOutdated(string currentVersion, string supportedVersion)
 		{
@@ -72,17 +71,17 @@ namespace ZalvaTo.Lib.Core.Utils
 			return major;
 
 		}
-		private static double GetMinorVersion(string version)
+		private static Version GetMinorVersion(string version)
 		{
 			if (string.IsNullOrEmpty(version))
 			{
-				return 0;
+				return new Version(0, 0);
 			}
 
-			var minor = 0d;
+			var minor = new Version(0, 0);
 
 			// Splitting into at most two parts keeps everything after the first dot as the minor;
-			// "5.2.1" gives "2.1", parsed as the double 2.1.
+			// "5.2.10" gives "2.10", parsed as minor 2 and patch 10.
 			var versionParts = version.Split(new[] { '.' }, 2);
 			var minorVersionString = versionParts.Length != 2 ? string.Empty : versionParts.LastOrDefault();
 
@@ -91,8 +90,7 @@ namespace ZalvaTo.Lib.Core.Utils
 				return minor;
 			}
 
-			// The parse uses the invariant culture, so "2.1" parses as 2.1 in every culture.
-			double.TryParse(minorVersionString, NumberStyles.Float, CultureInfo.InvariantCulture, out minor);
+			Version.TryParse(minorVersionString, out minor);
 
 			return minor;
 		}

@@ -1,9 +1,12 @@
+using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZalvaTo.Lib.Core.Container;
 using ZalvaTo.Lib.Core.Extensions;
 using ZalvaTo.Lib.Core.Services.Interfaces;
+using ZalvaTo.Lib.Core.ViewModels.Screens;
 using ZalvaTo.Stubs.AndroidHost;
 
 namespace ZalvaTo.Tests
@@ -83,5 +86,19 @@ namespace ZalvaTo.Tests
             Assert.Equal("0.29", 0.29.ToDoubleWithDecimalPointsWithoutRounding());
             Assert.Equal("1.23", 1.239.ToDoubleWithDecimalPointsWithoutRounding());
         }
+
+        [Fact]
+        public void AScreenNoLongerInUseIsCollectedThoughTheCacheManagerOutlivesIt()
+        {
+            var screen = NewScreen();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+
+            Assert.False(screen.IsAlive);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WeakReference NewScreen() => new WeakReference(DependencyContainer.Get<BillingViewModel>());
     }
 }

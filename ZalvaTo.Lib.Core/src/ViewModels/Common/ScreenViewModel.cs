@@ -31,6 +31,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
         private readonly string TAG = typeof(ScreenViewModel).Name;
         public IDynamicConfigurationManager DynamicConfigManager { get; private set; }
         private readonly ICacheManager _cacheManager;
+        private readonly EventHandler<CacheRefreshEventArgs> _cacheRefreshHandler;
         private readonly string _navigateBackAnalyticsId = AnalyticsConstants.EventNames.Navigation.Back_Deprecated;
         private bool _needsCacheRefresh;
         private bool _needsScreenRefresh;
@@ -53,9 +54,17 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
             BannerAlertManager = DependencyContainer.Get<IBannerAlertManager>();
             _cacheManager = DependencyContainer.Get<ICacheManager>();
             DynamicConfigManager = DependencyContainer.Get<IDynamicConfigurationManager>();
-            // The cache manager holds a reference to this instance until the finalizer removes the
-            // handler.
-            _cacheManager.CacheRefresh += OnCacheRefresh;
+            // The cache manager reaches this instance only through a weak reference, so a screen no
+            // longer in use is collected and its finalizer removes the handler.
+            var screen = new WeakReference<ScreenViewModel>(this);
+            _cacheRefreshHandler = (sender, e) =>
+            {
+                if (screen.TryGetTarget(out var target))
+                {
+                    target.OnCacheRefresh(sender, e);
+                }
+            };
+            _cacheManager.CacheRefresh += _cacheRefreshHandler;
             PageLoadErrorViewModel = new PageLoadErrorViewModel(LocalDisposables, null, null, PageLoadErrorType.unableToLoad)
             {
                 OnTryAgain = TryScreenRefresh,
@@ -67,7 +76,7 @@ namespace ZalvaTo.Lib.Core.ViewModels.Common
 
         ~ScreenViewModel()
         {
-            _cacheManager.CacheRefresh -= OnCacheRefresh;
+            _cacheManager.CacheRefresh -= _cacheRefreshHandler;
         }
 
         public Action OnLoading { get; set; }

@@ -10,6 +10,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
         private BodyTextView _primaryText;
         private BodyTextView _secondaryText;
         private BodyTextView _tertiaryText;
+        private bool _hasBindings;
 
         public ChargesSummaryCell(View itemView) : base(itemView)
         {
@@ -24,6 +25,14 @@ namespace ZalvaTo.App.Droid.ViewHolders
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a holder given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
+
             this.OneWayBind(ViewModel, vm => vm.PrimaryText, v => v._primaryText.Text);
             this.OneWayBind(ViewModel, vm => vm.SecondaryText, v => v._secondaryText.Text);
             this.OneWayBind(ViewModel, vm => vm.TertiaryText, v => v._tertiaryText.Text);

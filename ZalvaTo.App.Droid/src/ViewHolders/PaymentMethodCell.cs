@@ -25,6 +25,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
         private ImageView _paymentMethodStatusIcon;
         private BodyTextView _paymentMethodStatusMessage;
         private Caption2TextView _autoPayText;
+        private bool _hasBindings;
 
         /// <summary>
         /// The callback may be null; OnClick then does nothing.
@@ -44,6 +45,13 @@ namespace ZalvaTo.App.Droid.ViewHolders
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a holder given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
 
             this.OneWayBind(ViewModel, vm => vm.CardTypeAsset, v => v._paymentCardIcon, null, new StringToImageConverter(_paymentCardIcon, false));
             this.OneWayBind(ViewModel, vm => vm.PaymentMethod.Last4CN, v => v._accountNumberLastFour.Text);

@@ -25,6 +25,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
         private ImageView _wifiInternationalIcon;
         private View _indentedDivider;
         private RelativeLayout _contentView;
+        private bool _hasBindings;
 
         public RecordLogCell(Context context, View itemView)
             : base(itemView)
@@ -45,6 +46,14 @@ namespace ZalvaTo.App.Droid.ViewHolders
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a holder given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
+
             this.OneWayBind(ViewModel, vm => vm.RecordLogInfoPhoneNoOrCountryInfo, v => v._phoneNumberOrCountryInfo.Text);
             this.OneWayBind(ViewModel, vm => vm.TimeAndPlaceText, v => v._callLocation.Text);
             // Location text and direction image are hidden for data records, so a data row shows

@@ -16,6 +16,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
     public class RecordLogCellHeader : BaseViewHolder<SingleElementCellViewModel>
     {
         private readonly Caption1TextView _dateHeader;
+        private bool _hasBindings;
 
         public RecordLogCellHeader(View itemView)
             : base(itemView)
@@ -26,6 +27,14 @@ namespace ZalvaTo.App.Droid.ViewHolders
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a holder given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
+
             this.OneWayBind(ViewModel, vm => vm.PrimaryText, v => v._dateHeader.Text);
             // Screen readers read this description in place of the visible date text.
             this.OneWayBind(ViewModel, vm => vm.AccessibiltyText, v => v._dateHeader.ContentDescription);

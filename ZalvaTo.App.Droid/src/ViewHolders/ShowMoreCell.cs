@@ -15,6 +15,7 @@ namespace ZalvaTo.App.Droid.ViewHolders
     public class ShowMoreCell : BaseViewHolder<ShowMoreCellViewModel>
     {
         private BodyTextView _showMoreTextView;
+        private bool _hasBindings;
 
         public ShowMoreCell(View itemView) : base(itemView)
         {
@@ -26,6 +27,13 @@ namespace ZalvaTo.App.Droid.ViewHolders
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a holder given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
 
             this.OneWayBind(ViewModel, vm => vm.ShowMoreButtonText, v => v._showMoreTextView.Text);
         }

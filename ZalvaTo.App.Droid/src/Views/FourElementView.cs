@@ -23,6 +23,7 @@ namespace ZalvaTo.App.Droid.Views
         private View _dividerLineView;
 
         private EventHandler _tapHandler;
+        private bool _hasBindings;
 
         public FourElementView(Context context) : this(context, null) {}
 
@@ -43,6 +44,14 @@ namespace ZalvaTo.App.Droid.Views
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a view given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
+
             this.OneWayBind(ViewModel, vm => vm.PrimaryText, v => v._primaryLabel.Text);
             this.OneWayBind(ViewModel, vm => vm.SecondaryText, v => v._secondaryLabel.Text);
             this.OneWayBind(ViewModel, vm => vm.TertiaryText, v => v._tertiaryLabel.Text);

@@ -36,6 +36,7 @@ namespace ZalvaTo.App.Droid.Views
         private ImageView _linkImageView;
         private View _dividerLineView;
         private LinearLayout _navElementView;
+        private bool _hasBindings;
 
         public SingleElementView(Context context)
             : this(context, null)
@@ -64,6 +65,13 @@ namespace ZalvaTo.App.Droid.Views
         protected override void SetupBindings()
         {
             base.SetupBindings();
+            // The bindings follow the ViewModel property, so they are made once; a view given
+            // another view model keeps them instead of adding more.
+            if (_hasBindings)
+            {
+                return;
+            }
+            _hasBindings = true;
 
             this.OneWayBind(ViewModel, vm => vm.PrimaryText,
                 v => v.PrimaryLabel.Text);

@@ -125,13 +125,10 @@ namespace ZalvaTo.App.Droid.Fragments
             }
             var intent = ProspectAccountActivity.NewIntent(Context);
             // NavigateUpTo is tried first so an existing account screen in the back stack is
-            // reused; only when it returns true are ClearTop and StartActivity applied to the same
-            // intent.
+            // reused; when it returns true it has already delivered the intent, so nothing more
+            // is started.
             if(Activity.NavigateUpTo(intent))
             {
-                intent.SetFlags(ActivityFlags.ClearTop);
-
-                StartActivity(intent);
                 return;
             }
             

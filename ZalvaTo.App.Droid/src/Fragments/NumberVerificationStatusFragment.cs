@@ -188,13 +188,11 @@ namespace ZalvaTo.App.Droid.Fragments
             // NavigateUpTo can test whether it is in the back stack.
             Intent per = StartActivationActivity.NewIntent(Context, _device, false);
 
-            // When NavigateUpTo succeeds, the activation screen is restarted with ClearTop,
-            // dropping the screens above it. For a verified number the transfer form is then
-            // opened on top of it.
+            // When NavigateUpTo succeeds, it has brought the activation screen back and dropped
+            // the screens above it. For a verified number the transfer form is then opened on top
+            // of it.
             if (Activity.NavigateUpTo(per))
             {
-                per.SetFlags(ActivityFlags.ClearTop);
-                StartActivity(per);
                 if (_isVerified)
                 {
                     Intent intent = PortTransferNumberFormActivity.NewIntent(Context, selectedCarriedItem, _device, listOfCarriers);

@@ -220,14 +220,11 @@ namespace ZalvaTo.App.Droid.Fragments
         {
             var intent = StartActivationActivity.NewIntent(Context, _device);
             // NavigateUpTo runs before isFailure is checked, so the up-navigation is attempted
-            // even on failure. Only when it succeeds and there was no failure is the activation
-            // screen restarted. Every other case falls through to the dashboard.
+            // even on failure. When it succeeds it has already brought the existing activation
+            // screen back, so without a failure nothing more is started. Every other case falls
+            // through to the dashboard.
             if (Activity.NavigateUpTo(intent) && !isFailure)
             {
-                // ClearTop makes the existing StartActivationActivity come to the top instead of
-                // stacking a second copy above this screen.
-                intent.SetFlags(ActivityFlags.ClearTop);
-                StartActivity(intent);
                 return;
             }
 

@@ -283,7 +283,14 @@ namespace Android.App
             else ActivityHost.Post(() => ActivityHost.Return(this));
         }
         public void FinishAffinity() { foreach (var a in ActivityHost.Stack.ToList()) a.Finish(); }
-        public bool NavigateUpTo(Intent upIntent) { upIntent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop); StartActivity(upIntent); Finish(); return true; }
+        /// <summary>Delivers the intent to the named activity below this one, finishing those above it; with none in the stack, only this one finishes and the answer is false.</summary>
+        public bool NavigateUpTo(Intent upIntent)
+        {
+            var found = ActivityHost.Stack.Any(a => a != this && a.GetType() == upIntent.ComponentType);
+            if (found) { upIntent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop); StartActivity(upIntent); }
+            Finish();
+            return found;
+        }
         public void SetResult([GeneratedEnum] Result resultCode) => ResultCode = resultCode;
         public void SetResult([GeneratedEnum] Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
         public virtual void StartActivityForResult(Intent intent, int requestCode) => StartForResult(intent, requestCode, DeliverResult);
